@@ -1,0 +1,46 @@
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using ShowManager.Client.Data;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ShowManager.Client.ViewModel
+{
+    #region MainMenuMessage
+
+    /// <summary>
+    /// Menu entry for the kiosk event screen.
+    /// </summary>
+    public class KioskEventMenuModel : MainMenuModelBase
+    {
+
+        public override string DisplayName
+        {
+            get
+            {
+                return "Kiosk Event";
+            }
+        }
+
+        public override string ViewModelName
+        {
+            get
+            {
+                // A literal string, not nameof, so the compiler does not check it against any
+                // class name.
+                return "KisokEventViewModel";
+            }
+        }
+
+        public override object ButtonIconURI
+        {
+            get
+            {
+                return "/UI/ButtonImages/appbar.printer.text.png";
+            }
+        }
+    }
+
+    #endregion
+
+}

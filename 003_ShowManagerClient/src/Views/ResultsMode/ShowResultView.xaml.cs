@@ -1,0 +1,19 @@
+using ShowManager.Client.ViewModels.ResultsMode;
+using System.Windows.Controls;
+
+namespace ShowManager.Client.Views.ResultsMode
+{
+  /// <summary>
+  /// Interaction logic for ShowResultView.xaml
+  /// </summary>
+  public partial class ShowResultView : UserControl
+  {
+    /// <summary>
+    /// The markup defines everything shown here; no events or messages are handled in code.
+    /// </summary>
+    public ShowResultView()
+    {
+      InitializeComponent();
+    }
+  }
+}

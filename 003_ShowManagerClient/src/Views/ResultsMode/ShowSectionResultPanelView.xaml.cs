@@ -1,0 +1,21 @@
+using ShowManager.Client.Messages;
+using ShowManager.Client.ViewModels;
+using ShowManager.Client.ViewModels.ResultsMode;
+using System.Windows.Controls;
+
+namespace ShowManager.Client.Views.ResultsMode
+{
+  /// <summary>
+  /// Interaction logic for ShowSectionResultPanelView.xaml
+  /// </summary>
+  public partial class ShowSectionResultPanelView : UserControl
+  {
+    /// <summary>
+    /// The markup and its bindings carry this panel's behaviour; the constructor only loads them.
+    /// </summary>
+    public ShowSectionResultPanelView()
+    {
+      InitializeComponent();
+    }
+  }
+}
