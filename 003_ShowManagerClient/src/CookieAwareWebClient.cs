@@ -1,8 +1,25 @@
+using System;
 using System.Net;
 using System.Text;
 
 namespace ShowManager.Client
 {
+    /// <summary>
+    /// A web client that keeps the cookies the server sets and sends them back.
+    /// </summary>
+    public class CookieAwareWebClient : WebClient
+    {
+        public CookieContainer CookieContainer { get; } = new CookieContainer();
+
+        protected override WebRequest GetWebRequest(Uri address)
+        {
+            var request = base.GetWebRequest(address);
+            if (request is HttpWebRequest httpRequest)
+                httpRequest.CookieContainer = CookieContainer;
+            return request;
+        }
+    }
+
     /// <summary>
     /// Wraps a call result. When HasError is true, Error holds the message and Payload may be
     /// default.

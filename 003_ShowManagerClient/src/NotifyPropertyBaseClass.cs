@@ -14,7 +14,7 @@ namespace ShowManager.Client {
 				RaisePropertyChanged(() => IsDirty);
 			}
 		}
-		protected void RaisePropertyChanged(string propertyName, bool setDirty) {
+		protected void RaisePropertyChanged(string propertyName, bool setDirty = false) {
 			if (PropertyChanged != null)
 				PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			// Skipping "IsDirty" stops setting the flag from re-entering this method without end.

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using System.Windows.Input;
 
-namespace ShowManager.Client.Class
+namespace ShowManager.Client.Classes
 {
     /// <summary>
     /// Typed counterparts to the ICommand members, so callers can await execution.

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-namespace ShowManager.Client.Class
+namespace ShowManager.Client.Classes
 {
     public static class TaskUtilities
     {

@@ -9,5 +9,9 @@ namespace ShowManager.Client.Constants
         public const int SpecialClass = 2;
         public const int Obedience = 3;
         public const int FieldTrial = 4;
+        /// <summary>
+        /// The type of the result rows of normal classes.
+        /// </summary>
+        public const int Results = NormalClass;
     }
 }

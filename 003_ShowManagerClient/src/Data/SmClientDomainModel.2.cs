@@ -15,6 +15,9 @@ using ShowManager.Client.Model;
 using ShowManager.Client.Data.DAL;
 using LiteDB;
 using log4net;
+using EventExport = ShowManager.Catalogue.Data.Contracts.EventExport;
+using BreedGenderSection = ShowManager.Catalogue.Data.Contracts.BreedGenderSection;
+using CatalogueEntryResult = ShowManager.Client.Data.DAL.CatalogueEntryResult;
 
 namespace ShowManager.Client.Data
 {

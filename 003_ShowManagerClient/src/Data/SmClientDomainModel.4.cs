@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Data.DAL;
 using ShowManager.Client.ViewModel.ResultsMode;
 using ShowManager.Catalogue.Data.Contracts;
-using ShowManager.Client.Events;
 using GalaSoft.MvvmLight.Messaging;
 using LiteDB;
 using AutoMapper;

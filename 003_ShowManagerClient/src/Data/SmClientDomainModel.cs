@@ -33,7 +33,26 @@ namespace ShowManager.Client.Data
 
         private CookieAwareWebClient _webClient;
         private HttpClient _httpClient;
-        public Catalogue.Data.Contracts.EventExport EventExportData { get; set; }
+        /// <summary>
+        /// The event file's data, read from EventExportFile on first use and kept until set to
+        /// null.
+        /// </summary>
+        public Catalogue.Data.Contracts.EventExport EventExportData
+        {
+            get
+            {
+                if (_eventExport == null && !string.IsNullOrEmpty(_eventExportFile))
+                    _eventExport = FileHelper.DeSerializeZipFileToObject<Catalogue.Data.Contracts.EventExport>(_eventExportFile);
+                return _eventExport;
+            }
+            set { _eventExport = value; }
+        }
+
+        public string EventExportFile
+        {
+            get { return _eventExportFile; }
+            set { _eventExportFile = value; }
+        }
 
         public Dictionary<int, LiteDatabaseService> LiteDatabaseServiceList { get; set; } = new Dictionary<int, LiteDatabaseService>();
         private ConcurrentQueue<SendResultMessageQueue> SendResultsMessageQueue = new ConcurrentQueue<SendResultMessageQueue>();
@@ -42,6 +61,14 @@ namespace ShowManager.Client.Data
 
         public SmClientDomainModel()
         {
+        }
+
+        public override void Dispose()
+        {
+            foreach (var service in LiteDatabaseServiceList.Values)
+                service.Dispose();
+            _httpClient?.Dispose();
+            _webClient?.Dispose();
         }
 
         public CookieAwareWebClient WebClient

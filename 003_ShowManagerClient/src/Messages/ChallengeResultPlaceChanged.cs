@@ -1,4 +1,3 @@
-using ShowManager.Common.Model;
 
 namespace ShowManager.Client.Messages
 {
@@ -8,7 +7,7 @@ namespace ShowManager.Client.Messages
     /// </summary>
     public class ChallengeResultPlaceChanged
     {
-        public ChallengeResultPlaceChanged(int breedID, bool gender, int sectionID, int? entryResultStatusID)
+        public ChallengeResultPlaceChanged(int breedID, bool gender, int sectionID, int? entryResultStatusID = null)
         {
             BreedID = breedID;
             Gender = gender;

@@ -1,4 +1,3 @@
-using ShowManager.Common.Model;
 
 namespace ShowManager.Client.Messages
 {

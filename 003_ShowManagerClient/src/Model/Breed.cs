@@ -1,6 +1,7 @@
 namespace ShowManager.Client.Model
 {
 	using System.Collections.Generic;
+	using ShowManager.Catalogue.Data.Contracts;
 
 	/// <summary>
 	/// Breed with its group and gender sections. The section list starts empty rather than null.

@@ -1,5 +1,4 @@
 using System;
-using ShowManager.Common.Model;
 
 namespace ShowManager.Client.Model
 {

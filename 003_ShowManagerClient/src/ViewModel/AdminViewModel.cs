@@ -4,7 +4,6 @@ using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Client.Data;
 using ShowManager.Client.Messages;
 using ShowManager.Common;
-using ShowManager.Server.Data.Contracts.Contracts;
 using System.Collections.Generic;
 using System.Windows;
 

@@ -1,7 +1,5 @@
-using ShowManager.Catalogue.Data.ManagerClasses;
 using ShowManager.Client.Data.DAL;
 using ShowManager.Common;
-using ShowManager.DAL;
 using System.Collections.Generic;
 using System;
 using System.ComponentModel;

@@ -3,8 +3,6 @@ using ShowManager.Client.Data;
 using ShowManager.Client.Messages;
 using ShowManager.Client.Model;
 using ShowManager.Client.Reports;
-using ShowManager.Client.Utils;
-using ShowManager.Catalogue.Data;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Server.Data.Contracts;
 using AutoMapper;
@@ -18,7 +16,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using ShowManager.Client.ViewModel.ShowResults;
-using ShowManager.Client.Extensions;
 
 #endregion Using Statements
 

@@ -1,8 +1,6 @@
 using AutoMapper;
-using ShowManager.Catalogue.Data.ManagerClasses;
 using ShowManager.Client.Data.DAL;
 using ShowManager.Common;
-using ShowManager.DAL;
 using System.ComponentModel;
 using ShowManager.Client.Model;
 using ShowManager.Client.Properties;
@@ -14,7 +12,6 @@ using ShowManager.Client.Data;
 using GalaSoft.MvvmLight;
 using ShowManager.Catalogue.Data.Contracts;
 using Microsoft.AspNetCore.SignalR.Client;
-using ShowManager.Client.Hubs;
 
 namespace ShowManager.Client.ViewModel
 {

@@ -1,6 +1,4 @@
 using ShowManager.Client.Model;
-using ShowManager.Client.Utilities;
-using ShowManager.Client.View;
 using Telerik.Reporting;
 using Telerik.Reporting.Processing;
 using System;
@@ -11,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using Telerik.ReportViewer.Wpf;
 using System.ComponentModel;
 using System.Windows.Controls;
-using ShowManager.Resources;
 using Microsoft.Win32;
 using System.Windows.Forms;
 

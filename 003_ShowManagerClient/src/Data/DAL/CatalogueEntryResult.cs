@@ -1,5 +1,4 @@
 using LiteDB;
-using ShowManager.Client.Data.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

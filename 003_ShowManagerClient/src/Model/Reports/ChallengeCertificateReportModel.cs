@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using ShowManager.Common;
-using ShowManager.Position.Contracts;
 
 namespace ShowManager.Client.Model.Reports
 {

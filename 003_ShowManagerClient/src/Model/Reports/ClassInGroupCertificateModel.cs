@@ -1,5 +1,4 @@
 using System;
-using ShowManager.Position.Contracts;
 
 namespace ShowManager.Client.Model.Reports
 {

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using ShowManager.Common.Printing;
-using ShowManager.Model;
 
 namespace ShowManager.Common
 {
@@ -111,7 +109,7 @@ namespace ShowManager.Common
                             {
                                 // Only the top, bottom and left edges get a border line.
                                 image.Border = iTextSharp.text.Rectangle.TOP_BORDER + iTextSharp.text.Rectangle.BOTTOM_BORDER + iTextSharp.text.Rectangle.LEFT_BORDER;
-                                image.BorderColor = iTextSharp.text.BaseColor.BLACK;
+                                image.BorderColor = iTextSharp.text.BaseColor.Black;
                                 image.BorderWidth = 1;
                             }
 
@@ -337,7 +335,8 @@ namespace ShowManager.Common
             foreach (byte[] file in sourceFiles)
             {
                 PdfReader reader = new PdfReader(file);
-                writer.AddDocument(reader);
+                for (int pageNumber = 1; pageNumber <= reader.NumberOfPages; pageNumber++)
+                    writer.AddPage(writer.GetImportedPage(reader, pageNumber));
                 reader.Close();
             }
             doc.Close();
@@ -365,7 +364,7 @@ namespace ShowManager.Common
                     {
                         // Sets /Rotate to exactly 180 and replaces any rotation the page already
                         // had, rather than adding to it.
-                        reader.GetPageN(pagenumber).Put(PdfName.ROTATE, new PdfNumber(180));
+                        reader.GetPageN(pagenumber).Put(PdfName.Rotate, new PdfNumber(180));
                     }
 
                     // The whole output document is sized from page 1, after the rotation above has

@@ -22,16 +22,21 @@ namespace ShowManager.Client.UI.Converters
                 CharacterSet = "UTF-8"
             };
 
-            ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter();
+            var writer = new ZXing.BarcodeWriterPixelData();
             writer.Format = ZXing.BarcodeFormat.QR_CODE;
             writer.Options = options;
 
-            ZXing.BarcodeWriter barcodeWriter = new ZXing.BarcodeWriter();
+            var barcodeWriter = new ZXing.BarcodeWriterPixelData();
             barcodeWriter.Options = options;
             barcodeWriter.Format = ZXing.BarcodeFormat.QR_CODE;
             // Any value is encoded through ToString(), so the caller decides the payload by what
             // it binds.
-            return (ShowManager.Common.ImageHelper.ToBitmapImage(new System.Drawing.Bitmap(barcodeWriter.Write(value.ToString()))));
+            var pixelData = barcodeWriter.Write(value.ToString());
+            var bitmap = new System.Drawing.Bitmap(pixelData.Width, pixelData.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+            var bitmapData = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, pixelData.Width, pixelData.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+            System.Runtime.InteropServices.Marshal.Copy(pixelData.Pixels, 0, bitmapData.Scan0, pixelData.Pixels.Length);
+            bitmap.UnlockBits(bitmapData);
+            return (ShowManager.Common.ImageHelper.ToBitmapImage(bitmap));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Client.Messages;
-using ShowManager.Server.Data.Contracts.Results;
 using System;
 using System.Collections.Generic;
 using System.Linq;

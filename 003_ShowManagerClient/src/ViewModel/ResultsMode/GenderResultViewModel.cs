@@ -6,8 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Client.Messages;
-using ShowManager.Client.Tools;
-using ShowManager.Client.Vms.SignalR.Models;
 
 namespace ShowManager.Client.ViewModel.ResultsMode
 {

@@ -1,4 +1,4 @@
-using ShowManager.Client.ViewModels.ResultsMode;
+using ShowManager.Client.ViewModel.ResultsMode;
 using System.Windows.Controls;
 
 namespace ShowManager.Client.Views.ResultsMode

@@ -1,6 +1,6 @@
 using ShowManager.Client.Messages;
-using ShowManager.Client.ViewModels;
-using ShowManager.Client.ViewModels.ResultsMode;
+using ShowManager.Client.ViewModel;
+using ShowManager.Client.ViewModel.ResultsMode;
 using System.Windows.Controls;
 
 namespace ShowManager.Client.Views.ResultsMode

@@ -1,12 +1,7 @@
-using ShowManager.BLL.Enums.Mobile;
-using ShowManager.Client.ViewModels;
-using ShowManager.Client.ViewModels.ShowEventParticipant;
-using ShowManager.DataAccess.Mode.Mobile;
-using ShowManager.DataAccess.Mode.Mobile.Tests;
+using ShowManager.Client.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using static ShowManager.Client.ViewModels.PrintChallengeReportVM;
 
 namespace ShowManager.Client.Views.ShowEventReports
 {

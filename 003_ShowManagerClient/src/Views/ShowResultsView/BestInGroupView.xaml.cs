@@ -1,4 +1,4 @@
-using ShowManager.Client.ViewModels;
+using ShowManager.Client.ViewModel;
 using System.Windows.Controls;
 
 namespace ShowManager.Client.Views.ShowResultsView
