@@ -64,6 +64,13 @@ namespace ShowManager.Blazor.Contracts
 
         public int IsResultInt { get; set; }
 
-
+        /// <summary>
+        /// The key of this section's stored result, "{EventID}.{BreedID}.{BreedSectionID}.{1 for
+        /// dogs, 0 for bitches}", e.g. "12.3.1.1".
+        /// </summary>
+        public string GetBreedGenderSectionKey()
+        {
+            return $"{EventID}.{BreedID}.{BreedSectionID}.{(Gender ? 1 : 0)}";
+        }
     }
 }

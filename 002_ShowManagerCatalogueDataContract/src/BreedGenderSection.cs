@@ -38,8 +38,8 @@ namespace ShowManager.Catalogue.Data.Contracts
         }
 
         /// <summary>
-        /// The key of this section's stored result, e.g. "12.3.1.1" for event 12, breed 3,
-        /// section 1, dogs.
+        /// The key of this section's stored result for the event, e.g. "12.3.1.1" for event 12,
+        /// breed 3, section 1, dogs.
         /// </summary>
         public string GetKeyValue(int eventID)
         {

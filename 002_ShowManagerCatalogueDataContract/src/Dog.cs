@@ -6,8 +6,10 @@ namespace ShowManager.Catalogue.Data.Contracts
     public class Dog
     {
         public string RegisteredName { get; set; }
+        public string RegistrationNumber { get; set; }
         public bool Gender { get; set; }
         public Breed Breed { get; set; }
+        public Owner Owner { get; set; }
 
         /// <summary>
         /// Gender true means dog and false means bitch.

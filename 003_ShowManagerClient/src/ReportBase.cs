@@ -17,6 +17,9 @@ using Telerik.Reporting.Processing;
 using System.Text.RegularExpressions;
 using PdfiumViewer;
 using ShowManager.Client.Properties;
+using ShowManager.Client.Windows;
+using ShowManager.Server.Data.Contracts.Reports;
+using DocumentProfile = ShowManager.Client.Data.DAL.DocumentProfile;
 
 namespace ShowManager.Client
 {

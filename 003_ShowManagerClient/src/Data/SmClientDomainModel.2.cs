@@ -224,9 +224,6 @@ namespace ShowManager.Client.Data
 
         public void UpdateEventExportFromResults(EventExport eventExport, bool includeSettingsDB)
         {
-            // First() throws if the export has no result status with ID 0. That status is the
-            // default for newly created sections.
-            var defaultScResultStatus = eventExport.EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).First();
             var dbService = GetLiteDatabaseService(eventExport.Show.ShowID);
             var eventResults = dbService.GetCatalogueEntryResults();
             var eventBaseResults = dbService.GetBaseCatalogueEntryResults();
@@ -239,29 +236,7 @@ namespace ShowManager.Client.Data
             var breedGenderResultList = dbService.FindBreedGenderSectionResults(x => x.IsResult);
 
             // add missing BreedGenderSections
-            foreach (var breed in eventExport.BreedList)
-            {
-                var breedList = eventExport.GetNormalClassEntryList().Where(x => x.Dog.Breed.BreedID == breed.BreedID).ToList();
-                foreach (var breedBySection in breedList.GroupBy(x => x.Class.BreedSectionID))
-                {
-                    foreach (var sectionByGender in breedBySection.GroupBy(x => x.Dog.Gender).ToList())
-                    {
-                        if (!breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key))
-                        {
-                            var bgs = new BreedGenderSection
-                            {
-                                BreedID = breed.BreedID,
-                                BreedSectionID = breedBySection.Key,
-                                Gender = sectionByGender.Key,
-                                WinnerEntryResultStatus = defaultScResultStatus,
-                                SecondEntryResultStatus = defaultScResultStatus,
-                                ClientModifiedDateTime = DateTime.UtcNow
-                            };
-                            breed.BreedGenderSections.Add(bgs);
-                        }
-                    }
-                }
-            }
+            FillBreedSections(eventExport);
 
             // update eventExport with breedgendersectionresult data
             foreach (var bgs in breedGenderResultList.GroupBy(x => x.BreedID))
@@ -288,7 +263,7 @@ namespace ShowManager.Client.Data
             if (includeSettingsDB)
             {
                 LiteDatabaseService dbServiceSettings = GetLiteDatabaseSettingsService();
-                List<DAL.DocumentProfile> documentProfiles = dbService.GetDocumentProfileList();
+                List<DAL.DocumentProfile> documentProfiles = dbServiceSettings.GetDocumentProfileList();
                 eventExport.DocumentProfileList = Mapper.Map<List<DAL.DocumentProfile>, List<Catalogue.Data.Contracts.DocumentProfile>>(documentProfiles);
                 var dbPath = dbServiceSettings.GetDatabasePath();
                 // The settings service is disposed and its cache entry (key 0) removed before the
@@ -306,6 +281,49 @@ namespace ShowManager.Client.Data
             ResetResultsUploaded(eventExport.Show.ShowID);
         }
 
+        /// <summary>
+        /// Copies the stored results into the export's entries, matched by EventEntryID.
+        /// </summary>
+        public void UpdateEntryListFromDbResult(List<CatalogueEntryResult> results, EventExport eventExport)
+        {
+            foreach (var entry in eventExport.EntryList)
+            {
+                var result = results.FirstOrDefault(x => x.EventEntryID == entry.EventEntryID);
+                if (result != null)
+                    Mapper.Map(result, entry);
+            }
+        }
+
+        /// <summary>
+        /// Marks every stored result of the event as not yet sent to the server.
+        /// </summary>
+        public void ResetResultsUploaded(int eventID)
+        {
+            using (var db = GetLiteDatabaseService(eventID).GetLiteDatabase())
+            {
+                var results = db.GetCatalogueEntryResultTable().FindAll().ToList();
+                results.ForEach(x => x.IsSentToServer = false);
+                db.GetCatalogueEntryResultTable().Update(results);
+
+                var sectionResults = db.GetBreedGenderResultTable().FindAll().ToList();
+                sectionResults.ForEach(x => x.IsSentToServer = false);
+                db.GetBreedGenderResultTable().Update(sectionResults);
+            }
+        }
+
+        /// <summary>
+        /// Marks every certificate of the event as not printed.
+        /// </summary>
+        public void ResetPrintLog(int eventID)
+        {
+            using (var db = GetLiteDatabaseService(eventID).GetLiteDatabase())
+            {
+                var logs = db.GetCertificatePrintLogTable().FindAll().ToList();
+                logs.ForEach(x => x.IsPrinted = false);
+                db.GetCertificatePrintLogTable().Update(logs);
+            }
+        }
+
         public void CheckForUpdateEventResultsFromEventExport()
         {
             // The results database is seeded from the export file only when it holds no entry
@@ -320,7 +338,6 @@ namespace ShowManager.Client.Data
 
         private void UpdateEventResults(EventResultMessage eventResultMessage)
         {
-            var defaultScResultStatus = EventExportData.EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).First();
             var dbService = GetLiteDatabaseService(eventResultMessage.EventID);
             // Both calls are needed, one with the flag false and one with it true. They likely
             // fill the regular and base result sets written out by UpdateEventExportFromResults,
@@ -328,31 +345,9 @@ namespace ShowManager.Client.Data
             UpdateResultFromEventResultMessage(eventResultMessage, EventExportData, dbService, false);
             UpdateResultFromEventResultMessage(eventResultMessage, EventExportData, dbService, true);
 
-            // This matches the section back-fill in UpdateEventExportFromResults, but applies it
-            // to the loaded EventExportData instead of a passed-in export.
-            foreach (var breed in EventExportData.BreedList)
-            {
-                var breedList = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.BreedID == breed.BreedID).ToList();
-                foreach (var breedBySection in breedList.GroupBy(x => x.Class.BreedSectionID))
-                {
-                    foreach (var sectionByGender in breedBySection.GroupBy(x => x.Dog.Gender).ToList())
-                    {
-                        if (!breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key))
-                        {
-                            var bgs = new BreedGenderSection
-                            {
-                                BreedID = breed.BreedID,
-                                BreedSectionID = breedBySection.Key,
-                                Gender = sectionByGender.Key,
-                                WinnerEntryResultStatus = defaultScResultStatus,
-                                SecondEntryResultStatus = defaultScResultStatus,
-                                ClientModifiedDateTime = DateTime.UtcNow
-                            };
-                            breed.BreedGenderSections.Add(bgs);
-                        }
-                    }
-                }
-            }
+            // The section back-fill of UpdateEventExportFromResults, applied to the loaded
+            // EventExportData.
+            FillBreedSections();
 
             using (var context = dbService.GetLiteDatabase())
             {

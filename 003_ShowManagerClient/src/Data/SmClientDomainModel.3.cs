@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CatalogueEntryResult = ShowManager.Client.Data.DAL.CatalogueEntryResult;
+using BreedGenderSectionResult = ShowManager.Client.Data.DAL.BreedGenderSectionResult;
 
 namespace ShowManager.Client.Data
 {
@@ -18,9 +19,6 @@ namespace ShowManager.Client.Data
       // The status with EntryResultStatusID 0 must be in the export; First() throws if it is
       // missing.
       var eventExport = ShowManager.Common.FileHelper.DeSerializeZipFileToObject<EventExport>(fileName);
-
-      //Get the Id for the  Status 0 this is just temporary
-      var resultStatusZero = eventExport.EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).First();
 
       var dbService = GetLiteDatabaseService(eventExport.Show.ShowID);
 
@@ -33,37 +31,9 @@ namespace ShowManager.Client.Data
       var breedGenderSectionResults = dbService.GetBreedGenderSectionResults();
 
       // Adds a BreedGenderSection to the export for every breed, section and gender combination
-      // that has normal class entries but no record yet. New records start with status 0 for
-      // winner and second.
-      foreach (var breed in eventExport.BreedList)
-      {
-        var tempEntries = eventExport.GetNormalClassEntryList().Where(x => x.Dog.Breed.BreedID == breed.BreedID).ToList();
-        var breedBySectionGroups = tempEntries.GroupBy(x => x.Class.BreedSectionID);
+      // that has normal class entries but no record yet.
+      FillBreedSections(eventExport);
 
-        foreach (var breedBySection in breedBySectionGroups)
-        {
-          var breedBySectionGenderGroups = breedBySection.ToList().GroupBy(x => x.Dog.Gender);
-          foreach (var sectionByGender in breedBySectionGenderGroups.ToList())
-          {
-            // Matches on both section and gender, so a breed with only a dog record for a section
-            // still gets a bitch record when bitches are entered.
-            var breedSectionByGender = breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key);
-            if (!breedSectionByGender)
-            {
-              var breedGenderSection = new BreedGenderSection()
-              {
-                BreedID = breed.BreedID,
-                BreedSectionID = breedBySection.Key,
-                Gender = sectionByGender.Key,
-                WinnerEntryResultStatus = resultStatusZero,
-                SecondEntryResultStatus = resultStatusZero,
-                ClientModifiedDateTime = DateTime.UtcNow
-              };
-              breed.BreedGenderSections.Add(breedGenderSection);
-            }
-          }
-        }
-      }
       //2. Then get all the BreedGenderSections from the Event Export
       var breedGenderSectionExports = eventExport.BreedList.SelectMany(x => x.BreedGenderSections);
 
@@ -108,6 +78,116 @@ namespace ShowManager.Client.Data
       // Points are recalculated only after every entry and section result is stored, because the
       // calculation reads the stored data.
       CalculatePoints();
+    }
+
+    /// <summary>
+    /// Adds the missing gender sections to the loaded event; true when any was added.
+    /// </summary>
+    public bool FillBreedSections()
+    {
+      return FillBreedSections(EventExportData);
+    }
+
+    /// <summary>
+    /// Adds a BreedGenderSection to the export for every breed, section and gender combination
+    /// that has normal class entries but no record yet. New records start with status 0 for
+    /// winner and second. True when any was added.
+    /// </summary>
+    private static bool FillBreedSections(EventExport eventExport)
+    {
+      //Get the Id for the  Status 0 this is just temporary
+      var resultStatusZero = eventExport.EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).First();
+      var added = false;
+
+      foreach (var breed in eventExport.BreedList)
+      {
+        var tempEntries = eventExport.GetNormalClassEntryList().Where(x => x.Dog.Breed.BreedID == breed.BreedID).ToList();
+        var breedBySectionGroups = tempEntries.GroupBy(x => x.Class.BreedSectionID);
+
+        foreach (var breedBySection in breedBySectionGroups)
+        {
+          var breedBySectionGenderGroups = breedBySection.ToList().GroupBy(x => x.Dog.Gender);
+          foreach (var sectionByGender in breedBySectionGenderGroups.ToList())
+          {
+            // Matches on both section and gender, so a breed with only a dog record for a section
+            // still gets a bitch record when bitches are entered.
+            var breedSectionByGender = breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key);
+            if (!breedSectionByGender)
+            {
+              var breedGenderSection = new BreedGenderSection()
+              {
+                BreedID = breed.BreedID,
+                BreedSectionID = breedBySection.Key,
+                Gender = sectionByGender.Key,
+                WinnerEntryResultStatus = resultStatusZero,
+                SecondEntryResultStatus = resultStatusZero,
+                ClientModifiedDateTime = DateTime.UtcNow
+              };
+              breed.BreedGenderSections.Add(breedGenderSection);
+              added = true;
+            }
+          }
+        }
+      }
+      return added;
+    }
+
+    /// <summary>
+    /// Works out the points of every stored result of the loaded event (nothing when no event is
+    /// loaded).
+    /// </summary>
+    public void CalculatePoints()
+    {
+      if (EventExportData == null) return;
+
+      using (var db = GetLiteDatabaseService().GetLiteDatabase())
+      {
+        var table = db.GetCatalogueEntryResultTable();
+        var results = table.FindAll().ToList();
+        CalculatePoints(results, x => x.EventEntryID, x => x.EntryResultStatusID,
+          x => new[] { x.GenderPlaceNumber, x.BreedPlaceNumber, x.GroupPlaceNumber, x.ShowPlaceNumber },
+          (x, points) => { x.GenderPoints = points[0]; x.BreedPoints = points[1]; x.GroupPoints = points[2]; x.ShowPoints = points[3]; });
+        table.Update(results);
+      }
+    }
+
+    /// <summary>
+    /// Works out the challenge and best of breed points of a breed's entries on its screen.
+    /// </summary>
+    public void CalculatePoints(List<ViewModel.ResultsMode.CatalogueEntryViewModel> entries)
+    {
+      CalculatePoints(entries.Select(x => x.CatalogueEntryResultViewModel).ToList(), x => x.EventEntryID, x => x.EntryResultStatusID,
+        x => new[] { x.GenderPlaceNumber, x.BreedPlaceNumber, 0, 0 },
+        (x, points) => { x.GenderPoints = points[0]; x.BreedPoints = points[1]; });
+    }
+
+    /// <summary>
+    /// The points rule: the holder of first place at a level gets 5 points plus one for each
+    /// present exhibit (its status counts in points) competing at that level, at most 25; every
+    /// other exhibit gets none. The levels, in the order of places and points: challenge (the
+    /// challenge classes of its breed, section and sex), best of breed (the best of breed classes
+    /// of its breed and section), best in group (those of its group and section) and best in show
+    /// (those of its section). Class and dog come from the loaded event's entry.
+    /// </summary>
+    private void CalculatePoints<T>(List<T> results, Func<T, int> eventEntryID, Func<T, int> entryResultStatusID, Func<T, int[]> places, Action<T, int[]> setPoints)
+    {
+      var entries = EventExportData.EntryList.GroupBy(x => x.EventEntryID).ToDictionary(x => x.Key, x => x.First());
+      var presentStatusIDs = EventExportData.EntryResultStatusList.Where(x => x.IncludeInPoints).Select(x => x.EntryResultStatusID).ToList();
+      var present = results.Where(x => entries.ContainsKey(eventEntryID(x)) && presentStatusIDs.Contains(entryResultStatusID(x))).Select(x => entries[eventEntryID(x)]).ToList();
+
+      foreach (var result in results.Where(x => entries.ContainsKey(eventEntryID(x))))
+      {
+        var entry = entries[eventEntryID(result)];
+        var held = places(result);
+        var competing = new Func<EntryExport, bool>[]
+        {
+          x => x.Class.IncludeInChallenge && x.Dog.Breed.BreedID == entry.Dog.Breed.BreedID && x.Class.BreedSectionID == entry.Class.BreedSectionID && x.Dog.Gender == entry.Dog.Gender,
+          x => x.Class.IncludeInBestOfBreed && x.Dog.Breed.BreedID == entry.Dog.Breed.BreedID && x.Class.BreedSectionID == entry.Class.BreedSectionID,
+          x => x.Class.IncludeInBestOfBreed && x.Dog.Breed.GroupID == entry.Dog.Breed.GroupID && x.Class.BreedSectionID == entry.Class.BreedSectionID,
+          x => x.Class.IncludeInBestOfBreed && x.Class.BreedSectionID == entry.Class.BreedSectionID
+        };
+        setPoints(result, held.Select((place, level) => place == 1 ? Math.Min(5 + present.Count(competing[level]), 25) : 0).ToArray());
+      }
     }
 
     /// <summary>

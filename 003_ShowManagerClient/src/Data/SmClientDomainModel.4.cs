@@ -335,11 +335,5 @@ namespace ShowManager.Client.Data
 
             return bgList;
         }
-
-        public List<EntryExport> GetEntryExportForGroup(int groupID)
-        {
-            var eeList = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
-            return eeList;
-        }
     }
 }

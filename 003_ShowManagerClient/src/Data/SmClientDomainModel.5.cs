@@ -7,12 +7,20 @@ using ShowManager.Catalogue.Data.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ShowManager.Client.Constants;
+using Dal = ShowManager.Client.Data.DAL;
 
 namespace ShowManager.Client.Data
 {
     public partial class SmClientDomainModel : LocalDomainModelBase, ILocalDomainModel, IDisposable
     {
         #region Normal Catalogue Download
+
+        public List<EntryExport> GetEntryExportForGroup(int groupID)
+        {
+            var eeList = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
+            return eeList;
+        }
 
         public List<EntryExport> GetEntryExportForGroupSection(int groupID, int sectionID)
         {
@@ -243,6 +251,90 @@ namespace ShowManager.Client.Data
                 if (groupedClass.Where(x => x.ClassInBreed).ToList().Count == 0) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// The gender sections of a breed.
+        /// </summary>
+        public List<BreedGenderSection> GetBreedSectionsForBreed(int breedID)
+        {
+            return EventExportData.BreedList.Where(x => x.BreedID == breedID).SelectMany(x => x.BreedGenderSections).ToList();
+        }
+
+        /// <summary>
+        /// The gender section of a breed section and sex; a sex with no section yet gets an empty
+        /// one, which has no winner.
+        /// </summary>
+        public BreedGenderSection GetBreedSectionForBreed(int breedID, int breedSectionID, bool gender)
+        {
+            return GetBreedSectionsForBreed(breedID).FirstOrDefault(x => x.BreedSectionID == breedSectionID && x.Gender == gender)
+                ?? new BreedGenderSection { BreedID = breedID, BreedSectionID = breedSectionID, Gender = gender };
+        }
+
+        /// <summary>
+        /// What is still to be judged for best in show, one line per section.
+        /// </summary>
+        public List<string> GetShowErrors()
+        {
+            return EventExportData.BreedList.SelectMany(x => x.BreedGenderSections).Select(x => x.BreedSectionID).Distinct()
+                .Where(sectionID => !IsShowSectionComplete(sectionID))
+                .Select(sectionID => $"Best in Show ({GetSectionName(sectionID)}) not awarded.").ToList();
+        }
+
+        /// <summary>
+        /// What is still to be judged for best in group, one line per section of the group.
+        /// </summary>
+        public List<string> GetGroupErrors(int groupID)
+        {
+            return GetEntryExportForGroup(groupID).Select(x => x.Class.BreedSectionID).Distinct()
+                .Where(sectionID => !IsGroupSectionComplete(groupID, sectionID))
+                .Select(sectionID => $"Best in Group ({GetSectionName(sectionID)}) not awarded.").ToList();
+        }
+
+        /// <summary>
+        /// What is still to be judged in a breed: the classes whose stored results have no first
+        /// place (unless every entry has a result status), then per section the challenge of each
+        /// sex entered, best of breed and the class run-off.
+        /// </summary>
+        public List<string> ProcessBreedErrors(int breedID, List<IGrouping<int, EntryExport>> sections, List<Dal.BreedGenderSectionResult> breedGenderResults, List<Dal.CatalogueEntryResult> results)
+        {
+            var errors = new List<string>();
+            foreach (var section in sections)
+            {
+                var sectionName = GetSectionName(section.Key);
+                foreach (var entryClass in section.GroupBy(x => x.Class.ClassID))
+                {
+                    var classResults = results.Where(x => x.BreedSectionID == section.Key && x.ClassID == entryClass.Key).ToList();
+                    if (!classResults.Any(x => x.ClassPlaceNumber == 1) && classResults.Count(x => x.EntryResultStatusID > 0) < entryClass.Count())
+                        errors.Add($"Class {entryClass.First().Class.ClassName} ({sectionName}) not judged.");
+                }
+
+                foreach (var gender in section.Select(x => x.Dog.Gender).Distinct())
+                {
+                    var sectionResult = breedGenderResults.FirstOrDefault(x => x.BreedSectionID == section.Key && x.Gender == gender);
+                    if ((sectionResult == null || sectionResult.WinnerEntryResultStatusID == 0) && !IsBreedSectionGenderComplete(breedID, section.Key, gender))
+                        errors.Add($"Challenge {(gender ? "Dog" : "Bitch")} ({sectionName}) not awarded.");
+                }
+
+                if (!IsBOBSectionComplete(breedID, section.Key))
+                    errors.Add($"Best of Breed ({sectionName}) not awarded.");
+                if (!IsBOBSectionRunOffComplete(breedID, section.Key))
+                    errors.Add($"Class run-off ({sectionName}) not complete.");
+            }
+            return errors;
+        }
+
+        public List<string> GetSpecialClassErrors(int classID)
+        {
+            var errors = new List<string>();
+            if (!IsSpecialClassComplete(classID))
+                errors.Add("Special class not judged.");
+            return errors;
+        }
+
+        private static string GetSectionName(int sectionID)
+        {
+            return sectionID == BreedSections.Neuter ? "Neuter" : "Normal";
         }
 
         #endregion

@@ -25,6 +25,7 @@ using System.Windows;
 using Telerik.Reporting;
 using ShowManager.Common;
 using ShowManager.Client.Reports;
+using ShowManager.Server.Data.Contracts.Reports;
 
 namespace ShowManager.Client.Data
 {
@@ -181,6 +182,80 @@ namespace ShowManager.Client.Data
                 // The merged data is written back to disk right away.
                 SaveEventExportDataToFile(true);
             }
+        }
+
+        /// <summary>
+        /// Writes the event data to its file. With backUp the file as it stood is first copied into
+        /// today's folder under BackUp, which Cleanup prunes.
+        /// </summary>
+        public void SaveEventExportDataToFile(bool backUp = true)
+        {
+            if (backUp && File.Exists(EventExportFile))
+            {
+                var backupDir = Common.StringHelper.GetSpecialDataDirectoryInfo("BackUp", DateTime.Now.ToString("yyyyMMdd"));
+                File.Copy(EventExportFile, Path.Combine(backupDir.FullName, $"{DateTime.Now:HHmmssfff}_{Path.GetFileName(EventExportFile)}"), true);
+            }
+            FileHelper.SerializeObjectToZipFile(EventExportData, EventExportFile);
+        }
+
+        /// <summary>
+        /// The event files in the data folder.
+        /// </summary>
+        public Task<List<EventFileModel>> GetEventFileListTaskAsync()
+        {
+            return Task.Run(() => Common.StringHelper.GetSpecialDataDirectoryInfo("Data").EnumerateFiles()
+                .Where(x => x.Name.ToLower().EndsWith(".eventexport.dat"))
+                .Select(x => new EventFileModel(x)).ToList());
+        }
+
+        /// <summary>
+        /// Stores a judge's signature image (a .dat file is read unprotected), in black and white
+        /// with a transparent background when asked, and returns the stored file.
+        /// </summary>
+        public string SaveJudgeImageFile(int judgeID, string srcPath, bool removeBackground)
+        {
+            var imageBytes = File.ReadAllBytes(srcPath);
+            if (srcPath.EndsWith(".dat"))
+                imageBytes = EncryptionHelper.Unprotect(imageBytes);
+
+            if (removeBackground)
+            {
+                using (var ms = new MemoryStream(imageBytes))
+                using (var image = System.Drawing.Image.FromStream(ms))
+                {
+                    imageBytes = ImageHelper.ConvertImageToBlackAndWhite(image);
+                }
+            }
+            return SaveJudgeImage(judgeID, judgeID.ToString(), imageBytes);
+        }
+
+        /// <summary>
+        /// Stores the signatures the server sent for an event, one file per judge named
+        /// {judgeID}_{eventID}, which the event's load matches to the judge by its leading number.
+        /// </summary>
+        public bool SaveJudgeImageFiles(List<Catalogue.Data.Contracts.Judge> judges, int eventID)
+        {
+            foreach (var judge in judges.Where(x => x.JudgeSignature != null))
+            {
+                SaveJudgeImage(judge.JudgeID, $"{judge.JudgeID}_{eventID}", judge.JudgeSignature);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the image as JudgeSignature/{fileName}.png, or protected as {fileName}.dat when
+        /// signatures are encrypted, and gives the loaded event's judge that file.
+        /// </summary>
+        private string SaveJudgeImage(int judgeID, string fileName, byte[] imageBytes)
+        {
+            var encrypt = Settings.Default.EncryptSignature;
+            var path = Path.Combine(Common.StringHelper.GetSpecialDataDirectoryInfo("JudgeSignature").FullName, fileName + (encrypt ? ".dat" : ".png"));
+            File.WriteAllBytes(path, encrypt ? EncryptionHelper.Protect(imageBytes) : imageBytes);
+
+            var judge = EventExportData?.JudgeList.FirstOrDefault(x => x.JudgeID == judgeID);
+            if (judge != null)
+                judge.SignatureFileName = path;
+            return path;
         }
 
         public HttpClient HttpClient
@@ -533,6 +608,59 @@ namespace ShowManager.Client.Data
                 return url.AddQueryString(parameters);
             else
                 return url;
+        }
+
+        /// <summary>
+        /// GET of a server path returning JSON; a failure status gives HasError with the server's
+        /// message.
+        /// </summary>
+        public async Task<ClientResponse<T>> GetReportServerDataAsync<T>(string path, Dictionary<string, string> args = null)
+        {
+            var responseMessage = await HttpClient.GetAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams(args)));
+            return await ReadClientResponse<T>(responseMessage);
+        }
+
+        /// <summary>
+        /// GET of a server path returning a file; a failure status throws.
+        /// </summary>
+        public async Task<byte[]> GetReportServerDataAsync(string path)
+        {
+            var responseMessage = await HttpClient.GetAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams()));
+            await EnsureServerSuccess(responseMessage);
+            return await responseMessage.Content.ReadAsByteArrayAsync();
+        }
+
+        /// <summary>
+        /// POST of a JSON body; true when the server accepts it.
+        /// </summary>
+        public async Task<bool> GetReportServerResultAsync<T>(string path, T body)
+        {
+            var responseMessage = await HttpClient.PostAsJsonAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams()).ToString(), body);
+            return responseMessage.IsSuccessStatusCode;
+        }
+
+        /// <summary>
+        /// POST of a file; the server's JSON answer, or an exception with its message on failure.
+        /// </summary>
+        public async Task<T> UploadDataResultAsync<T>(string path, byte[] data, Dictionary<string, string> args)
+        {
+            var responseMessage = await HttpClient.PostAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams(args)), new ByteArrayContent(data));
+            await EnsureServerSuccess(responseMessage);
+            return await responseMessage.Content.ReadAsAsync<T>();
+        }
+
+        private static async Task<ClientResponse<T>> ReadClientResponse<T>(HttpResponseMessage responseMessage)
+        {
+            if (responseMessage.IsSuccessStatusCode)
+                return new ClientResponse<T> { Payload = await responseMessage.Content.ReadAsAsync<T>() };
+
+            return new ClientResponse<T> { HasError = true, Error = await responseMessage.Content.ReadAsStringAsync() };
+        }
+
+        private static async Task EnsureServerSuccess(HttpResponseMessage responseMessage)
+        {
+            if (!responseMessage.IsSuccessStatusCode)
+                throw new HttpRequestException(await responseMessage.Content.ReadAsStringAsync());
         }
 
         public async Task<bool> DownloadJudgeSignatures()

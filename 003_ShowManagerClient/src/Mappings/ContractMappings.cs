@@ -1,6 +1,10 @@
+using System.Collections.Generic;
+using System.Reflection;
 using AutoMapper;
+using AutoMapper.Configuration;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Client.Model;
+using BreedGenderSection = ShowManager.Catalogue.Data.Contracts.BreedGenderSection;
 using ShowManager.Client.ViewModel.ResultsMode;
 using Dal = ShowManager.Client.Data.DAL;
 
@@ -15,9 +19,20 @@ namespace ShowManager.Client.Mappings
         {
             Mapper.Initialize(cfg =>
             {
+                KeepPublicSourceExtensionMethods(cfg);
                 cfg.AddProfile<ContractMappingProfile>();
                 cfg.AddProfile<ViewModelMappingProfile>();
             });
+        }
+
+        /// <summary>
+        /// AutoMapper 8 offers every extension method of Enumerable to its member matching, the
+        /// private ones of newer .NET too; their type constraints make it throw on any type with a
+        /// generic interface (IEquatable). Only the public ones are kept.
+        /// </summary>
+        internal static void KeepPublicSourceExtensionMethods(IMapperConfigurationExpression cfg)
+        {
+            ((List<MethodInfo>)((IProfileConfiguration)cfg).SourceExtensionMethods).RemoveAll(x => !x.IsPublic);
         }
     }
 
@@ -50,6 +65,11 @@ namespace ShowManager.Client.Mappings
                 .ForMember(d => d.IsSentToServer, o => o.Ignore());
 
             CreateMap<Dal.CatalogueEntryResult, EventEntryResult>(MemberList.Source);
+            CreateMap<Dal.CatalogueEntryResult, EntryExport>(MemberList.Source)
+                .ForMember(d => d.Id, o => o.Ignore())
+                .ForSourceMember(s => s.Id, o => o.DoNotValidate())
+                .ForSourceMember(s => s.ClassTypeID, o => o.DoNotValidate())
+                .ForSourceMember(s => s.IsSentToServer, o => o.DoNotValidate());
 
             CreateMap<DocumentProfile, Dal.DocumentProfile>().ReverseMap();
             CreateMap<DocumentFieldSetting, Dal.DocumentFieldSetting>().ReverseMap();
@@ -73,9 +93,10 @@ namespace ShowManager.Client.Mappings
             CreateMap<Dal.CatalogueEntryResult, CatalogueEntryResultViewModel>(MemberList.Source);
             CreateMap<EntryExport, CatalogueEntryViewModel>(MemberList.None);
             CreateMap<EntryExport, EntryResult>(MemberList.None);
-            CreateMap<Dog, Model.Dog>(MemberList.None);
-            CreateMap<Breed, Model.Breed>(MemberList.None);
-            CreateMap<Class, Model.Class>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Dog, Model.Dog>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Breed, Model.Breed>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Class, Model.Class>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Owner, Model.Owner>(MemberList.None);
             CreateMap<BreedGenderSection, Model.BreedGenderSection>(MemberList.None);
         }
     }

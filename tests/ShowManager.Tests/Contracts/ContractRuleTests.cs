@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Server.Data.Contracts.NZ;
+using Owner = ShowManager.Server.Data.Contracts.NZ.Owner;
 using Xunit;
 
 namespace ShowManager.Tests.Contracts

@@ -5,6 +5,7 @@ using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Common;
 using ShowManager.Client.Messages;
+using ClassResultStatus = ShowManager.Catalogue.Data.Contracts.ClassResultStatus;
 
 namespace ShowManager.Client.ViewModel.ResultsMode
 {
