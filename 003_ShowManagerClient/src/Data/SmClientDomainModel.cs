@@ -586,6 +586,101 @@ namespace ShowManager.Client.Data
             }
         }
 
+        /// <summary>
+        /// Sends the event's results not yet sent (all of them when forced) and takes back the
+        /// server's results, which hold the newest of both, into the local store. The event is
+        /// read from its file for the sync; what was loaded before is loaded again after.
+        /// </summary>
+        public async Task SyncEventExportToShowManager(EventFileModel eventFile, bool force = false)
+        {
+            var loadedFile = EventExportFile;
+            EventExportData = null;
+            EventExportFile = eventFile.EventFileInfo.FullName;
+            try
+            {
+                var dbService = GetLiteDatabaseService(eventFile.EventID);
+                var message = new Blazor.Contracts.EventResultMessage
+                {
+                    EventID = eventFile.EventID,
+                    EventPIN = EventExportData.Show.ShowPin,
+                    CatalogueEntryResultList = Mapper.Map<List<DAL.CatalogueEntryResult>, List<Blazor.Contracts.CatalogueEntryResult>>(dbService.GetCatalogueEntryResults().Where(x => force || !x.IsSentToServer).ToList()),
+                    BreedGenderSectionResultList = Mapper.Map<List<DAL.BreedGenderSectionResult>, List<Blazor.Contracts.BreedGenderSectionResult>>(dbService.GetBreedGenderSectionResults().Where(x => force || !x.IsSentToServer).ToList())
+                };
+
+                var response = await PostReportServerDataAsync<Blazor.Contracts.EventResultMessage, Blazor.Contracts.EventResultMessage>("Api/Catalogue/SyncEventResults", message, GetEventArgs());
+                if (response.HasError)
+                    throw new HttpRequestException(response.Error);
+
+                UpdateEventResults(response.Payload);
+            }
+            finally
+            {
+                EventExportData = null;
+                EventExportFile = loadedFile;
+            }
+        }
+
+        /// <summary>
+        /// Uploads the loaded event with its results and the settings database as a backup.
+        /// </summary>
+        public Task<bool> SendEventExportBackupToShowManager()
+        {
+            return UploadEventExport("Api/Catalogue/UploadEventExportBackup", true);
+        }
+
+        /// <summary>
+        /// Uploads the loaded event with its results.
+        /// </summary>
+        public Task<bool> SendEventExportToShowManager()
+        {
+            return UploadEventExport("Api/Catalogue/UploadEventExport", false);
+        }
+
+        /// <summary>
+        /// Uploads the results, then asks the server to publish the marked catalogue and email the
+        /// judges; the server's answer, or the error.
+        /// </summary>
+        public async Task<string> PublishMarkedCatalogueEmailJudges(int showID, string showPin)
+        {
+            if (!await SendEventExportToShowManager())
+                return "Error: Failed to upload the results.";
+
+            var args = new Dictionary<string, string> { { "EventID", showID.ToString() }, { "EventPin", showPin } };
+            var response = await PostReportServerDataAsync<string, string>("Api/Catalogue/PublishMarkedCatalogueEmailJudges", string.Empty, args);
+            return response.HasError ? "Error: " + response.Error : response.Payload;
+        }
+
+        /// <summary>
+        /// The loaded event, read again from its file with the stored results (and the settings
+        /// database when asked), zipped and posted; false when it fails.
+        /// </summary>
+        private async Task<bool> UploadEventExport(string path, bool includeSettingsDB)
+        {
+            try
+            {
+                var eventExport = FileHelper.DeSerializeZipFileToObject<Catalogue.Data.Contracts.EventExport>(EventExportFile);
+                UpdateEventExportFromResults(eventExport, includeSettingsDB);
+                return await UploadDataResultAsync<bool>(path, FileHelper.SerializeObjectToZip(eventExport), GetEventArgs());
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.Message, ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The loaded event's ID and PIN as request parameters.
+        /// </summary>
+        private Dictionary<string, string> GetEventArgs()
+        {
+            return new Dictionary<string, string>
+            {
+                { "EventID", EventExportData.Show.ShowID.ToString() },
+                { "EventPin", EventExportData.Show.ShowPin }
+            };
+        }
+
         public NameValueCollection GetDefaultShowManagerNVC()
         {
             var args = GetDefaultShowManagerUrlParams();
@@ -637,6 +732,16 @@ namespace ShowManager.Client.Data
         {
             var responseMessage = await HttpClient.PostAsJsonAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams()).ToString(), body);
             return responseMessage.IsSuccessStatusCode;
+        }
+
+        /// <summary>
+        /// POST of a JSON body with a JSON answer; a failure status gives HasError with the
+        /// server's message.
+        /// </summary>
+        public async Task<ClientResponse<T>> PostReportServerDataAsync<TBody, T>(string path, TBody body, Dictionary<string, string> args)
+        {
+            var responseMessage = await HttpClient.PostAsJsonAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams(args)).ToString(), body);
+            return await ReadClientResponse<T>(responseMessage);
         }
 
         /// <summary>

@@ -59,6 +59,16 @@ namespace ShowManager.Client.Mappings
                 .ForMember(d => d.IsSentToServer, o => o.Ignore())
                 .ForMember(d => d.EligibleForCacib, o => o.Ignore());
 
+            CreateMap<Dal.CatalogueEntryResult, Blazor.Contracts.CatalogueEntryResult>(MemberList.Source)
+                .ForMember(d => d.Id, o => o.Ignore())
+                .ForSourceMember(s => s.Id, o => o.DoNotValidate())
+                .ForSourceMember(s => s.ClassTypeID, o => o.DoNotValidate())
+                .ForSourceMember(s => s.IsSentToServer, o => o.DoNotValidate())
+                .ForSourceMember(s => s.EligibleForCacib, o => o.DoNotValidate());
+            CreateMap<Dal.BreedGenderSectionResult, Blazor.Contracts.BreedGenderSectionResult>(MemberList.Source)
+                .ForSourceMember(s => s.Id, o => o.DoNotValidate())
+                .ForSourceMember(s => s.IsSentToServer, o => o.DoNotValidate());
+
             CreateMap<BreedGenderSection, Dal.BreedGenderSectionResult>()
                 .ForMember(d => d.IsSentToServer, o => o.Ignore());
             CreateMap<Blazor.Contracts.BreedGenderSectionResult, Dal.BreedGenderSectionResult>()

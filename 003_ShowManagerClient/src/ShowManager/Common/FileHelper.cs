@@ -28,8 +28,16 @@ namespace ShowManager.Common
         /// </summary>
         public static void SerializeObjectToZipFile<T>(T data, string path)
         {
+            SaveFileFromBytes(SerializeObjectToZip(data), path);
+        }
+
+        /// <summary>
+        /// The object as JSON in a zip.
+        /// </summary>
+        public static byte[] SerializeObjectToZip<T>(T data)
+        {
             var json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(data));
-            SaveFileFromBytes(BytesToZip(new Dictionary<string, byte[]> { { typeof(T).Name + ".json", json } }), path);
+            return BytesToZip(new Dictionary<string, byte[]> { { typeof(T).Name + ".json", json } });
         }
 
         /// <summary>
