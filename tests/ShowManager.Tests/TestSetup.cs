@@ -3,6 +3,10 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using AutoMapper;
 using ShowManager.Client.Mappings;
+using Xunit;
+
+// The tests share the program's settings and data folder, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ShowManager.Tests
 {
