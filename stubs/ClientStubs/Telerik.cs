@@ -1,6 +1,6 @@
 // Stand-in for Telerik Reporting (not served here): the report object model the client builds and
 // binds, a processor that renders it as a plain PDF (see TelerikPdfRenderer.cs) or prints it into
-// the printer folder, and the WPF viewer namespace.
+// the printer folder, and the WPF viewer (see TelerikReportViewer.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -357,15 +357,5 @@ namespace Telerik.Reporting.Processing
         public byte[] DocumentBytes { get; private set; }
 
         public string Extension { get; private set; }
-    }
-}
-
-namespace Telerik.ReportViewer.Wpf
-{
-    /// <summary>
-    /// Nothing of the viewer is used; the type keeps the namespace the client imports.
-    /// </summary>
-    public class ReportViewer : System.Windows.Controls.Control
-    {
     }
 }

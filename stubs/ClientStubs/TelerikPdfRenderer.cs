@@ -56,7 +56,7 @@ namespace Telerik.Reporting
             }
         }
 
-        private static List<object> GetRows(object dataSource)
+        internal static List<object> GetRows(object dataSource)
         {
             var objectDataSource = dataSource as ObjectDataSource;
             var data = objectDataSource != null ? objectDataSource.DataSource : dataSource;
@@ -73,7 +73,7 @@ namespace Telerik.Reporting
             return ((IEnumerable)data).Cast<object>().ToList();
         }
 
-        private static void CollectItems(ReportItemBase parent, List<ReportItem> items)
+        internal static void CollectItems(ReportItemBase parent, List<ReportItem> items)
         {
             foreach (var child in parent.Items)
             {
@@ -188,7 +188,7 @@ namespace Telerik.Reporting
         /// property is missing); any other "= ..." gives its text without surrounding quotes; a value
         /// without "=" is itself.
         /// </summary>
-        private static object ResolveValue(object value, object row)
+        internal static object ResolveValue(object value, object row)
         {
             var text = value as string;
             if (text == null || !text.TrimStart().StartsWith("="))

@@ -90,6 +90,12 @@ namespace ShowManager.Client.Mappings
                 .ForMember(d => d.StateName, o => o.Ignore())
                 .ForMember(d => d.StateCode, o => o.Ignore())
                 .ForMember(d => d.EventDate, o => o.Ignore());
+
+            // The dog of a certificate model (no WPF type in these models).
+            CreateMap<Catalogue.Data.Contracts.Dog, Model.Dog>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Breed, Model.Breed>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Owner, Model.Owner>(MemberList.None);
+            CreateMap<BreedGenderSection, Model.BreedGenderSection>(MemberList.None);
         }
     }
 
@@ -103,11 +109,7 @@ namespace ShowManager.Client.Mappings
             CreateMap<Dal.CatalogueEntryResult, CatalogueEntryResultViewModel>(MemberList.Source);
             CreateMap<EntryExport, CatalogueEntryViewModel>(MemberList.None);
             CreateMap<EntryExport, EntryResult>(MemberList.None);
-            CreateMap<Catalogue.Data.Contracts.Dog, Model.Dog>(MemberList.None);
-            CreateMap<Catalogue.Data.Contracts.Breed, Model.Breed>(MemberList.None);
             CreateMap<Catalogue.Data.Contracts.Class, Model.Class>(MemberList.None);
-            CreateMap<Catalogue.Data.Contracts.Owner, Model.Owner>(MemberList.None);
-            CreateMap<BreedGenderSection, Model.BreedGenderSection>(MemberList.None);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace ShowManager.Client.ViewModel
     /// Show reports screen. Its one command of its own bulk-prints challenge certificates for every
     /// breed.
     /// </summary>
-    class CatalogueReportsViewModel : SMViewModelBase
+    public class CatalogueReportsViewModel : SMViewModelBase
     {
 
         public CatalogueReportsViewModel(SmClientDomainModel domainModel) : base(domainModel)

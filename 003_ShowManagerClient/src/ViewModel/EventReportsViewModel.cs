@@ -8,11 +8,12 @@ using ShowManager.Client.Messages;
 using ShowManager.Catalogue.Data.Contracts;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
+using ShowManager.Client.Model;
 using ShowManager.Client.Model.Reports;
 
 namespace ShowManager.Client.ViewModel
 {
-    class EventReportsViewModel : SMViewModelBase
+    public class EventReportsViewModel : SMViewModelBase
     {
         public EventReportsViewModel(Data.SmClientDomainModel domainModel) :base(domainModel)
         {
@@ -50,6 +51,9 @@ namespace ShowManager.Client.ViewModel
                 case "PrintJudgeSignatureArea":
                     this.CreateJudgeSignatureArea();
                     break;
+                case "BreedScoreCardReport":
+                    this.CreateBreedScoreCards();
+                    break;
 
                 default:
                     base.ExecuteViewModelCommand(parameter);
@@ -70,15 +74,45 @@ namespace ShowManager.Client.ViewModel
                         JudgeName = x.First().JudgeName
                     }).ToList();
             Reports.JudgeSignatureAreaWithJudgeReport report1 = new Reports.JudgeSignatureAreaWithJudgeReport(judgeSignatures, logoUrdbstring);
+            ExportAndOpenReport(() => report1.ExportReport(LocalDomainModel.GetWorkingDirectory().FullName));
+        }
 
-            // Export and opening run off the UI thread. The finally block clears busy state even
-            // after the early return in catch.
+        /// <summary>
+        /// One score card per breed with entries, in group and breed order, saying whether the
+        /// breed has dogs and bitches entered.
+        /// </summary>
+        private void CreateBreedScoreCards()
+        {
+            Messenger.Default.Send(new IsBusyMessage(@"Creating Report, please wait..."));
+            var show = LocalDomainModel.EventExportData.Show;
+            List<BreedScoreCard> scoreCards = LocalDomainModel.EventExportData.GetNormalClassEntryList()
+                    .GroupBy(x => x.Dog.Breed.BreedID).Select(x => new BreedScoreCard
+                    {
+                        GroupNumber = x.First().Dog.Breed.BreedGroup.GroupNumber,
+                        BreedSortOrder = x.First().Dog.Breed.BreedOrder,
+                        BreedName = x.First().Dog.Breed.BreedName,
+                        ClubName = show.Club.ClubName,
+                        ShowShortName = show.ShowShortName,
+                        ShowDate = show.ShowDate,
+                        HasMale = x.Any(e => e.Dog.Gender),
+                        HasFemale = x.Any(e => !e.Dog.Gender)
+                    }).OrderBy(x => x.GroupNumber).ThenBy(x => x.BreedSortOrder).ToList();
+            var report = new Reports.BreedScoreCardReport(scoreCards, "BreedScoreCards");
+            ExportAndOpenReport(() => report.ExportReport(LocalDomainModel.GetWorkingDirectory().FullName));
+        }
+
+        /// <summary>
+        /// Export and opening run off the UI thread. The finally block clears busy state even
+        /// after the early return in catch.
+        /// </summary>
+        private void ExportAndOpenReport(Func<string> export)
+        {
             Task.Factory.StartNew(() =>
             {
                 try
                 {
-                    var newFileName = report1.ExportReport(LocalDomainModel.GetWorkingDirectory().FullName);
-                    Process.Start(newFileName);
+                    var newFileName = export();
+                    Process.Start(new ProcessStartInfo(newFileName) { UseShellExecute = true });
                 }
                 catch (Exception ex)
                 {

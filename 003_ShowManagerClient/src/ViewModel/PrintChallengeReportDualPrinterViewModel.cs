@@ -1,11 +1,9 @@
-using AutoMapper;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Client.Data;
 using ShowManager.Client.Model;
 using ShowManager.Client.Model.Reports;
 using ShowManager.Client.Properties;
 using ShowManager.Client.Reports;
-using ShowManager.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +15,7 @@ namespace ShowManager.Client.ViewModel
     /// Picks BOB and challenge winners by exhibit number, checks their points, saves the event data
     /// and prints or previews the two certificates.
     /// </summary>
-    class PrintChallengeReportDualPrinterViewModel : SMViewModelBase
+    public class PrintChallengeReportDualPrinterViewModel : SMViewModelBase
     {
         private List<EntryExport> _entryExportList;
         private ChallengeTypes _challengeTypes;
@@ -51,6 +49,13 @@ namespace ShowManager.Client.ViewModel
             BOBExhibitNumber = null;
            
         }
+
+        /// <summary>
+        /// The printers of the BOB and the challenge certificate.
+        /// </summary>
+        protected virtual string BOBPrinterName => Settings.Default.BOBPrinterName;
+
+        protected virtual string ChallengePrinterName => Settings.Default.ChallengePrinterName;
 
         public EventExport EventExport
         {
@@ -339,10 +344,7 @@ namespace ShowManager.Client.ViewModel
                     ShowBusyText("Preparing Report Data...");
                     SelectedBOBEntry.BreedPoints = BOBPoints.Value;
                     SelectedBOBEntry.ChallengePrinted = true;
-                    var judge = EventExport.JudgeList.Where(x => x.JudgeID == SelectedBOBEntry.JudgeID).FirstOrDefault();
                     var jjSKIP = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
-                    
-                    EntryResult resultSKIP = Mapper.Map<EntryExport, EntryResult>(jjSKIP);
 
                     // The certificate title comes from the placing. First in breed gives "BOB",
                     // otherwise "CH". In breed section 2 the pair becomes "BNOB" and "NCH". For
@@ -356,32 +358,7 @@ namespace ShowManager.Client.ViewModel
                         if (jjSKIP.BreedPlaceNumber != 1)
                             title = "NCH";
                     }
-                    var bobModelSKIP = new ChallengeCertificateReportModel(jjSKIP.EventID, jjSKIP.EventEntryID, title)
-                        {
-                            ShowName = LocalDomainModel.EventExportData.Show.ShowName,
-                            ShowDateName = LocalDomainModel.EventExportData.Show.ShowDate.ToString("dd MMM yyyy"),
-                            ShowStateCode = LocalDomainModel.EventExportData.Show.Club.StateCode,
-                            ShowStateName = LocalDomainModel.EventExportData.Show.ShowStateName,
-                            Dog = resultSKIP.Dog,
-                            ExhibitNumber = SelectedBOBEntry.ExhibitNumber.ToString(),
-                            Points = SelectedBOBEntry.Points,
-                            JudgeName = SelectedBOBEntry.JudgeName,
-                            SecretaryName = LocalDomainModel.EventExportData.Show.SecretaryName,
-                            PointsDisplay = StringHelper.GetChallengePointsText(resultSKIP, LocalDomainModel.EventExportData.Show.GeneralSpecialsType)
-                        };
-                    if (judge != null)
-                    {
-                        bobModelSKIP.JudgeSignature = judge.SignatureFileName;
-                    }
-                    // The secretary signature comes from the first judge with ID -999 or with the
-                    // show's SecretaryJudgeID, whichever comes first in the list.
-                    var judge2SKIP = EventExport.JudgeList.Where(x => x.JudgeID == -999 | x.JudgeID == EventExport.Show.SecretaryJudgeID).FirstOrDefault();
-
-                    if (judge2SKIP != null)
-                    {
-                        bobModelSKIP.SecretarySignature = judge2SKIP.SignatureFileName;
-                    }
-
+                    var bobModelSKIP = LocalDomainModel.GetChallengeCertificateReportModel(jjSKIP, title);
 
                     // The export name plus the exhibit number and a suffix makes the document
                     // name, for example "<ExportName>_42_BOB".
@@ -393,7 +370,6 @@ namespace ShowManager.Client.ViewModel
                     if (HasChallengeExhibit)
                     {
                         var j = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
-                        EntryResult result = Mapper.Map<EntryExport, EntryResult>(j);
                         SelectedChallengeEntry.GenderPoints = ChallengePoints.Value;
                         SelectedChallengeEntry.ChallengePrinted = true;
                         string titleSKIP = "BOB";
@@ -406,35 +382,8 @@ namespace ShowManager.Client.ViewModel
                                 titleSKIP = "NCH";
                         }
 
-                        var Model = new ChallengeCertificateReportModel(result.EventID, result.EventEntryID, titleSKIP)
-                            {
-                                EventEntryID = result.EventEntryID,
-                                CertificateType = titleSKIP,
-                                ShowName = LocalDomainModel.EventExportData.Show.ShowName,
-                                ShowDateName = LocalDomainModel.EventExportData.Show.ShowDate.ToString("dd MMM yyyy"),
-                                ShowStateCode = LocalDomainModel.EventExportData.Show.Club.StateCode,
-                                ShowStateName = LocalDomainModel.EventExportData.Show.ShowStateName,
-                                Dog = result.Dog,
-                                ExhibitNumber = result.ExhibitNumber.ToString(),
-                                Points = SelectedChallengeEntry.Points,
-                                JudgeName = SelectedChallengeEntry.JudgeName,
-                                SecretaryName = LocalDomainModel.EventExportData.Show.SecretaryName,
-                                PointsDisplay = StringHelper.GetChallengePointsText(result, LocalDomainModel.EventExportData.Show.GeneralSpecialsType)
-                            };
-
-                        var Madisonjudge = EventExport.JudgeList.Where(x => x.JudgeID == SelectedChallengeEntry.JudgeID).FirstOrDefault();
-                        if (Madisonjudge != null)
-                        {
-                            Model.JudgeSignature = Madisonjudge.SignatureFileName;
-                        }
-                        var Madisonjudge2SKIP = EventExport.JudgeList.Where(x => x.JudgeID == -999 | x.JudgeID == EventExport.Show.SecretaryJudgeID).FirstOrDefault();
-
-                        if (Madisonjudge2SKIP != null)
-                        {
-                            Model.SecretarySignature = Madisonjudge2SKIP.SignatureFileName;
-                        }
-                        
-                       challengeReportSKIP = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
+                        var Model = LocalDomainModel.GetChallengeCertificateReportModel(j, titleSKIP);
+                        challengeReportSKIP = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
                     }
                     // The file is saved off the UI thread. The printing is then marshalled back to
                     // the UI thread, because the reports are built and shown there.
@@ -446,15 +395,15 @@ namespace ShowManager.Client.ViewModel
                             {
                                 // Each certificate goes to its own printer, both taken from user
                                 // settings.
-                                bobReportSKIP.PrintReport(Settings.Default.BOBPrinterName);
+                                bobReportSKIP.PrintReport(BOBPrinterName);
                                 // Null when no challenge exhibit was selected (challenge number
                                 // 0), and then only the BOB certificate prints.
                                 if (challengeReportSKIP != null)
-                                    challengeReportSKIP.PrintReport(Settings.Default.ChallengePrinterName);
+                                    challengeReportSKIP.PrintReport(ChallengePrinterName);
                             }
                             catch (Exception ex)
                             {
-                                ShowMessageBox(ex.Message.ToString(), "Error Printing", icon: MessageBoxImage.Asterisk);
+                                ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
                                 // The error is shown to the user and then rethrown, so the failure
                                 // is not swallowed.
                                 throw;
@@ -474,71 +423,17 @@ namespace ShowManager.Client.ViewModel
                     SelectedBOBEntry.BreedPoints = BOBPoints.Value;
                     SelectedBOBEntry.ChallengePrinted = true;
                     var jj = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
-                    EntryResult result1 = Mapper.Map<EntryExport, EntryResult>(jj);
-
-                    var bobModel = new ChallengeCertificateReportModel(result1.EventID, result1.EventEntryID, "BOB")
-                        {
-                            EventEntryID = result1.EventEntryID,
-                            ShowName = LocalDomainModel.EventExportData.Show.ShowName,
-                            ShowDateName = LocalDomainModel.EventExportData.Show.ShowDate.ToString("dd MMM yyyy"),
-                            ShowStateCode = LocalDomainModel.EventExportData.Show.Club.StateCode,
-                            ShowStateName = LocalDomainModel.EventExportData.Show.ShowStateName,
-                            Dog = result1.Dog,
-                            ExhibitNumber = result1.ExhibitNumber.ToString(),
-                            Points = SelectedBOBEntry.Points,
-                            JudgeName = SelectedBOBEntry.JudgeName,
-                            SecretaryName = LocalDomainModel.EventExportData.Show.SecretaryName,
-                            PointsDisplay = StringHelper.GetChallengePointsText(result1, LocalDomainModel.EventExportData.Show.GeneralSpecialsType)
-                        };
-
-                    var judgeX = EventExport.JudgeList.Where(x => x.JudgeID == SelectedBOBEntry.JudgeID).FirstOrDefault();
-                    if (judgeX != null)
-                    {
-                        bobModel.JudgeSignature = judgeX.SignatureFileName;
-                    }
-                    var judge2 = EventExport.JudgeList.Where(x => x.JudgeID == -999 | x.JudgeID == EventExport.Show.SecretaryJudgeID).FirstOrDefault();
-
-                    if (judge2 != null)
-                    {
-                        bobModel.SecretarySignature = judge2.SignatureFileName;
-                    }
+                    var bobModel = LocalDomainModel.GetChallengeCertificateReportModel(jj, "BOB");
                     ChallengeReport bobReport = new ChallengeReport(bobModel, SelectedBOBType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_BOB", SelectedBOBEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
 
                     ChallengeReport ChallengeReport = null;
                     if (HasChallengeExhibit)
                     {
                         var j = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
-                        EntryResult result = Mapper.Map<EntryExport, EntryResult>(j);
                         SelectedChallengeEntry.GenderPoints = ChallengePoints.Value;
                         SelectedChallengeEntry.ChallengePrinted = true;
-                        var Model = new ChallengeCertificateReportModel(result.EventID, result.EventEntryID, "CH")
-                            {
-                                EventEntryID = result.EventEntryID,
-                                ShowName = LocalDomainModel.EventExportData.Show.ShowName,
-                                ShowDateName = LocalDomainModel.EventExportData.Show.ShowDate.ToString("dd MMM yyyy"),
-                                ShowStateCode = LocalDomainModel.EventExportData.Show.Club.StateCode,
-                                ShowStateName = LocalDomainModel.EventExportData.Show.ShowStateName,
-                                Dog = result.Dog,
-                                ExhibitNumber = result.ExhibitNumber.ToString(),
-                                Points = SelectedChallengeEntry.Points,
-                                JudgeName = SelectedChallengeEntry.JudgeName,
-                                SecretaryName = LocalDomainModel.EventExportData.Show.SecretaryName,
-                                PointsDisplay = StringHelper.GetChallengePointsText(result, LocalDomainModel.EventExportData.Show.GeneralSpecialsType)
-                            };
-
-                        var ChallengeJudge = EventExport.JudgeList.Where(x => x.JudgeID == SelectedChallengeEntry.JudgeID).FirstOrDefault();
-                        if (ChallengeJudge != null)
-                        {
-                            Model.JudgeSignature = ChallengeJudge.SignatureFileName;
-                        }
-                        var ChallengeSecRetary = EventExport.JudgeList.Where(x => x.JudgeID == -999 | x.JudgeID == EventExport.Show.SecretaryJudgeID).FirstOrDefault();
-
-                        if (ChallengeSecRetary != null)
-                        {
-                            Model.SecretarySignature = ChallengeSecRetary.SignatureFileName;
-                        }
-
-                       ChallengeReport = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
+                        var Model = LocalDomainModel.GetChallengeCertificateReportModel(j, "CH");
+                        ChallengeReport = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
                     }
                     Task.Factory.StartNew(() => {
 
@@ -553,7 +448,7 @@ namespace ShowManager.Client.ViewModel
                             }
                             catch (Exception ex)
                             {
-                                ShowMessageBox(ex.Message.ToString(), "Error Printing", icon: MessageBoxImage.Asterisk);
+                                ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
                                 throw;
                                 
                             }

@@ -24,6 +24,8 @@ namespace ShowManager.Client.Windows
         {
             Title = title;
             Report = report;
+            ReportViewer.ReportSource = new InstanceReportSource { ReportDocument = report };
+            ReportViewer.RefreshReport();
         }
 
         public Report Report { get; }

@@ -212,17 +212,19 @@ namespace ShowManager.Common
 
         /// <summary>
         /// Zero Points gives an empty string, even when BreedPoints is nonzero. For example, group
-        /// place 1 with BreedPoints 5 and Points 10 gives "5 (BOB) 10 (BIG)".
+        /// place 1 with BreedPoints 5 and Points 10 gives "5 (BOB) 10 (BIG)". Breed points read
+        /// no lower than gender points, as on the results screen.
         /// </summary>
-        public static string GetChallengePointsText(EntryResult entryResult, String generalSpecialsType)
+        public static string GetChallengePointsText(Catalogue.Data.Contracts.EntryExport entryResult, String generalSpecialsType)
         {
+            var breedPoints = Math.Max(entryResult.BreedPoints, entryResult.GenderPoints);
             if (entryResult.Points == 0)
             {
                 return String.Empty;
             }
             else if (entryResult.GroupPlaceNumber == 1)
             {
-                return String.Format(entryResult.BreedPoints.ToString() + " (BOB) " + entryResult.Points.ToString() + " (BIG)");
+                return String.Format(breedPoints.ToString() + " (BOB) " + entryResult.Points.ToString() + " (BIG)");
             }
             else if (generalSpecialsType != "Alternative" && entryResult.GroupPlaceNumber == 2)
             {
@@ -231,11 +233,11 @@ namespace ShowManager.Common
                 {
                     withOrMinus = "R/BOB";
                 }
-                return String.Format(entryResult.BreedPoints.ToString() + " (" + withOrMinus + ") " + entryResult.Points.ToString() + " (R/BIG)");
+                return String.Format(breedPoints.ToString() + " (" + withOrMinus + ") " + entryResult.Points.ToString() + " (R/BIG)");
             }
             else
             {
-                return entryResult.BreedPoints.ToString();
+                return breedPoints.ToString();
             }
         }
     }
