@@ -36,6 +36,11 @@ namespace ShowManager.Client.Data
                 return;
             }
 
+            if (certificateType != ReportTypes.Group && certificateType != ReportTypes.Show)
+            {
+                throw new NotImplementedException("Unknown certificate type " + certificateType);
+            }
+
             var isGroup = certificateType == ReportTypes.Group;
             var neuter = breedSectionID == BreedSections.Neuter;
             var entries = GetSectionEntries(groupID, breedSectionID);
@@ -116,7 +121,8 @@ namespace ShowManager.Client.Data
 
         /// <summary>
         /// A challenge, best of breed or CACIB certificate of the entry: the show, the dog, its
-        /// breed judge's name and signature and the secretary's signature.
+        /// breed judge's name and signature, and the signature of the first judge listed with ID
+        /// -999 or the show's SecretaryJudgeID as the secretary's.
         /// </summary>
         public ChallengeCertificateReportModel GetChallengeCertificateReportModel(EntryExport entry, string certificateType)
         {

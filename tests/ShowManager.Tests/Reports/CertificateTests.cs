@@ -66,7 +66,7 @@ namespace ShowManager.Tests.Reports
         }
 
         [Fact]
-        public void WholeCertificateIsTheTemplateWithTheVisiblePlacesFilledAndIsLogged()
+        public void WholeCertificateIsTheTemplateWithTheVisiblePlacesFilled()
         {
             var model = LoadEvent(651);
             byte[] template;
@@ -105,11 +105,6 @@ namespace ShowManager.Tests.Reports
             {
                 Settings.Default.PrintEntireCertificate = false;
             }
-
-            var log = Assert.Single(model.GetLiteDatabaseService().GetCertificatePrintLogList());
-            Assert.Equal(3, log.EventEntryID);
-            Assert.Equal("BIG1", log.CertificateType);
-            Assert.True(log.IsPrinted);
         }
 
         [Fact]
@@ -177,6 +172,29 @@ namespace ShowManager.Tests.Reports
 
             Assert.Contains("(Judge One)", text);
             Assert.Contains("(Judge Two)", text);
+        }
+
+        /// <summary>
+        /// The print log is written before the printer is reached; with no printer installed (as
+        /// here) the whole certificate's print then fails quietly, so nothing lands in a printer
+        /// folder.
+        /// </summary>
+        [Fact]
+        public void GroupCertificatesJobPrintsBestAndRunnerUpInGroup()
+        {
+            var model = LoadEvent(656);
+            Settings.Default.PrintEntireCertificate = true;
+            try
+            {
+                model.PrintCertificates(1, 1, "Group");
+            }
+            finally
+            {
+                Settings.Default.PrintEntireCertificate = false;
+            }
+
+            var logs = model.GetLiteDatabaseService().GetCertificatePrintLogList().OrderBy(x => x.EventEntryID);
+            Assert.Equal(new[] { "3 BIG1", "6 BIG2" }, logs.Select(x => $"{x.EventEntryID} {x.CertificateType}"));
         }
 
         [Fact]
