@@ -58,7 +58,7 @@ namespace ShowManager.Client.Constants
             public const string EmailJudgesViewModel = nameof(EmailJudgesViewModel);
             public const string AutoPrintCertificateViewModel = nameof(AutoPrintCertificateViewModel);
             public const string QuickPrintViewModel = nameof(QuickPrintViewModel);
-            public const string KisokEventViewModel = nameof(KisokEventViewModel);
+            public const string KioskEventViewModel = nameof(KioskEventViewModel);
             public const string StartKioskViewModel = nameof(StartKioskViewModel);
             public const string AutoPrintParentViewModel = nameof(AutoPrintParentViewModel );
         }

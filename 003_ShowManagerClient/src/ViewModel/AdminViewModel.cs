@@ -134,6 +134,8 @@ namespace ShowManager.Client.ViewModel
 			switch (parameter)
 			{
 				case "Login":
+					// The saved values are shown once logged in.
+					OnLoad();
 					// Either the AdminPassword or the TempAdminPassword setting is accepted.
 					if (AdminPassword == StringHelper.GetSecureAppSetting("AdminPassword"))
 					{

@@ -26,9 +26,7 @@ namespace ShowManager.Client.ViewModel
         {
             get
             {
-                // A literal string, not nameof, so the compiler does not check it against any
-                // class name.
-                return "KisokEventViewModel";
+                return nameof(KioskEventViewModel);
             }
         }
 

@@ -18,6 +18,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using ShowManager.Blazor.Contracts;
+using BreedGenderSection = ShowManager.Catalogue.Data.Contracts.BreedGenderSection;
+using Judge = ShowManager.Catalogue.Data.Contracts.Judge;
 
 namespace ShowManager.Client.ViewModel
 {
@@ -231,7 +233,7 @@ namespace ShowManager.Client.ViewModel
                         // box means no value.
                         if (!this.ShowID.HasValue || string.IsNullOrEmpty(this.ShowPin))
                         {
-                            this.ShowMessageBox("Show ID or Access Code is not complete", "Error");
+                            this.ShowMessageBox("Show ID or Access Code is not complete", "Error", null);
                         }
                         else
                         {
@@ -253,7 +255,7 @@ namespace ShowManager.Client.ViewModel
                     }
                     catch (Exception e)
                     {
-                        this.ShowMessageBox("Error Downloading the data, " + e.Message.ToString(), "Error");
+                        this.ShowMessageBox("Error Downloading the data, " + e.Message.ToString(), "Error", null);
                     }
                     break;
                 case "FindFile":
@@ -668,6 +670,27 @@ namespace ShowManager.Client.ViewModel
         public override bool CanExecuteViewModelCommand(string parameter)
         {
             return base.CanExecuteViewModelCommand(parameter);
+        }
+    }
+
+    /// <summary>
+    /// Menu entry for the start page, with the values MainShowViewModel itself gives.
+    /// </summary>
+    public class MainShowMenuModel : MainMenuModelBase
+    {
+        public override string DisplayName
+        {
+            get { return "Home"; }
+        }
+
+        public override string ViewModelName
+        {
+            get { return nameof(MainShowViewModel); }
+        }
+
+        public override object ButtonIconURI
+        {
+            get { return "/UI/ButtonImages/appbar.home.png"; }
         }
     }
 

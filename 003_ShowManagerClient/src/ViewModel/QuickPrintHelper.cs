@@ -12,6 +12,10 @@ using ShowManager.Client.Data;
 using GalaSoft.MvvmLight;
 using ShowManager.Catalogue.Data.Contracts;
 using Microsoft.AspNetCore.SignalR.Client;
+using ShowManager.Client.Constants;
+using ShowManager.Client.Model.Reports;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace ShowManager.Client.ViewModel
 {
@@ -58,6 +62,134 @@ namespace ShowManager.Client.ViewModel
                     return Description;
                 }
             }
+        }
+
+        /// <summary>
+        /// The certificates the entries with this exhibit number have earned, from their stored
+        /// results, each marked printed when the print log says so.
+        /// </summary>
+        public static List<QuickPrintHelper> GetCertificates(SmClientDomainModel domainModel, int exhibitNumber)
+        {
+            var export = domainModel.EventExportData;
+            var db = domainModel.GetLiteDatabaseService(export.Show.ShowID);
+            var certificates = new List<QuickPrintHelper>();
+            foreach (var entry in export.EntryList.Where(x => x.ExhibitNumber == exhibitNumber))
+            {
+                var result = db.FindCatalogueEntryResults(x => x.EventEntryID == entry.EventEntryID).FirstOrDefault()
+                    ?? Mapper.Map<EntryExport, CatalogueEntryResult>(entry);
+                Mapper.Map(result, entry);
+                var printed = db.FindCertificatePrintLog(x => x.EventEntryID == entry.EventEntryID && x.IsPrinted).Select(x => x.CertificateType).ToList();
+                foreach (var certificate in GetEarnedCertificates(entry, export.Show.A20Show))
+                {
+                    certificate.EntryResult = result;
+                    certificate.IsPrinted = printed.Contains(certificate.CertificateType);
+                    certificates.Add(certificate);
+                }
+            }
+            return certificates;
+        }
+
+        /// <summary>
+        /// The certificates an entry's placings earn: best of breed, or challenge for the other
+        /// challenge winner (the neuter ones outside the normal section), CACIB and reserve CACIB,
+        /// and A20 for a challenge winner of the normal section at an A20 show.
+        /// </summary>
+        public static List<QuickPrintHelper> GetEarnedCertificates(EntryExport entry, bool a20Show)
+        {
+            var normal = entry.Class.BreedSectionID == BreedSections.Normal;
+            var gender = entry.Dog.DogGenderName;
+            var earned = new List<QuickPrintHelper>();
+
+            if (entry.BreedPlaceNumber == 1)
+                earned.Add(new QuickPrintHelper { CertificateType = normal ? CertificateTypes.BOB : CertificateTypes.BNOB, Points = entry.BreedPoints, Description = normal ? "Best of Breed" : "Best Neuter of Breed" });
+            else if (entry.GenderPlaceNumber == 1)
+                earned.Add(new QuickPrintHelper { CertificateType = normal ? CertificateTypes.CH : CertificateTypes.NCH, Points = entry.GenderPoints, Description = (normal ? "Challenge " : "Neuter Challenge ") + gender });
+
+            if (entry.CacibPlaceNumber == 1)
+                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.CACIB1, Description = "CACIB" });
+            else if (entry.CacibPlaceNumber == 2)
+                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.CACIB2, Description = "Reserve CACIB" });
+
+            if (a20Show && normal && entry.GenderPlaceNumber == 1)
+                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.A20, Description = "A20 Best " + gender });
+
+            earned.ForEach(x => x.EntryExport = entry);
+            return earned;
+        }
+
+        /// <summary>
+        /// Prints this certificate through ChallengeReport (the whole certificate on blank paper
+        /// in Kiosk mode or with PrintEntireCertificate) on the printer and document type the
+        /// settings hold for its kind; the report records it in the print log.
+        /// </summary>
+        public bool Print(SmClientDomainModel domainModel)
+        {
+            var show = domainModel.EventExportData.Show;
+            string documentType, printerName;
+            switch (CertificateType)
+            {
+                case CertificateTypes.BOB:
+                    documentType = Settings.Default.ResultBOBDocumentType;
+                    printerName = Settings.Default.BOBPrinterName;
+                    break;
+                case CertificateTypes.BNOB:
+                    documentType = Settings.Default.NeuterBOBType;
+                    printerName = Settings.Default.NeuterBOBPrinterName;
+                    break;
+                case CertificateTypes.NCH:
+                    documentType = Settings.Default.NeuterChallengeType;
+                    printerName = Settings.Default.NeuterChallengePrinterName;
+                    break;
+                case CertificateTypes.CACIB1:
+                case CertificateTypes.CACIB2:
+                    documentType = Settings.Default.CacibDocumentType;
+                    printerName = Settings.Default.ChallengePrinterName;
+                    break;
+                case CertificateTypes.A20:
+                    documentType = Settings.Default.A20DocumentType;
+                    printerName = Settings.Default.ChallengePrinterName;
+                    break;
+                default:
+                    documentType = Settings.Default.ResultChallengeDocumentType;
+                    printerName = Settings.Default.ChallengePrinterName;
+                    break;
+            }
+
+            var entryResult = Mapper.Map<EntryExport, EntryResult>(EntryExport);
+            var model = new ChallengeCertificateReportModel(show.ShowID, EntryExport.EventEntryID, CertificateType)
+            {
+                ShowName = show.ShowName,
+                ShowDateName = show.ShowDate.ToString("dd MMM yyyy"),
+                ShowStateCode = show.Club.StateCode,
+                ShowStateName = show.ShowStateName,
+                Dog = entryResult.Dog,
+                ExhibitNumber = EntryExport.ExhibitNumber.ToString(),
+                Points = EntryExport.Points,
+                JudgeName = EntryExport.JudgeName,
+                SecretaryName = show.SecretaryName,
+                PointsDisplay = StringHelper.GetChallengePointsText(entryResult, show.GeneralSpecialsType),
+                JudgeSignature = domainModel.EventExportData.JudgeList.FirstOrDefault(x => x.JudgeID == EntryExport.JudgeID)?.SignatureFileName,
+                SecretarySignature = domainModel.EventExportData.JudgeList.FirstOrDefault(x => x.JudgeID == -999 | x.JudgeID == show.SecretaryJudgeID)?.SignatureFileName
+            };
+
+            var report = new ChallengeReport(model, documentType, "", show.ExportName + string.Format("_{0}_{1}", EntryExport.ExhibitNumber, CertificateType), domainModel.GetDocumentProfileList());
+            bool printed = report.PrintReport(printerName);
+            if (printed)
+            {
+                // The entry's stored result and the event data carry the printed flag too.
+                if (CertificateType == CertificateTypes.A20)
+                    EntryResult.A20Printed = EntryExport.A20Printed = true;
+                else if (CertificateType == CertificateTypes.CACIB1 || CertificateType == CertificateTypes.CACIB2)
+                    EntryResult.CacibPrinted = EntryExport.CacibPrinted = true;
+                else
+                    EntryResult.ChallengePrinted = EntryExport.ChallengePrinted = true;
+                using (var db = domainModel.GetLiteDatabaseService(show.ShowID).GetLiteDatabase())
+                {
+                    db.GetCatalogueEntryResultTable().Update(EntryResult);
+                }
+                IsPrinted = true;
+            }
+            return printed;
         }
 
 

@@ -419,8 +419,6 @@ namespace ShowManager.Client.ViewModel
                         return;
                     }
 
-                    PdfImageExtractor.ExtractImages(PdfFileToSplit);
-
                     var watermarkedBytes = PDFHelper.AddBackgroundImageToPDF(PdfFileToSplit, WatermarkImageFilePath);
                     // The output name is the image path with a suffix appended. For example,
                     // "logo.png" gives "logo.png_watermark.pdf" beside the image.

@@ -9,12 +9,12 @@ namespace ShowManager.Client.ViewModel.ShowEventReports
     /// <summary>
     /// The upload can start only once the exported results file exists on disk.
     /// </summary>
-    class MarkedCatalogueViewModel : NotifyPropertyBaseClass
+    public class MarkedCatalogueViewModel : NotifyPropertyBaseClass
     {
-		ILocalDomainModel _localDomainmodel;
+		SmClientDomainModel _localDomainmodel;
 		bool _resultsUploaded;
 
-        public MarkedCatalogueViewModel(ILocalDomainModel domainModel)
+        public MarkedCatalogueViewModel(SmClientDomainModel domainModel)
         {
 			_localDomainmodel = domainModel;
         }
@@ -44,13 +44,14 @@ namespace ShowManager.Client.ViewModel.ShowEventReports
             }
         }
 
-        public void ExecuteViewModelCommand(string parameter)
+        public async void ExecuteViewModelCommand(string parameter)
         {
 			if (parameter == "UploadResults")
 			{
-				// Only a busy message is sent here, and whatever receives it does the actual
-				// upload.
+				// The busy text shows on the current page while the results are uploaded.
 				Messenger.Default.Send(new IsBusyMessage("Uploading data, please wait..."));
+				ResultsUploaded = await _localDomainmodel.SendEventExportToShowManager();
+				Messenger.Default.Send(new IsBusyMessage(string.Empty) { CloseIsBusy = true });
 			}
         }
 
