@@ -39,8 +39,6 @@ namespace ShowManager.Client.Data
             // key as Normal, so only keys 1 and 2 give distinct names.
             var results = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.BreedID == breedID).GroupBy(x => x.Class.BreedSectionID).ToList();
 
-            var specialClasses = EventExportData.ClassList.Where(x => x.ExcludeFromSpecials == false).ToList();
-
             foreach (var section in results)
             {
                 var thisSectionBreedResult = new BreedSectionResultViewModel(breedID, section.Key)
@@ -52,14 +50,8 @@ namespace ShowManager.Client.Data
                     EntryResultStatusList = EventExportData.EntryResultStatusList
                 };
 
-                // Run-off classes come from each entry's ClassForRunOff, not from its own Class. A
-                // class reaches the run-off list only if it is also in specialClasses, meaning it
-                // is not excluded from specials.
-                var thisSectionsClassIDList = section.Select(x => x.ClassForRunOff.ClassID).ToList();
-                            
-                var RunOffClasses = specialClasses.Where(x => thisSectionsClassIDList.Contains(x.ClassID)).ToList();
-
-                thisSectionBreedResult.ClassRunOffList = RunOffClasses.OrderBy(x => x.SequenceOrder).Select(x => new ClassRunOffViewModel(breedID, section.Key)
+                // Run-off classes come from each entry's ClassForRunOff, not from its own Class.
+                thisSectionBreedResult.ClassRunOffList = GetRunOffClasses(section.Select(x => x.ClassForRunOff.ClassID)).Select(x => new ClassRunOffViewModel(breedID, section.Key)
                 {
                     ClassID = x.ClassID,
                     SequenceOrder = x.SequenceOrder,
@@ -138,18 +130,13 @@ namespace ShowManager.Client.Data
                                 entryResult.ClassSequenceOrder = @class.ClassSequenceOrder;
                                 entryResult.ClassSpecialsName = @class.SpecialsName;
 
-                                entryResult.EntryResultStatusList = EventExportData.EntryResultStatusList;
                                 entryResult.ExcludeFromSpecials = @class.ExcludeFromSpecials;
 
                                 // The match is on EventEntryID alone, inside a list already
                                 // filtered to this breed and to Results-type rows.
                                 var localResult = allResultsForLocalEvent.Where(x => x.EventEntryID == entryResult.EventEntryID).FirstOrDefault();
 
-                                if (localResult != null)
-                                {
-                                    entryResult.CatalogueEntryResultViewModel = Mapper.Map<CatalogueEntryResult, CatalogueEntryResultViewModel>(localResult);
-                                }
-                                else
+                                if (localResult == null)
                                 {
                                     // A missing result row is created under the Admin user id with
                                     // the Results class type. The group comes from the section's
@@ -164,6 +151,7 @@ namespace ShowManager.Client.Data
                                         BreedID = entryResult.BreedID,
                                         GroupID = section.First().Dog.Breed.GroupID,
                                         BreedSectionID = section.Key,
+                                        Gender = entryResult.Gender,
                                         ClassID = @class.ClassID,
                                         ClassIDForRunOff = @class.ClassIDForRunOff,
                                         ClassTypeID = (int)ClassTypes.Results,
@@ -171,15 +159,10 @@ namespace ShowManager.Client.Data
                                     };
 
                                     catalogueEntryResultTable.Insert(newEntryResult);
-
-                                    entryResult.CatalogueEntryResultViewModel = Mapper.Map<CatalogueEntryResult, CatalogueEntryResultViewModel>(newEntryResult);
+                                    localResult = newEntryResult;
                                 }
 
-                                // Fill runs after the mapping on both paths, so new and existing
-                                // results get the same export-derived data before the
-                                // back-reference is set.
-                                entryResult.CatalogueEntryResultViewModel.Fill(EventExportData);
-                                entryResult.CatalogueEntryResultViewModel.CatalogueEntryViewModel = entryResult;
+                                SetEntryResult(entryResult, localResult);
                             }
 
                         }
@@ -334,6 +317,196 @@ namespace ShowManager.Client.Data
             bgList.Add(showSpecialGroups);
 
             return bgList;
+        }
+
+        /// <summary>
+        /// A group's specials: one panel per breed section of the group's entries, where the breed
+        /// winners are placed in group and the class-in-breed winners of each class run off.
+        /// </summary>
+        public GroupResultPanelViewModel GetGroupResultViewModel(BreedGroupViewModel breedGroup)
+        {
+            var show = EventExportData.Show;
+            var returnValue = new GroupResultPanelViewModel
+            {
+                BreedGroupID = breedGroup.BreedGroupID,
+                GroupDisplayName = breedGroup.GroupName,
+                GroupSectionResultViewModelList = GetEntryViewModelList(GetEntryExportForGroup(breedGroup.BreedGroupID)).GroupBy(x => x.BreedSectionID).OrderBy(x => x.Key).Select(section =>
+                {
+                    var sectionResult = new GroupSectionResultPanelViewModel(breedGroup.BreedGroupID, section.Key, show.GeneralSpecialsType)
+                    {
+                        EntryResultListForGroup = section.ToList(),
+                        // Best in group and its reserve; the Alternative specials place four, as
+                        // the show's panel does.
+                        MaxGroupPlacings = show.GeneralSpecialsType == "Alternative" ? 4 : 2,
+                        GroupSectionDisplayName = $"{GetSectionName(section.Key)} {breedGroup.GroupName}",
+                        FciShow = show.FCIShow,
+                        BreedGroupStatus = breedGroup.BreedList.Where(x => !x.IsGroupSpecials).ToList(),
+                        ClassResultStatusList = EventExportData.ClassResultStatusList,
+                        SpecialsRunOffViewModelList = GetRunOffClasses(section.Select(x => x.ClassID)).Select(c => new GroupSpecialsRunOffViewModel(section.Key, c.ClassID, breedGroup.BreedGroupID)
+                        {
+                            SequenceOrder = c.SequenceOrder,
+                            ClassName = c.ShortName,
+                            ClassSpecialsName = c.GroupSpecialsName,
+                            ExcludeFromSpecials = c.ExcludeFromSpecials,
+                            BreedClassWinners = section.Where(x => x.ClassID == c.ClassID && x.CatalogueEntryResultViewModel.ClassInBreed).ToList()
+                        }).ToList()
+                    };
+                    sectionResult.SetWinnersForLoad();
+                    sectionResult.SpecialsRunOffViewModelList.ForEach(x => x.SetWinnerForLoad());
+                    sectionResult.CheckIsComplete();
+                    sectionResult.CheckIsRunOffComplete();
+                    return sectionResult;
+                }).ToList()
+            };
+            returnValue.BreedsHaveErrors = returnValue.BreedsWithErrors.Any();
+            return returnValue;
+        }
+
+        /// <summary>
+        /// The general specials: one panel per breed section, where the group winners are placed
+        /// in show and the class-in-group winners of each class run off.
+        /// </summary>
+        public ShowResultPanelViewModel GetShowResultViewModel(List<BreedGroupViewModel> breedGroups)
+        {
+            var show = EventExportData.Show;
+            var returnValue = new ShowResultPanelViewModel
+            {
+                ShowDisplayName = show.ShowName,
+                ShowSectionResultViewModelList = GetEntryViewModelList(EventExportData.GetNormalClassEntryList()).GroupBy(x => x.BreedSectionID).OrderBy(x => x.Key).Select(section =>
+                {
+                    var sectionResult = new ShowSectionResultPanelViewModel(section.Key, show.GeneralSpecialsType)
+                    {
+                        EntryResultListForGroup = section.ToList(),
+                        ShowSectionDisplayName = GetSectionName(section.Key),
+                        GroupShowStatus = breedGroups.Where(x => !x.IsSpecialClasses && !x.IsGeneralSpecials).ToList(),
+                        ClassResultStatusList = EventExportData.ClassResultStatusList,
+                        SpecialsRunOffViewModelList = GetRunOffClasses(section.Select(x => x.ClassID)).Select(c => new ShowSpecialsRunOffViewModel(section.Key, c.ClassID)
+                        {
+                            SequenceOrder = c.SequenceOrder,
+                            ClassName = c.ShortName,
+                            ClassSpecialsName = c.GroupSpecialsName,
+                            ExcludeFromSpecials = c.ExcludeFromSpecials,
+                            GroupClassWinners = section.Where(x => x.ClassID == c.ClassID && x.CatalogueEntryResultViewModel.ClassInGroup).ToList()
+                        }).ToList()
+                    };
+                    sectionResult.SetWinnersForLoad();
+                    sectionResult.SpecialsRunOffViewModelList.ForEach(x => x.SetWinnerForLoad());
+                    sectionResult.CheckIsComplete();
+                    sectionResult.CheckIsRunOffComplete();
+                    return sectionResult;
+                }).ToList()
+            };
+            returnValue.GroupHaveErrors = returnValue.GroupsWithErrors.Any();
+            return returnValue;
+        }
+
+        /// <summary>
+        /// A special class with its entries, placed in the order they are picked.
+        /// </summary>
+        public SpecialClassResultViewModel GetSpecialClassResultViewModel(int classID)
+        {
+            var entries = EventExportData.GetSpecialClassEntryList().Where(x => x.Class.ClassID == classID).ToList();
+            var returnValue = new SpecialClassResultViewModel
+            {
+                ClassID = classID,
+                Title = entries.First().Class.ClassName,
+                EntryResultStatusList = EventExportData.EntryResultStatusList,
+                EntryResultList = GetEntryViewModelList(entries)
+            };
+            returnValue.CheckIsComplete();
+            return returnValue;
+        }
+
+        /// <summary>
+        /// Writes the results changed on a results screen over the stored rows of their entries
+        /// (matched by EventEntryID; what the screen does not carry is kept) and of their gender
+        /// sections, as results not yet sent to the server, works out the points when asked, and
+        /// puts the stored results into the loaded event and its file.
+        /// </summary>
+        public void SaveResults(List<CatalogueEntryResult> entryResults, List<BreedGenderSectionResult> sectionResults, bool calcPoints)
+        {
+            var now = DateTime.UtcNow;
+            using (var db = GetLiteDatabaseService().GetLiteDatabase())
+            {
+                var table = db.GetCatalogueEntryResultTable();
+                foreach (var result in entryResults)
+                {
+                    var stored = table.FindOne(x => x.EventEntryID == result.EventEntryID);
+                    result.Id = stored.Id;
+                    result.Gender = stored.Gender;
+                    result.ClassIDForRunOff = stored.ClassIDForRunOff;
+                    result.ClassTypeID = stored.ClassTypeID;
+                    result.EligibleForCacib = stored.EligibleForCacib;
+                    result.ServerModifiedDateTime = stored.ServerModifiedDateTime;
+                    result.StewardModifiedDateTime = stored.StewardModifiedDateTime;
+                    result.IsResult = true;
+                    result.IsSentToServer = false;
+                    result.ClientModifiedDateTime = now;
+                    table.Update(result);
+                }
+
+                var sectionTable = db.GetBreedGenderResultTable();
+                foreach (var result in sectionResults)
+                {
+                    var stored = sectionTable.FindById(result.Id);
+                    result.ServerModifiedDateTime = stored?.ServerModifiedDateTime;
+                    result.StewardModifiedDateTime = stored?.StewardModifiedDateTime;
+                    result.IsResult = true;
+                    result.IsSentToServer = false;
+                    result.ClientModifiedDateTime = now;
+                    sectionTable.Upsert(result);
+                }
+            }
+
+            if (calcPoints)
+                CalculatePoints();
+            UpdateEventExportFromResults(EventExportData, false);
+            SaveEventExportDataToFile(false);
+        }
+
+        /// <summary>
+        /// The screen entries of the given entries in catalogue order, each with its stored result;
+        /// a missing result row is added from the entry.
+        /// </summary>
+        private List<CatalogueEntryViewModel> GetEntryViewModelList(List<EntryExport> entries)
+        {
+            var list = Mapper.Map<List<EntryExport>, List<CatalogueEntryViewModel>>(entries.OrderBy(x => x.CatalogueSequenceOrder).ToList());
+            using (var db = GetLiteDatabaseService().GetLiteDatabase())
+            {
+                var table = db.GetCatalogueEntryResultTable();
+                var results = table.FindAll().ToList();
+                foreach (var entry in list)
+                {
+                    var result = results.FirstOrDefault(x => x.EventEntryID == entry.EventEntryID);
+                    if (result == null)
+                    {
+                        result = Mapper.Map<EntryExport, CatalogueEntryResult>(entries.First(x => x.EventEntryID == entry.EventEntryID));
+                        table.Insert(result);
+                    }
+                    SetEntryResult(entry, result);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Gives a screen entry its stored result with the event's statuses, as not yet changed.
+        /// </summary>
+        private void SetEntryResult(CatalogueEntryViewModel entry, CatalogueEntryResult result)
+        {
+            entry.EntryResultStatusList = EventExportData.EntryResultStatusList;
+            entry.CatalogueEntryResultViewModel = Mapper.Map<CatalogueEntryResult, CatalogueEntryResultViewModel>(result);
+            entry.CatalogueEntryResultViewModel.Fill(EventExportData);
+            entry.CatalogueEntryResultViewModel.CatalogueEntryViewModel = entry;
+            entry.CatalogueEntryResultViewModel.IsDirty = false;
+        }
+
+        /// <summary>
+        /// The classes of the given IDs that take part in specials, in class order.
+        /// </summary>
+        private List<Class> GetRunOffClasses(IEnumerable<int> classIDs)
+        {
+            return EventExportData.ClassList.Where(x => !x.ExcludeFromSpecials && classIDs.Contains(x.ClassID)).OrderBy(x => x.SequenceOrder).ToList();
         }
     }
 }

@@ -244,10 +244,10 @@ namespace ShowManager.Client.Data
                 allClasses = allClasses.Where(x => x.Class.ExcludeFromSpecials == false).ToList();
             }
 
-            foreach (var groupedClass in allClasses.GroupBy(x => x.ShowManagerClassID))
+            foreach (var groupedClass in allClasses.GroupBy(x => x.ClassForRunOff.ClassID))
             {
-                // Each remaining class needs at least one entry marked ClassInBreed; a section
-                // with no remaining classes counts as complete.
+                // Each remaining run-off class needs at least one entry marked ClassInBreed; a
+                // section with no remaining classes counts as complete.
                 if (groupedClass.Where(x => x.ClassInBreed).ToList().Count == 0) return false;
             }
             return true;

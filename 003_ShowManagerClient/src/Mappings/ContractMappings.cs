@@ -101,11 +101,33 @@ namespace ShowManager.Client.Mappings
         public ViewModelMappingProfile()
         {
             CreateMap<Dal.CatalogueEntryResult, CatalogueEntryResultViewModel>(MemberList.Source);
-            CreateMap<EntryExport, CatalogueEntryViewModel>(MemberList.None);
+            // What a results screen changed; the row's key and what the screen does not carry are
+            // taken from the stored row when it is saved.
+            CreateMap<CatalogueEntryResultViewModel, Dal.CatalogueEntryResult>(MemberList.None)
+                .ForMember(d => d.Id, o => o.Ignore());
+            // Sex, breed, group, class and section as the results rows and screens group them (the
+            // dog's and the class's).
+            CreateMap<EntryExport, CatalogueEntryViewModel>(MemberList.None)
+                .ForMember(d => d.Gender, o => o.MapFrom(s => s.Dog.Gender))
+                .ForMember(d => d.DogGenderName, o => o.MapFrom(s => s.Dog.DogGenderName))
+                .ForMember(d => d.BreedID, o => o.MapFrom(s => s.Dog.Breed.BreedID))
+                .ForMember(d => d.BreedName, o => o.MapFrom(s => s.Dog.Breed.BreedName))
+                .ForMember(d => d.GroupID, o => o.MapFrom(s => s.Dog.Breed.GroupID))
+                .ForMember(d => d.GroupNumber, o => o.MapFrom(s => s.Dog.Breed.BreedGroup.GroupNumber))
+                .ForMember(d => d.ClassID, o => o.MapFrom(s => s.Class.ClassID))
+                .ForMember(d => d.ClassIDForRunOff, o => o.MapFrom(s => s.ClassForRunOff.ClassID))
+                .ForMember(d => d.ClassName, o => o.MapFrom(s => s.Class.ClassName))
+                .ForMember(d => d.ClassShortNameForRunOff, o => o.MapFrom(s => s.ClassForRunOff.ShortName))
+                .ForMember(d => d.ClassSpecialsName, o => o.MapFrom(s => s.Class.GroupSpecialsName))
+                .ForMember(d => d.BreedSectionID, o => o.MapFrom(s => s.Class.BreedSectionID))
+                .ForMember(d => d.EligibleForChallenge, o => o.MapFrom(s => s.Class.IncludeInChallenge))
+                .ForMember(d => d.EligibleForQualification, o => o.MapFrom(s => s.EligibleForCacib))
+                .ForMember(d => d.ExcludeFromSpecials, o => o.MapFrom(s => s.Class.ExcludeFromSpecials));
             CreateMap<EntryExport, EntryResult>(MemberList.None);
             CreateMap<Catalogue.Data.Contracts.Dog, Model.Dog>(MemberList.None);
             CreateMap<Catalogue.Data.Contracts.Breed, Model.Breed>(MemberList.None);
-            CreateMap<Catalogue.Data.Contracts.Class, Model.Class>(MemberList.None);
+            CreateMap<Catalogue.Data.Contracts.Class, Model.Class>(MemberList.None)
+                .ForMember(d => d.IncludeInNeuterChallenge, o => o.MapFrom(s => s.IsNeuterClass));
             CreateMap<Catalogue.Data.Contracts.Owner, Model.Owner>(MemberList.None);
             CreateMap<BreedGenderSection, Model.BreedGenderSection>(MemberList.None);
         }

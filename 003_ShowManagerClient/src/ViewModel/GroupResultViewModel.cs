@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using ShowManager.Client.ViewModel.ShowResults;
+using Class = ShowManager.Catalogue.Data.Contracts.Class;
 
 #endregion Using Statements
 

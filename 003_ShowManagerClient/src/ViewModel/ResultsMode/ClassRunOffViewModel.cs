@@ -1,4 +1,4 @@
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Client.Messages;
 using System.Collections.ObjectModel;
@@ -83,12 +83,12 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         }
 
         /// <summary>
-        /// Sets the field only, with no flag changes, notification or messages, unlike assigning
-        /// Winner.
+        /// Sets the field and shows it, with no flag changes or messages, unlike assigning Winner.
         /// </summary>
         public void SetWinner(CatalogueEntryViewModel winner)
         {
             _winner = winner;
+            RaisePropertyChanged(() => Winner);
         }
 
         public bool IsComplete { get { return Winner != null; } }

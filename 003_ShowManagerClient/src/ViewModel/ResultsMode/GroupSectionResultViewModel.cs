@@ -1,6 +1,6 @@
 using AutoMapper;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Client.Messages;
 using System;

@@ -1,4 +1,4 @@
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Client.Messages;
 using System;
@@ -728,10 +728,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                     return;
                 }
             }
-            // The check requires group places 1 through maxPlace among the counted entries; it
-            // does not look at show places. Example: maxPlace 2 requires one counted entry with
-            // group place 1 and one with group place 2. The alternative scheme in section 2 needs
-            // only group place 1.
+            // The check requires show places 1 through maxPlace among the counted entries.
+            // Example: maxPlace 2 requires one counted entry with show place 1 and one with show
+            // place 2. The alternative scheme in section 2 needs only show place 1.
             int maxPlace = 2;
             if (GeneralSpecialsType == "Alternative" && BreedSectionID == 2)
             {
@@ -740,7 +739,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             IsComplete = true;
             for (int i = 1; i < maxPlace + 1; i++)
             {
-                if (winnerList.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i) == false)
+                if (winnerList.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
                 {
                     IsComplete = false;
                 }

@@ -5,7 +5,7 @@ using ShowManager.Client.Model;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Client.Messages;
 using System.Linq;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace ShowManager.Client.ViewModel.ResultsMode

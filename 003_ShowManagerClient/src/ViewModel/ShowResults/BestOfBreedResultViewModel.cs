@@ -102,7 +102,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
             ChallengeWinners.Clear();
             // Orders candidates by gender, descending, so each sex always appears in the same
             // position.
-            _breedResults.Where(r => r.GenderPlaceNumber == 1 && r.Class.IncludeInChallenge || r.Class.IncludeInNeuterChallenge)
+            _breedResults.Where(r => r.GenderPlaceNumber == 1 && (r.Class.IncludeInChallenge || r.Class.IncludeInNeuterChallenge))
                 .OrderByDescending(x => x.Dog.Gender)
                 .ToList()
                 .ForEach(x => { ChallengeWinners.Add(x); });

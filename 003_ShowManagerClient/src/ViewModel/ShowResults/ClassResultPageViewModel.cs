@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ShowManager.Catalogue.Data.Contracts;
+using Class = ShowManager.Catalogue.Data.Contracts.Class;
 using ShowManager.Client.Model;
 using System.Linq;
 

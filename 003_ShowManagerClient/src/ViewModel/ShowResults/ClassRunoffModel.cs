@@ -6,6 +6,7 @@ using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Client.Messages;
 using ShowManager.Client.Model;
 using ShowManager.Catalogue.Data.Contracts;
+using Class = ShowManager.Catalogue.Data.Contracts.Class;
 
 namespace ShowManager.Client.ViewModel.ShowResults
 {

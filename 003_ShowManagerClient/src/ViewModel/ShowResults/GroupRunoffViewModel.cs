@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Catalogue.Data.Contracts;
+using Class = ShowManager.Catalogue.Data.Contracts.Class;
 using ShowManager.Client.Messages;
 using ShowManager.Client.Model;
 using System.Linq;
