@@ -43,6 +43,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             set
             {
                 _groupErrors = value;
+                this.RaisePropertyChanged(() => this.GroupErrors, false);
                 if (_groupErrors != null)
                 {
                     IsComplete = _groupErrors.Count == 0;
