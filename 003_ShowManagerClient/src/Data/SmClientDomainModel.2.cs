@@ -334,9 +334,11 @@ namespace ShowManager.Client.Data
                 UpdateEventResultsFromEventExport(EventExportFile);
             }
         }
-        #region private methods
-
-        private void UpdateEventResults(EventResultMessage eventResultMessage)
+        /// <summary>
+        /// Merges a result message (the server's or a steward's) into the event's stored results
+        /// and works out the points again.
+        /// </summary>
+        public void UpdateEventResults(EventResultMessage eventResultMessage)
         {
             var dbService = GetLiteDatabaseService(eventResultMessage.EventID);
             // Both calls are needed, one with the flag false and one with it true. They likely
@@ -402,6 +404,5 @@ namespace ShowManager.Client.Data
             // calculation depends on them.
             CalculatePoints();
         }
-        #endregion
     }
 }

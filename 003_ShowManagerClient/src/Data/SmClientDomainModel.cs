@@ -288,9 +288,48 @@ namespace ShowManager.Client.Data
                 .Build();
         }
 
+        /// <summary>
+        /// The certificates the stored results of the loaded event earn that the print log does
+        /// not hold as printed: best of breed for the breed winner, else challenge for the winner
+        /// of its sex (the neuter ones outside the normal section), CACIB or reserve CACIB, and A20
+        /// for the winner of its sex in the normal section at an A20 show.
+        /// </summary>
+        public List<CertificatePrintLog> GetCertificatesToPrint()
+        {
+            var dbService = GetLiteDatabaseService();
+            var printed = dbService.FindCertificatePrintLog(x => x.IsPrinted);
+            var certificates = new List<CertificatePrintLog>();
+            foreach (var result in dbService.GetCatalogueEntryResults())
+            {
+                var normal = result.BreedSectionID == Constants.BreedSections.Normal;
+                var earned = new List<string>();
+                if (result.BreedPlaceNumber == 1)
+                    earned.Add(normal ? Constants.CertificateTypes.BOB : Constants.CertificateTypes.BNOB);
+                else if (result.GenderPlaceNumber == 1)
+                    earned.Add(normal ? Constants.CertificateTypes.CH : Constants.CertificateTypes.NCH);
+                if (result.CacibPlaceNumber == 1)
+                    earned.Add(Constants.CertificateTypes.CACIB1);
+                else if (result.CacibPlaceNumber == 2)
+                    earned.Add(Constants.CertificateTypes.CACIB2);
+                if (EventExportData.Show.A20Show && normal && result.GenderPlaceNumber == 1)
+                    earned.Add(Constants.CertificateTypes.A20);
+
+                certificates.AddRange(earned.Where(type => !printed.Any(x => x.EventEntryID == result.EventEntryID && x.CertificateType == type))
+                    .Select(type => new CertificatePrintLog { EventEntryID = result.EventEntryID, CertificateType = type }));
+            }
+            return certificates;
+        }
+
         public string StewardServerURL
         {
-            get { return "https://steward.dogshow.example"; }
+            get
+            {
+                // A StewardServerURL setting, when set, points the client at another server.
+                if (!string.IsNullOrEmpty(Settings.Default.StewardServerURL))
+                    return Settings.Default.StewardServerURL;
+
+                return "https://steward.dogshow.example";
+            }
         }
 
         public string ShowManagerServerURL
@@ -304,6 +343,9 @@ namespace ShowManager.Client.Data
                 string url = "https://dogshow.example";
                 if (Common.Features.IsNewZealand)
                     url = "https://nz.dogshow.example";
+                // A ShowManagerServerURL setting, when set, points the client at another server.
+                if (!string.IsNullOrEmpty(Settings.Default.ShowManagerServerURL))
+                    url = Settings.Default.ShowManagerServerURL;
 
                 return url;
             }
@@ -637,14 +679,11 @@ namespace ShowManager.Client.Data
         }
 
         /// <summary>
-        /// Uploads the results, then asks the server to publish the marked catalogue and email the
-        /// judges; the server's answer, or the error.
+        /// Asks the server to publish the marked catalogue of the results uploaded before and email
+        /// the judges; the server's answer, or the error.
         /// </summary>
         public async Task<string> PublishMarkedCatalogueEmailJudges(int showID, string showPin)
         {
-            if (!await SendEventExportToShowManager())
-                return "Error: Failed to upload the results.";
-
             var args = new Dictionary<string, string> { { "EventID", showID.ToString() }, { "EventPin", showPin } };
             var response = await PostReportServerDataAsync<string, string>("Api/Catalogue/PublishMarkedCatalogueEmailJudges", string.Empty, args);
             return response.HasError ? "Error: " + response.Error : response.Payload;

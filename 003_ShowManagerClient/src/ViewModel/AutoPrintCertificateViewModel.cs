@@ -1,7 +1,22 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using AutoMapper;
 using GalaSoft.MvvmLight.Messaging;
+using Microsoft.AspNetCore.SignalR.Client;
 using ShowManager.Catalogue.Data.Contracts;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Data;
 using ShowManager.Client.Messages;
+using ShowManager.Client.Model.Reports;
+using ShowManager.Client.Properties;
+using ShowManager.Client.Reports;
+using ShowManager.Common;
+using EntryResult = ShowManager.Client.Model.EntryResult;
+using EventFileModel = ShowManager.Client.Model.EventFileModel;
+using EventResultMessage = ShowManager.Blazor.Contracts.EventResultMessage;
 
 namespace ShowManager.Client.ViewModel
 {
@@ -116,6 +131,216 @@ namespace ShowManager.Client.ViewModel
             get
             {
                 return "/UI/ButtonImages/appbar.page.multiple.png";
+            }
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// The steward screen: joins the loaded event on the steward hub, merges each result message
+    /// a steward sends into the stored results and prints the certificates they earn (the print
+    /// log keeps a certificate from printing twice). Its status goes to the parent header, whose
+    /// command asks for "RefreshResults": the results are synced with the server and printed the
+    /// same way.
+    /// </summary>
+    public class AutoPrintCertificateViewModel : SMViewModelBase
+    {
+        private readonly object _processLock = new object();
+        private HubConnection _connection;
+        private ObservableCollection<string> _printedList;
+
+        public AutoPrintCertificateViewModel(SmClientDomainModel domainModel) : base(domainModel)
+        {
+            ParentViewModelName = nameof(AutoPrintParentViewModel);
+
+            MessengerInstance.Register<ParentToChildMessage>(this, async (r) =>
+            {
+                if (r.ChildName == this.ViewModelName && r.AsyncCommandName == "RefreshResults")
+                {
+                    await RefreshResults();
+                }
+            });
+        }
+
+        public override async void OnLoad()
+        {
+            TitleName = string.Format("{0} - {1}", DisplayName, LocalDomainModel.EventExportData.Show.DisplayName);
+            await Connect();
+        }
+
+        /// <summary>
+        /// Leaving the screen leaves the hub, so no more certificates print.
+        /// </summary>
+        public override void BeforeCloseViewModel()
+        {
+            base.BeforeCloseViewModel();
+            _connection?.DisposeAsync();
+            _connection = null;
+        }
+
+        #region Public Properties
+        /// <summary>
+        /// The certificates printed here, newest first.
+        /// </summary>
+        public ObservableCollection<string> PrintedList
+        {
+            get
+            {
+                if (_printedList == null)
+                    _printedList = new ObservableCollection<string>();
+                return _printedList;
+            }
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// Connects to the steward hub when not connected and joins the loaded event with its PIN.
+        /// </summary>
+        private async Task Connect()
+        {
+            try
+            {
+                if (_connection == null)
+                {
+                    _connection = LocalDomainModel.GetStewardHubConnection();
+                    _connection.On<EventResultMessage>("ReceiveEventResultMessage", message => ProcessResults(() => LocalDomainModel.UpdateEventResults(message), "Results received"));
+                }
+                if (_connection.State == HubConnectionState.Disconnected)
+                    await _connection.StartAsync();
+
+                var show = LocalDomainModel.EventExportData.Show;
+                if (await _connection.InvokeAsync<bool>("JoinEvent", show.ShowID, show.ShowPin))
+                    SendStatus("Connected, waiting for results from the stewards.");
+                else
+                    SendStatus("The steward server did not accept the event ID and PIN.");
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.Message, ex);
+                SendStatus("Unable to connect to the steward server. " + ex.Message);
+            }
+        }
+
+        private async Task RefreshResults()
+        {
+            await Connect();
+            var eventFile = new EventFileModel(new FileInfo(LocalDomainModel.EventExportFile));
+            await Task.Run(() => ProcessResults(() => LocalDomainModel.SyncEventExportToShowManager(eventFile).Wait(), "Results refreshed"));
+        }
+
+        /// <summary>
+        /// Merges results, then prints every certificate they earn that is not yet printed. One
+        /// batch at a time, as messages may arrive together.
+        /// </summary>
+        private void ProcessResults(Action mergeResults, string doneText)
+        {
+            lock (_processLock)
+            {
+                try
+                {
+                    mergeResults();
+                    var eventExport = LocalDomainModel.EventExportData;
+                    LocalDomainModel.UpdateEntryListFromDbResult(LocalDomainModel.GetLiteDatabaseService().GetCatalogueEntryResults(), eventExport);
+
+                    var certificates = LocalDomainModel.GetCertificatesToPrint();
+                    foreach (var certificate in certificates)
+                    {
+                        var entry = eventExport.EntryList.First(x => x.EventEntryID == certificate.EventEntryID);
+                        PrintCertificate(eventExport, entry, certificate.CertificateType);
+                        ExecuteOnUIThread(() => PrintedList.Insert(0, string.Format("{0:HH:mm} {1} {2} - {3}", DateTime.Now, entry.ExhibitNumber, entry.Dog.RegisteredName, certificate.CertificateType)));
+                    }
+                    SendStatus(string.Format("{0} at {1:HH:mm}, {2} certificate(s) printed.", doneText, DateTime.Now, certificates.Count));
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex.Message, ex);
+                    SendStatus("Unable to process the results. " + ex.GetBaseException().Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Prints one certificate through ChallengeReport on the document type and printer the
+        /// settings hold for its kind; the report records it in the print log.
+        /// </summary>
+        private void PrintCertificate(EventExport eventExport, EntryExport entry, string certificateType)
+        {
+            string documentType = Settings.Default.ResultChallengeDocumentType;
+            string printerName = Settings.Default.ChallengePrinterName;
+            switch (certificateType)
+            {
+                case CertificateTypes.BOB:
+                    documentType = Settings.Default.ResultBOBDocumentType;
+                    printerName = Settings.Default.BOBPrinterName;
+                    break;
+                case CertificateTypes.BNOB:
+                    documentType = Settings.Default.NeuterBOBType;
+                    printerName = Settings.Default.NeuterBOBPrinterName;
+                    break;
+                case CertificateTypes.NCH:
+                    documentType = Settings.Default.NeuterChallengeType;
+                    printerName = Settings.Default.NeuterChallengePrinterName;
+                    break;
+                case CertificateTypes.CACIB1:
+                case CertificateTypes.CACIB2:
+                    documentType = Settings.Default.CacibDocumentType;
+                    break;
+                case CertificateTypes.A20:
+                    documentType = Settings.Default.A20DocumentType;
+                    break;
+            }
+
+            var show = eventExport.Show;
+            var entryResult = Mapper.Map<EntryExport, EntryResult>(entry);
+            var model = new ChallengeCertificateReportModel(show.ShowID, entry.EventEntryID, certificateType)
+            {
+                ShowName = show.ShowName,
+                ShowDateName = show.ShowDate.ToString("dd MMM yyyy"),
+                ShowStateCode = show.Club.StateCode,
+                ShowStateName = show.ShowStateName,
+                Dog = entryResult.Dog,
+                ExhibitNumber = entry.ExhibitNumber.ToString(),
+                Points = entry.Points,
+                JudgeName = entry.JudgeName,
+                SecretaryName = show.SecretaryName,
+                PointsDisplay = StringHelper.GetChallengePointsText(entryResult, show.GeneralSpecialsType),
+                JudgeSignature = eventExport.JudgeList.FirstOrDefault(x => x.JudgeID == entry.JudgeID)?.SignatureFileName,
+                SecretarySignature = eventExport.JudgeList.FirstOrDefault(x => x.JudgeID == -999 | x.JudgeID == show.SecretaryJudgeID)?.SignatureFileName
+            };
+
+            var report = new ChallengeReport(model, documentType, "", show.ExportName + string.Format("_{0}_{1}", entry.ExhibitNumber, certificateType), LocalDomainModel.GetDocumentProfileList());
+            report.PrintReport(printerName);
+        }
+
+        private void SendStatus(string statusText)
+        {
+            MessengerInstance.Send(new ChildToParentMessage() { ParentName = ParentViewModelName, StatusText = statusText });
+        }
+        #endregion
+
+        #region Menu names and Faux Properties
+        public override string DisplayName
+        {
+            get
+            {
+                return "Steward App";
+            }
+        }
+
+        public override string ViewModelName
+        {
+            get
+            {
+                return nameof(AutoPrintCertificateViewModel);
+            }
+        }
+
+        public override object ButtonIconURI
+        {
+            get
+            {
+                return "/UI/ButtonImages/appbar.iphone.png";
             }
         }
         #endregion

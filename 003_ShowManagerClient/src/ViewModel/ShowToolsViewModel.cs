@@ -165,49 +165,42 @@ namespace ShowManager.Client.ViewModel
         }
 
         /// <summary>
-        /// doSync is read right after ShowMessageBox returns, so the upload starts only if the Yes
-        /// callback has already run by then.
+        /// The upload starts from the dialog's Yes answer; any other answer sends nothing.
         /// </summary>
-        private async Task ForceSend()
+        private void ForceSend()
         {
-            bool doSync= false;
             ShowMessageBox("Force Send will send all results and update the server and make the server results the same . Are you sure you want to proceed?", 
                 "Do Send?", (x) => {
                     if (x == MessageBoxResult.Yes)
                     {
-                        doSync = true;
+                        // The upload runs on a BackgroundWorker so the blocking Wait() stalls a
+                        // pool thread rather than the UI.
+                        BackgroundWorker bgw = new BackgroundWorker();
+                        bgw.DoWork += (o, ea) =>
+                        {
+                            // Get the data to send
+                            EventFileModel model = new EventFileModel(new System.IO.FileInfo(this.LocalDomainModel.EventExportFile));
+
+                            //Sync the event to the Server
+                            LocalDomainModel.SyncEventExportToShowManager(model, true).Wait();
+
+                            // DoWork runs off the UI thread, so the toast has to be marshalled
+                            // back before it is shown.
+                            ExecuteOnUIThread(() => { ShowSuccessToast("Send Complete!"); });
+                        };
+                        // RunWorkerCompleted fires even when DoWork throws, so the busy text is
+                        // cleared on failure as well.
+                        bgw.RunWorkerCompleted += (o, ea) =>
+                        {
+                            HideBusyText();
+                        };
+                        // The busy text is shown before the worker starts, so it is already up
+                        // when RunWorkerCompleted hides it.
+                        ShowBusyText("Uploading data, please wait....");
+                        bgw.RunWorkerAsync();
                     }
                 }, 
                 MessageBoxImage.Question, MessageBoxButton.YesNo);
-
-            if (doSync)
-            {
-                // The upload runs on a BackgroundWorker so the blocking Wait() stalls a pool
-                // thread rather than the UI.
-                BackgroundWorker bgw = new BackgroundWorker();
-                bgw.DoWork += (o, ea) =>
-                {
-                    // Get the data to send
-                    EventFileModel model = new EventFileModel(new System.IO.FileInfo(this.LocalDomainModel.EventExportFile));
-
-                    //Sync the event to the Server
-                    LocalDomainModel.SyncEventExportToShowManager(model, true).Wait();
-
-                    // DoWork runs off the UI thread, so the toast has to be marshalled back before
-                    // it is shown.
-                    ExecuteOnUIThread(() => { ShowSuccessToast("Send Complete!"); });
-                };
-                // RunWorkerCompleted fires even when DoWork throws, so the busy text is cleared on
-                // failure as well.
-                bgw.RunWorkerCompleted += (o, ea) =>
-                {
-                    HideBusyText();
-                };
-                // The busy text is shown before the worker starts, so it is already up when
-                // RunWorkerCompleted hides it.
-                ShowBusyText("Uploading data, please wait....");
-                bgw.RunWorkerAsync();
-            }
         }
 
         /// <summary>

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.SignalR.Client;
+using Newtonsoft.Json;
+using ShowManager.Blazor.Contracts;
+using ShowManager.Client.Data;
+using ShowManager.Client.Model;
+using ShowManager.Client.Model.Reports;
+using ShowManager.Client.Reports;
+using ShowManager.Common;
+using ShowManager.Server.Data.Contracts;
+using Xunit;
+using CatalogueEntryResult = ShowManager.Blazor.Contracts.CatalogueEntryResult;
+using EventExport = ShowManager.Catalogue.Data.Contracts.EventExport;
+
+namespace ShowManager.Tests.Server
+{
+    /// <summary>
+    /// The client's server jobs through SmClientDomainModel against the server stand-in. Each
+    /// test has its own event ID.
+    /// </summary>
+    public class ServerJobTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _server;
+
+        public ServerJobTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        private static string LocalEventFile(EventExport export)
+        {
+            return Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, export.Show.ExportName + ".EventExport.dat");
+        }
+
+        /// <summary>
+        /// A loaded event, on the server and in the data folder, with its results stored.
+        /// </summary>
+        private SmClientDomainModel LoadEvent(EventExport export)
+        {
+            _server.PlaceEvent(export);
+            var model = new SmClientDomainModel { EventExportFile = TestEvent.WriteToDataFolder(export) };
+            model.CheckForUpdateEventResultsFromEventExport();
+            return model;
+        }
+
+        /// <summary>
+        /// The event's file as the server hands it out (what DownloadEventExport saves; that
+        /// method names MessageBox, so it does not load here).
+        /// </summary>
+        private static async Task<FileMessage> DownloadEventFile(SmClientDomainModel model, int eventID, string eventPin)
+        {
+            var response = await model.GetReportServerDataAsync<FileMessage>("Api/Catalogue/GetEventExportNew",
+                new Dictionary<string, string> { { "eventID", eventID.ToString() }, { "eventPin", eventPin } });
+            Assert.False(response.HasError, response.Error);
+            return response.Payload;
+        }
+
+        [Fact]
+        public async Task DownloadedEventFileLoadsWithItsResultsAndSignatures_WrongPinIsAnError()
+        {
+            var export = TestEvent.Create(701);
+            export.Entry(3).ClassPlaceNumber = 1;
+            _server.PlaceEvent(export);
+            Directory.CreateDirectory(Path.Combine(_server.DataFolder, "signatures"));
+            File.WriteAllBytes(Path.Combine(_server.DataFolder, "signatures", "1.png"), new byte[] { 1, 2, 3 });
+            var model = new SmClientDomainModel();
+
+            var file = await DownloadEventFile(model, 701, "PIN701");
+            Assert.Equal(Path.GetFileName(LocalEventFile(export)), file.FileName);
+            FileHelper.SaveFileFromBytes(file.FileContents, LocalEventFile(export));
+            model.EventExportFile = LocalEventFile(export);
+            model.CheckForUpdateEventResultsFromEventExport();
+            var results = model.GetLiteDatabaseService(701).GetCatalogueEntryResults();
+            Assert.Equal(8, results.Count);
+            Assert.Equal(1, results.Single(x => x.EventEntryID == 3).ClassPlaceNumber);
+
+            var judges = await model.GetReportServerDataAsync<List<Catalogue.Data.Contracts.Judge>>("Api/Catalogue/GetJudgeSignature",
+                new Dictionary<string, string> { { "eventID", "701" }, { "eventPin", "PIN701" } });
+            model.SaveJudgeImageFiles(judges.Payload, 701);
+            Assert.Single(StringHelper.GetSpecialDataDirectoryInfo("JudgeSignature").GetFiles("1_701.*"));
+            Assert.EndsWith("1_701" + Path.GetExtension(model.EventExportData.JudgeList[0].SignatureFileName), model.EventExportData.JudgeList[0].SignatureFileName);
+
+            var refused = await model.GetReportServerDataAsync<FileMessage>("Api/Catalogue/GetEventExportNew",
+                new Dictionary<string, string> { { "eventID", "701" }, { "eventPin", "WRONG" } });
+            Assert.True(refused.HasError);
+            Assert.Contains("PIN", refused.Error);
+        }
+
+        [Fact]
+        public async Task BackupHoldsTheStoredResultsAndSettingsAndDownloadsAgain()
+        {
+            var model = LoadEvent(TestEvent.Create(702));
+            using (var db = model.GetLiteDatabaseService().GetLiteDatabase())
+            {
+                var row = db.GetCatalogueEntryResultTable().FindOne(x => x.EventEntryID == 3);
+                row.ClassPlaceNumber = 2;
+                row.Comments = "Kept in the backup";
+                db.GetCatalogueEntryResultTable().Update(row);
+            }
+
+            Assert.True(await model.SendEventExportBackupToShowManager());
+            Assert.Single(Directory.GetFiles(Path.Combine(_server.Store.GetEventFolder(702), "backups")));
+
+            var file = await DownloadEventFile(model, 702, "PIN702");
+            var backup = JsonConvert.DeserializeObject<EventExport>(Encoding.UTF8.GetString(FileHelper.UnZipFile(file.FileContents).Values.Single()));
+            Assert.Equal(2, backup.Entry(3).ClassPlaceNumber);
+            Assert.Equal("Kept in the backup", backup.Entry(3).Comments);
+            Assert.NotEmpty(backup.SettingsDatabase);
+        }
+
+        [Fact]
+        public async Task SyncSendsUnsentResultsAndTakesTheServersNewerOnes()
+        {
+            var export = TestEvent.Create(703);
+            var model = LoadEvent(export);
+            using (var db = model.GetLiteDatabaseService().GetLiteDatabase())
+            {
+                var row = db.GetCatalogueEntryResultTable().FindOne(x => x.EventEntryID == 3);
+                row.ClassPlaceNumber = 1;
+                row.IsSentToServer = false;
+                db.GetCatalogueEntryResultTable().Update(row);
+            }
+            _server.Store.MergeResults(703, "PIN703", new EventResultMessage
+            {
+                CatalogueEntryResultList = new List<CatalogueEntryResult> { new CatalogueEntryResult { EventEntryID = 4, ClassPlaceNumber = 1, GenderPlaceNumber = 1, StewardModifiedDateTime = DateTime.UtcNow.AddMinutes(5) } }
+            });
+
+            await model.SyncEventExportToShowManager(new EventFileModel(new FileInfo(model.EventExportFile)));
+
+            var onServer = _server.Store.MergeResults(703, "PIN703", new EventResultMessage()).CatalogueEntryResultList;
+            Assert.Equal(1, onServer.Single(x => x.EventEntryID == 3).ClassPlaceNumber);
+            var local = model.GetLiteDatabaseService(703).GetCatalogueEntryResults();
+            Assert.Equal(1, local.Single(x => x.EventEntryID == 4).GenderPlaceNumber);
+            Assert.All(local, x => Assert.True(x.IsSentToServer));
+        }
+
+        /// <summary>
+        /// As the Email Judges screen does: upload the results, then publish.
+        /// </summary>
+        [Fact]
+        public async Task UploadedResultsArePublishedAndTheJudgesEmailed_RefusalsAreReported()
+        {
+            var model = LoadEvent(TestEvent.Create(704));
+
+            Assert.True(await model.SendEventExportToShowManager());
+            Assert.Equal("Marked catalogue published; 2 judge(s) emailed.", await model.PublishMarkedCatalogueEmailJudges(704, "PIN704"));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(_server.Store.GetEventFolder(704), "outbox")).Length);
+            Assert.Equal("Error: Invalid event ID or PIN.", await model.PublishMarkedCatalogueEmailJudges(704, "WRONG"));
+
+            model.EventExportData.Show.ShowPin = "WRONG";
+            Assert.False(await model.SendEventExportToShowManager());
+        }
+
+        [Fact]
+        public async Task CertificatePackIsUpdatedWhenTheServerHasANewerVersion()
+        {
+            var certificates = Directory.CreateDirectory(Path.Combine(_server.DataFolder, "certificates")).FullName;
+            File.WriteAllText(Path.Combine(certificates, "printcertificates.json"), "[{\"CertificateType\":\"BOB\",\"Version\":\"2\",\"PropertyName\":\"DogRegisteredName\",\"IsVisible\":true,\"x\":10,\"y\":20}]");
+            File.WriteAllBytes(Path.Combine(certificates, "certificates.zip"), FileHelper.BytesToZip(new Dictionary<string, byte[]> { { "bob.pdf", new byte[] { 37, 80, 68, 70 } } }));
+            File.WriteAllText(Path.Combine(_server.DataFolder, "certificateversion.json"), "{\"CurrentVersion\":\"2.0.0.0\",\"MinVersion\":\"1.0.0.0\"}");
+            var model = new SmClientDomainModel();
+
+            Assert.True(await model.CertificateVersionNeedsUpdate());
+            await model.UpdateCertificateData();
+
+            Assert.False(await model.CertificateVersionNeedsUpdate());
+            Assert.Equal("DogRegisteredName", model.GetLiteDatabaseSettingsService().GetPrintCertificateList().Single().PropertyName);
+            var pack = FileHelper.UnZipFile(File.ReadAllBytes(Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, "certificates.dat")));
+            Assert.Equal(new[] { "bob.pdf" }, pack.Keys);
+        }
+
+        [Fact]
+        public async Task StewardResultsReachTheJoinedClientAndEarnCertificatesOnce()
+        {
+            var model = LoadEvent(TestEvent.Create(706));
+            var received = new TaskCompletionSource<EventResultMessage>();
+            await using var client = model.GetStewardHubConnection();
+            client.On<EventResultMessage>("ReceiveEventResultMessage", x => received.TrySetResult(x));
+            await client.StartAsync();
+            Assert.True(await client.InvokeAsync<bool>("JoinEvent", 706, "PIN706"));
+
+            await using var steward = new HubConnectionBuilder().WithUrl(_server.Url + "/clientHub").Build();
+            await steward.StartAsync();
+            var now = DateTime.UtcNow;
+            Assert.True(await steward.InvokeAsync<bool>("SendEventResultMessage", new EventResultMessage
+            {
+                EventID = 706,
+                EventPIN = "PIN706",
+                CatalogueEntryResultList = new List<CatalogueEntryResult>
+                {
+                    new CatalogueEntryResult { EventEntryID = 3, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 1, StewardModifiedDateTime = now },
+                    new CatalogueEntryResult { EventEntryID = 4, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 2, StewardModifiedDateTime = now },
+                    new CatalogueEntryResult { EventEntryID = 8, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 1, StewardModifiedDateTime = now }
+                },
+                BreedGenderSectionResultList = new List<BreedGenderSectionResult>()
+            }));
+
+            model.UpdateEventResults(await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+
+            Assert.Equal(1, model.GetLiteDatabaseService().GetCatalogueEntryResults().Single(x => x.EventEntryID == 3).BreedPlaceNumber);
+            Assert.Equal(new[] { "3 BOB", "4 CH", "8 BNOB" }, model.GetCertificatesToPrint().Select(x => x.EventEntryID + " " + x.CertificateType).OrderBy(x => x));
+
+            new ChallengeReport(new List<ChallengeCertificateReportModel> { new ChallengeCertificateReportModel(706, 3, "BOB") }, "Traditional", "").UpdatePrintLog();
+            Assert.Equal(new[] { "4 CH", "8 BNOB" }, model.GetCertificatesToPrint().Select(x => x.EventEntryID + " " + x.CertificateType).OrderBy(x => x));
+        }
+    }
+}
