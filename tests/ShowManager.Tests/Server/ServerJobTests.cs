@@ -32,11 +32,6 @@ namespace ShowManager.Tests.Server
             _server = server;
         }
 
-        private static string LocalEventFile(EventExport export)
-        {
-            return Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, export.Show.ExportName + ".EventExport.dat");
-        }
-
         /// <summary>
         /// A loaded event, on the server and in the data folder, with its results stored.
         /// </summary>
@@ -71,9 +66,9 @@ namespace ShowManager.Tests.Server
             var model = new SmClientDomainModel();
 
             var file = await DownloadEventFile(model, 701, "PIN701");
-            Assert.Equal(Path.GetFileName(LocalEventFile(export)), file.FileName);
-            FileHelper.SaveFileFromBytes(file.FileContents, LocalEventFile(export));
-            model.EventExportFile = LocalEventFile(export);
+            Assert.Equal(export.Show.ExportName + ".EventExport.dat", file.FileName);
+            model.EventExportFile = Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, file.FileName);
+            FileHelper.SaveFileFromBytes(file.FileContents, model.EventExportFile);
             model.CheckForUpdateEventResultsFromEventExport();
             var results = model.GetLiteDatabaseService(701).GetCatalogueEntryResults();
             Assert.Equal(8, results.Count);
@@ -82,8 +77,7 @@ namespace ShowManager.Tests.Server
             var judges = await model.GetReportServerDataAsync<List<Catalogue.Data.Contracts.Judge>>("Api/Catalogue/GetJudgeSignature",
                 new Dictionary<string, string> { { "eventID", "701" }, { "eventPin", "PIN701" } });
             model.SaveJudgeImageFiles(judges.Payload, 701);
-            Assert.Single(StringHelper.GetSpecialDataDirectoryInfo("JudgeSignature").GetFiles("1_701.*"));
-            Assert.EndsWith("1_701" + Path.GetExtension(model.EventExportData.JudgeList[0].SignatureFileName), model.EventExportData.JudgeList[0].SignatureFileName);
+            Assert.Equal(StringHelper.GetSpecialDataDirectoryInfo("JudgeSignature").GetFiles("1_701.*").Single().FullName, model.EventExportData.JudgeList[0].SignatureFileName);
 
             var refused = await model.GetReportServerDataAsync<FileMessage>("Api/Catalogue/GetEventExportNew",
                 new Dictionary<string, string> { { "eventID", "701" }, { "eventPin", "WRONG" } });
