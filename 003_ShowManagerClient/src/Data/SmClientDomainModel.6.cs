@@ -89,10 +89,45 @@ namespace ShowManager.Client.Data
         public void PrintCacibCertificate(int breedID, int eventEntryID)
         {
             var entry = GetEntryExportForBreed(breedID).First(x => x.EventEntryID == eventEntryID);
-            var certificateType = entry.CacibPlaceNumber == 1 ? CertificateTypes.CACIB1 : CertificateTypes.CACIB2;
-            var report = new ChallengeReport(GetChallengeCertificateReportModel(entry, certificateType), Settings.Default.CacibDocumentType, "",
+            PrintChallengeCertificate(entry, entry.CacibPlaceNumber == 1 ? CertificateTypes.CACIB1 : CertificateTypes.CACIB2);
+        }
+
+        /// <summary>
+        /// Prints a best of breed, challenge, CACIB or A20 certificate of the entry through
+        /// ChallengeReport, in the document type and to the printer the settings hold for its kind
+        /// (the challenge ones otherwise); the report records it in the print log. False when it
+        /// did not print.
+        /// </summary>
+        public bool PrintChallengeCertificate(EntryExport entry, string certificateType)
+        {
+            string documentType = Settings.Default.ResultChallengeDocumentType;
+            string printerName = Settings.Default.ChallengePrinterName;
+            switch (certificateType)
+            {
+                case CertificateTypes.BOB:
+                    documentType = Settings.Default.ResultBOBDocumentType;
+                    printerName = Settings.Default.BOBPrinterName;
+                    break;
+                case CertificateTypes.BNOB:
+                    documentType = Settings.Default.NeuterBOBType;
+                    printerName = Settings.Default.NeuterBOBPrinterName;
+                    break;
+                case CertificateTypes.NCH:
+                    documentType = Settings.Default.NeuterChallengeType;
+                    printerName = Settings.Default.NeuterChallengePrinterName;
+                    break;
+                case CertificateTypes.CACIB1:
+                case CertificateTypes.CACIB2:
+                    documentType = Settings.Default.CacibDocumentType;
+                    break;
+                case CertificateTypes.A20:
+                    documentType = Settings.Default.A20DocumentType;
+                    break;
+            }
+
+            var report = new ChallengeReport(GetChallengeCertificateReportModel(entry, certificateType), documentType, "",
                 $"{EventExportData.Show.ExportName}_{entry.ExhibitNumber}_{certificateType}", GetDocumentProfileList());
-            report.PrintReport(Settings.Default.ChallengePrinterName);
+            return report.PrintReport(printerName);
         }
 
         /// <summary>

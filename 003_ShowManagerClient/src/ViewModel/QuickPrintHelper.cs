@@ -96,25 +96,46 @@ namespace ShowManager.Client.ViewModel
         /// </summary>
         public static List<QuickPrintHelper> GetEarnedCertificates(EntryExport entry, bool a20Show)
         {
-            var normal = entry.Class.BreedSectionID == BreedSections.Normal;
             var gender = entry.Dog.DogGenderName;
-            var earned = new List<QuickPrintHelper>();
+            return SmClientDomainModel.GetEarnedCertificateTypes(entry.Class.BreedSectionID, entry.BreedPlaceNumber, entry.GenderPlaceNumber, entry.CacibPlaceNumber, a20Show)
+                .Select(type => new QuickPrintHelper { EntryExport = entry, CertificateType = type, Points = GetPoints(entry, type), Description = GetDescription(type, gender) })
+                .ToList();
+        }
 
-            if (entry.BreedPlaceNumber == 1)
-                earned.Add(new QuickPrintHelper { CertificateType = normal ? CertificateTypes.BOB : CertificateTypes.BNOB, Points = entry.BreedPoints, Description = normal ? "Best of Breed" : "Best Neuter of Breed" });
-            else if (entry.GenderPlaceNumber == 1)
-                earned.Add(new QuickPrintHelper { CertificateType = normal ? CertificateTypes.CH : CertificateTypes.NCH, Points = entry.GenderPoints, Description = (normal ? "Challenge " : "Neuter Challenge ") + gender });
+        private static int? GetPoints(EntryExport entry, string certificateType)
+        {
+            switch (certificateType)
+            {
+                case CertificateTypes.BOB:
+                case CertificateTypes.BNOB:
+                    return entry.BreedPoints;
+                case CertificateTypes.CH:
+                case CertificateTypes.NCH:
+                    return entry.GenderPoints;
+                default:
+                    return null;
+            }
+        }
 
-            if (entry.CacibPlaceNumber == 1)
-                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.CACIB1, Description = "CACIB" });
-            else if (entry.CacibPlaceNumber == 2)
-                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.CACIB2, Description = "Reserve CACIB" });
-
-            if (a20Show && normal && entry.GenderPlaceNumber == 1)
-                earned.Add(new QuickPrintHelper { CertificateType = CertificateTypes.A20, Description = "A20 Best " + gender });
-
-            earned.ForEach(x => x.EntryExport = entry);
-            return earned;
+        private static string GetDescription(string certificateType, string gender)
+        {
+            switch (certificateType)
+            {
+                case CertificateTypes.BOB:
+                    return "Best of Breed";
+                case CertificateTypes.BNOB:
+                    return "Best Neuter of Breed";
+                case CertificateTypes.CH:
+                    return "Challenge " + gender;
+                case CertificateTypes.NCH:
+                    return "Neuter Challenge " + gender;
+                case CertificateTypes.CACIB1:
+                    return "CACIB";
+                case CertificateTypes.CACIB2:
+                    return "Reserve CACIB";
+                default:
+                    return "A20 Best " + gender;
+            }
         }
 
         /// <summary>
@@ -125,40 +146,7 @@ namespace ShowManager.Client.ViewModel
         public bool Print(SmClientDomainModel domainModel)
         {
             var show = domainModel.EventExportData.Show;
-            string documentType, printerName;
-            switch (CertificateType)
-            {
-                case CertificateTypes.BOB:
-                    documentType = Settings.Default.ResultBOBDocumentType;
-                    printerName = Settings.Default.BOBPrinterName;
-                    break;
-                case CertificateTypes.BNOB:
-                    documentType = Settings.Default.NeuterBOBType;
-                    printerName = Settings.Default.NeuterBOBPrinterName;
-                    break;
-                case CertificateTypes.NCH:
-                    documentType = Settings.Default.NeuterChallengeType;
-                    printerName = Settings.Default.NeuterChallengePrinterName;
-                    break;
-                case CertificateTypes.CACIB1:
-                case CertificateTypes.CACIB2:
-                    documentType = Settings.Default.CacibDocumentType;
-                    printerName = Settings.Default.ChallengePrinterName;
-                    break;
-                case CertificateTypes.A20:
-                    documentType = Settings.Default.A20DocumentType;
-                    printerName = Settings.Default.ChallengePrinterName;
-                    break;
-                default:
-                    documentType = Settings.Default.ResultChallengeDocumentType;
-                    printerName = Settings.Default.ChallengePrinterName;
-                    break;
-            }
-
-            var model = domainModel.GetChallengeCertificateReportModel(EntryExport, CertificateType);
-
-            var report = new ChallengeReport(model, documentType, "", show.ExportName + string.Format("_{0}_{1}", EntryExport.ExhibitNumber, CertificateType), domainModel.GetDocumentProfileList());
-            bool printed = report.PrintReport(printerName);
+            bool printed = domainModel.PrintChallengeCertificate(EntryExport, CertificateType);
             if (printed)
             {
                 // The entry's stored result and the event data carry the printed flag too.

@@ -19,7 +19,7 @@ namespace ShowManager.Tests.Results
         [Fact]
         public void BreedGroupListShowsWhatIsStillToBeJudged()
         {
-            var groups = LoadEvent(701).GetBreedGroupList();
+            var groups = LoadEvent(801).GetBreedGroupList();
 
             Assert.Equal(new[] { "Special Classes", "Toys", "General Specials" }, groups.Select(x => x.GroupName));
             var brace = Assert.Single(groups[0].BreedList);
@@ -38,7 +38,7 @@ namespace ShowManager.Tests.Results
         [Fact]
         public void SavedResultsAreStoredInTheDatabaseAndTheEventFile()
         {
-            var model = LoadEvent(702);
+            var model = LoadEvent(802);
             var before = Row(model, 6);
             var screen = before.Clone();
             screen.Id = 0;
@@ -46,7 +46,7 @@ namespace ShowManager.Tests.Results
             screen.ClassTypeID = 0;
             screen.ClassPlaceNumber = screen.GenderPlaceNumber = screen.BreedPlaceNumber = 1;
             screen.ClassInBreed = true;
-            var bitches = new Dal.BreedGenderSectionResult { EventID = 702, BreedID = 10, BreedSectionID = 1, Gender = false, WinnerEntryResultStatusID = 1 };
+            var bitches = new Dal.BreedGenderSectionResult { EventID = 802, BreedID = 10, BreedSectionID = 1, Gender = false, WinnerEntryResultStatusID = 1 };
 
             model.SaveResults(new List<Dal.CatalogueEntryResult> { screen }, new List<Dal.BreedGenderSectionResult> { bitches }, false);
 
@@ -63,7 +63,7 @@ namespace ShowManager.Tests.Results
         [Fact]
         public void ChallengeAndBestOfBreedEarnFivePointsAndOneForEachPresentExhibit()
         {
-            var model = LoadEvent(703);
+            var model = LoadEvent(803);
 
             Save(model, true, (3, x => x.GenderPlaceNumber = x.BreedPlaceNumber = 1), (4, x => x.GenderPlaceNumber = 1), (1, x => x.EntryResultStatusID = 1));
 
@@ -78,7 +78,7 @@ namespace ShowManager.Tests.Results
         public void BreedSectionIsCompleteOnceBestOfBreedAndEachRunOffClassAreAwarded()
         {
             // The puppies run off with the open class.
-            var model = LoadEvent(704, x => x.Entry(1).ClassForRunOff = x.Entry(2).ClassForRunOff = x.Entry(3).Class);
+            var model = LoadEvent(804, x => x.Entry(1).ClassForRunOff = x.Entry(2).ClassForRunOff = x.Entry(3).Class);
 
             Save(model, false, (1, x => x.ClassPlaceNumber = 1), (3, x => x.ClassPlaceNumber = x.GenderPlaceNumber = 1), (4, x => x.ClassPlaceNumber = x.GenderPlaceNumber = 1));
             Assert.False(model.IsBOBSectionComplete(10, 1));
@@ -92,7 +92,7 @@ namespace ShowManager.Tests.Results
 
             // A withheld challenge completes a section with no best of breed.
             Assert.False(model.IsBOBSectionComplete(10, 2));
-            model.SaveResults(new List<Dal.CatalogueEntryResult>(), new List<Dal.BreedGenderSectionResult> { new Dal.BreedGenderSectionResult { EventID = 704, BreedID = 10, BreedSectionID = 2, Gender = true, WinnerEntryResultStatusID = 1 } }, false);
+            model.SaveResults(new List<Dal.CatalogueEntryResult>(), new List<Dal.BreedGenderSectionResult> { new Dal.BreedGenderSectionResult { EventID = 804, BreedID = 10, BreedSectionID = 2, Gender = true, WinnerEntryResultStatusID = 1 } }, false);
             Assert.True(model.IsBOBSectionComplete(10, 2));
         }
 

@@ -30,7 +30,7 @@ namespace ShowManager.Tests.Screens
         [Fact]
         public void AnEntrysCertificatesComeFromItsStoredResultsAndThePrintLog()
         {
-            var model = LoadJudgedEvent(701, false);
+            var model = LoadJudgedEvent(721, false);
             var db = model.GetLiteDatabaseService();
             using (var liteDb = db.GetLiteDatabase())
             {
@@ -56,7 +56,7 @@ namespace ShowManager.Tests.Screens
         [Fact]
         public void ChallengeNeuterCacibAndA20CertificatesFollowThePlacings()
         {
-            var model = LoadJudgedEvent(702, true);
+            var model = LoadJudgedEvent(722, true);
 
             string Types(int exhibitNumber) => string.Join(",", QuickPrintHelper.GetCertificates(model, exhibitNumber).Select(x => x.CertificateType + ":" + x.Description));
 
