@@ -718,7 +718,7 @@ namespace ShowManager.Client
             // Process.Start on a directory path opens it in the shell's file browser.
             string specialFolderDirectory = StringHelper.GetSpecialDataDirectoryInfo().FullName;
 
-            System.Diagnostics.Process.Start(specialFolderDirectory);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(specialFolderDirectory) { UseShellExecute = true });
         }
 
         private void MetroWindow_Loaded(object sender, RoutedEventArgs e)

@@ -561,7 +561,7 @@ namespace ShowManager.Client.Data
                             var notify = new DialogMessage("A required update of the application has been detected, Please install the new update before running the application. Would you like to download the update now?", (result) =>
                             {
                                 if (result == MessageBoxResult.Yes)
-                                    Process.Start(webVersion.MinVersionUrl);
+                                    Process.Start(new ProcessStartInfo(webVersion.MinVersionUrl) { UseShellExecute = true });
 
                                 Application.Current.Shutdown();
                             })
@@ -578,7 +578,7 @@ namespace ShowManager.Client.Data
                             {
                                 if (result == MessageBoxResult.Yes)
                                 {
-                                    Process.Start(webVersion.CurrentVersionUrl);
+                                    Process.Start(new ProcessStartInfo(webVersion.CurrentVersionUrl) { UseShellExecute = true });
                                     Application.Current.Shutdown();
                                 }
                             })

@@ -207,10 +207,10 @@ namespace ShowManager.Client.ViewModel
             switch (parameter)
             {
                 case "RemoteSupport":
-                    Process.Start("http://get.teamviewer.com/showmanager");
+                    Process.Start(new ProcessStartInfo("http://get.teamviewer.com/showmanager") { UseShellExecute = true });
                     break;
                 case "DownloadManual":
-                    Process.Start(Settings.Default.ManualURL);
+                    Process.Start(new ProcessStartInfo(Settings.Default.ManualURL) { UseShellExecute = true });
                     break;
                 case "UnloadEvent":
                     // The in-memory show, its path and the stored path are all cleared. The path

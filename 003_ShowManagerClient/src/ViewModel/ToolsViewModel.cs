@@ -341,7 +341,7 @@ namespace ShowManager.Client.ViewModel
                                     {
                                         // Opens the result with the program the shell associates
                                         // with that path.
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 },MessageBoxImage.Information,MessageBoxButton.YesNo
                                 );
@@ -354,7 +354,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -368,7 +368,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -382,7 +382,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -396,7 +396,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -430,7 +430,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(newFile);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(newFile) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -444,7 +444,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(resultPath);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(resultPath) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo
@@ -473,7 +473,7 @@ namespace ShowManager.Client.ViewModel
                                 {
                                     if (x == MessageBoxResult.Yes)
                                     {
-                                        System.Diagnostics.Process.Start(finalFileName);
+                                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(finalFileName) { UseShellExecute = true });
                                     }
                                 }
                                 , MessageBoxImage.Information, MessageBoxButton.YesNo

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
@@ -28,6 +29,8 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             MessengerInstance.Register<SaveChangesMessage>(this, x => SaveChanges(x.CalcPoints));
             MessengerInstance.Register<SaveChangesMessageFromStatusChange>(this, x => SaveChanges(false));
             MessengerInstance.Register<ShowCommentMessage>(this, x => ShowComment(x.EventEntryID));
+            MessengerInstance.Register<PrintCertificatesMessage>(this, x => Print(() => LocalDomainModel.PrintCertificates(x.BreedGroupID, x.BreedSectionID, x.CertificateType)));
+            MessengerInstance.Register<PrintCacibCertificateMessage>(this, x => Print(() => LocalDomainModel.PrintCacibCertificate(x.BreedID, x.EventEntryID)));
         }
 
         public override string DisplayName => "Show Results";
@@ -252,6 +255,23 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 group.IsComplete = saved.IsComplete;
                 foreach (var (breed, savedBreed) in group.BreedList.Zip(saved.BreedList))
                     breed.BreedErrors = savedBreed.BreedErrors;
+            }
+        }
+
+        /// <summary>
+        /// Saves what changed first, as the print reads the saved results; an error is shown.
+        /// </summary>
+        private void Print(Action print)
+        {
+            SaveChanges(false);
+            try
+            {
+                print();
+                ShowSuccessToast("Certificates sent to the printer.");
+            }
+            catch (Exception ex)
+            {
+                ShowMessageBox(ex.Message, "Error Printing", null);
             }
         }
 
