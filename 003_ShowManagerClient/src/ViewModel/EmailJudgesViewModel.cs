@@ -46,7 +46,7 @@ namespace ShowManager.Client.ViewModel
     /// <summary>
     /// Uploads results, then publishes the marked catalogue and emails the judges.
     /// </summary>
-    internal class EmailJudgesViewModel : SMViewModelBase
+    public class EmailJudgesViewModel : SMViewModelBase
     {
         #region Member Storage Variables
         private List<Judge> _judgeList;
