@@ -3,18 +3,11 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using AutoMapper;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.AspNetCore.SignalR.Client;
 using ShowManager.Catalogue.Data.Contracts;
-using ShowManager.Client.Constants;
 using ShowManager.Client.Data;
 using ShowManager.Client.Messages;
-using ShowManager.Client.Model.Reports;
-using ShowManager.Client.Properties;
-using ShowManager.Client.Reports;
-using ShowManager.Common;
-using EntryResult = ShowManager.Client.Model.EntryResult;
 using EventFileModel = ShowManager.Client.Model.EventFileModel;
 using EventResultMessage = ShowManager.Blazor.Contracts.EventResultMessage;
 

@@ -13,7 +13,6 @@ using GalaSoft.MvvmLight;
 using ShowManager.Catalogue.Data.Contracts;
 using Microsoft.AspNetCore.SignalR.Client;
 using ShowManager.Client.Constants;
-using ShowManager.Client.Model.Reports;
 using System.Collections.Generic;
 using System.Linq;
 
