@@ -419,6 +419,8 @@ namespace ShowManager.Client.ViewModel
                         return;
                     }
 
+                    PdfImageExtractor.ExtractImages(PdfFileToSplit);
+
                     var watermarkedBytes = PDFHelper.AddBackgroundImageToPDF(PdfFileToSplit, WatermarkImageFilePath);
                     // The output name is the image path with a suffix appended. For example,
                     // "logo.png" gives "logo.png_watermark.pdf" beside the image.
