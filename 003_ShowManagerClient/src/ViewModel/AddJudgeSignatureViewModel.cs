@@ -214,19 +214,17 @@ namespace ShowManager.Client.ViewModel
                         JudgeImageFile = null;
 
                         // Reads the whole file into memory first, so the GDI+ image holds no
-                        // handle on the file. That file is overwritten further down while
-                        // originalImage is still in use.
-                        using (MemoryStream fileStream = new MemoryStream(System.IO.File.ReadAllBytes(imageFilepath)))
+                        // handle on the file. A protected .dat signature is read unprotected.
+                        byte[] imageBytes = System.IO.File.ReadAllBytes(imageFilepath);
+                        if (imageFilepath.EndsWith(".dat"))
+                            imageBytes = ShowManager.Common.EncryptionHelper.Unprotect(imageBytes);
+                        using (MemoryStream fileStream = new MemoryStream(imageBytes))
                         {
                             using (Image originalImage = Image.FromStream(fileStream))
                             {
                                 BitmapImage tmpImage = new BitmapImage();
-                                using (var stream = System.IO.File.OpenRead(imageFilepath))
-                                using (var ms = new MemoryStream())
+                                using (var ms = new MemoryStream(imageBytes))
                                 {
-                                    stream.CopyTo(ms);
-                                    ms.Seek(0, System.IO.SeekOrigin.Begin);
-                                    stream.Close();
                                     tmpImage = new BitmapImage();
                                     tmpImage.BeginInit();
                                     tmpImage.StreamSource = ms;
@@ -263,11 +261,13 @@ namespace ShowManager.Client.ViewModel
                                         {
                                             gr.DrawImage(originalImage, new System.Drawing.Rectangle(0, 0, newImage.Width, newImage.Height), crop, System.Drawing.GraphicsUnit.Pixel);
                                         }
-                                        // Overwrites the source path, then passes it on without
-                                        // background removal. The returned path becomes the
-                                        // displayed image.
-                                        newImage.Save(imageFilepath);
-                                        imageFilepath = LocalDomainModel.SaveJudgeImageFile(SelectedJudge.JudgeID, imageFilepath, false);
+                                        // Hands the crop over as a plain image file (not .dat),
+                                        // without background removal, and drops that file. The
+                                        // returned path becomes the displayed image.
+                                        var cropFile = Path.GetTempFileName();
+                                        newImage.Save(cropFile);
+                                        imageFilepath = LocalDomainModel.SaveJudgeImageFile(SelectedJudge.JudgeID, cropFile, false);
+                                        File.Delete(cropFile);
                                     }
                                 }
                             }
