@@ -4,7 +4,7 @@ using ShowManager.Client.Messages;
 using ShowManager.Client.Properties;
 using ShowManager.Client.ViewModel;
 using ShowManager.Client.ViewModel.ResultsMode;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 using MahApps.Metro.Controls;
