@@ -248,16 +248,6 @@ namespace ShowManager.Server.Stub
             }
         }
 
-        public void AppendLine(int eventID, string fileName, string line)
-        {
-            lock (_syncRoot)
-            {
-                var folder = GetEventFolder(eventID);
-                Directory.CreateDirectory(folder);
-                File.AppendAllText(Path.Combine(folder, fileName), line + Environment.NewLine);
-            }
-        }
-
         public string SaveEventFile(int eventID, string subFolder, string fileName, byte[] contents)
         {
             lock (_syncRoot)
@@ -295,9 +285,14 @@ namespace ShowManager.Server.Stub
         /// <summary>
         /// Merges the message's rows into results.json (a stored row whose latest client or
         /// steward change is newer than the incoming row's is kept) and returns all stored rows.
+        /// Rows for entries the event does not have are first taken out of the message, so they
+        /// are neither stored nor passed on by the hub.
         /// </summary>
         public EventResultMessage MergeResults(int eventID, string eventPin, EventResultMessage incoming)
         {
+            var entryIDs = GetList(LoadEvent(eventID, eventPin, out _), "EntryList").Select(x => GetValue(x, "EventEntryID")?.Value<int>()).ToList();
+            incoming?.CatalogueEntryResultList?.RemoveAll(x => x != null && !entryIDs.Contains(x.EventEntryID));
+
             lock (_syncRoot)
             {
                 var folder = GetEventFolder(eventID);

@@ -12,15 +12,13 @@
 //   certificateversion.json                       same shape, served as stored
 //   certificates/printcertificates.json           JSON array of Reports.PrintCertificate
 //   certificates/certificates.zip                 zip of the certificate template PDFs
-//   documentprofiles.json                         JSON array of document profiles, served as stored
 //   signatures/<JudgeID>.png                      judge signature images
 //   events/<eventID>/<name>.EventExport.dat       the event's current export file: a zip with one JSON entry (the event
 //                                                 export; Show.ShowID, Show.ShowPin, Show.ExportName, JudgeList, EntryList)
 //   events/<eventID>/backups/<timestamp>.EventExport.dat   copies kept by UploadEventExportBackup
-//   events/<eventID>/statebody/<timestamp>.zip    files received by UploadStateBodyFiles
-//   events/<eventID>/results.json                 results kept per event: CatalogueEntryResults keyed by EventEntryID,
-//                                                 BreedGenderSectionResults keyed by "<EventID>.<BreedID>.<BreedSectionID>.<0|1>"
-//   events/<eventID>/certificate-requests.log     one line per SendCertificatesMessage
+//   events/<eventID>/results.json                 results kept per event: CatalogueEntryResults keyed by EventEntryID (only
+//                                                 entries of the event's EntryList), BreedGenderSectionResults keyed by
+//                                                 "<EventID>.<BreedID>.<BreedSectionID>.<0|1>"
 //   events/<eventID>/published.json               written by PublishMarkedCatalogueEmailJudges
 //   events/<eventID>/outbox/<timestamp>-judge-<JudgeID>.txt   the email each judge would get
 using System;
@@ -100,11 +98,11 @@ namespace ShowManager.Server.Stub
                 if (appID.Length == 0 || !File.Exists(path))
                     path = store.GetPath("appversion.json");
 
-                return StoredJson(path, null, "No app version is available.");
+                return StoredJson(path, "No app version is available.");
             });
 
             Get(app, "/Api/Public/GetCertificateVersion", context =>
-                StoredJson(store.GetPath("certificateversion.json"), null, "No certificate version is available."));
+                StoredJson(store.GetPath("certificateversion.json"), "No certificate version is available."));
         }
 
         private static void MapCatalogue(WebApplication app, EventStore store)
@@ -164,41 +162,6 @@ namespace ShowManager.Server.Stub
                     });
                 }
                 return Results.Json(judges, JsonOptions);
-            });
-
-            Get(app, "/Api/Catalogue/GetDocumentProfiles", context =>
-                StoredJson(store.GetPath("documentprofiles.json"), "[]", null));
-
-            Post(app, "/Api/Catalogue/SendCertificatesMessage", async context =>
-            {
-                JObject body;
-                try
-                {
-                    body = JObject.Parse(await ReadBodyText(context));
-                }
-                catch (Exception ex)
-                {
-                    throw new ServerError(400, "Invalid message: " + ex.Message);
-                }
-
-                var eventID = EventStore.GetValue(body, "EventID")?.Value<int>() ?? 0;
-                var eventPin = EventStore.GetValue(body, "EventPin")?.ToString();
-                store.LoadEvent(eventID, eventPin, out _);
-                store.AppendLine(eventID, "certificate-requests.log", $"{DateTime.UtcNow:O} Certificates requested for event {eventID}.");
-                return Results.Json(true, JsonOptions);
-            });
-
-            Post(app, "/Api/Catalogue/UploadStateBodyFiles", async context =>
-            {
-                var eventID = EventStore.ReadEventID(context.Request.Query, out var eventPin);
-                store.LoadEvent(eventID, eventPin, out _);
-
-                var bytes = await ReadBodyBytes(context);
-                if (bytes.Length == 0)
-                    throw new ServerError(400, "No files received.");
-
-                store.SaveEventFile(eventID, "statebody", EventStore.Timestamp() + ".zip", bytes);
-                return Results.Json("Files received.", JsonOptions);
             });
 
             Post(app, "/Api/Catalogue/UploadEventExport", async context =>
@@ -274,12 +237,10 @@ namespace ShowManager.Server.Stub
             });
         }
 
-        private static IResult StoredJson(string path, string fallback, string missingMessage)
+        private static IResult StoredJson(string path, string missingMessage)
         {
             if (File.Exists(path))
                 return Results.Text(File.ReadAllText(path), "application/json", Encoding.UTF8);
-            if (fallback != null)
-                return Results.Text(fallback, "application/json", Encoding.UTF8);
             throw new ServerError(404, missingMessage);
         }
 

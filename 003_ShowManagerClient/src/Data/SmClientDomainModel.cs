@@ -179,8 +179,10 @@ namespace ShowManager.Client.Data
                 // entry by entry.
                 this.EventExportData.BreedList = oldResults.BreedList;
 
-                // The merged data is written back to disk right away.
+                // The merged data is written back to disk right away, and into the results store,
+                // which the results screens, certificates and sync read.
                 SaveEventExportDataToFile(true);
+                UpdateEventResultsFromEventExport(EventExportFile);
             }
         }
 
@@ -634,9 +636,12 @@ namespace ShowManager.Client.Data
         }
 
         /// <summary>
-        /// Sends the event's results not yet sent (all of them when forced) and takes back the
-        /// server's results, which hold the newest of both, into the local store. The event is
-        /// read from its file for the sync; what was loaded before is loaded again after.
+        /// Takes the server's event (entries, classes, breeds, judges) into the event file and the
+        /// local store, sends the event's results not yet sent (all of them when forced) and takes
+        /// back the server's results, which hold the newest of both, into the local store. The
+        /// unsent results are read before the server's event replaces the stored ones, so they
+        /// are kept; nothing local changes unless both requests succeed. The event is read from
+        /// its file for the sync; what was loaded before is loaded again after.
         /// </summary>
         public async Task SyncEventExportToShowManager(EventFileModel eventFile, bool force = false)
         {
@@ -654,10 +659,17 @@ namespace ShowManager.Client.Data
                     BreedGenderSectionResultList = Mapper.Map<List<DAL.BreedGenderSectionResult>, List<Blazor.Contracts.BreedGenderSectionResult>>(dbService.GetBreedGenderSectionResults().Where(x => force || !x.IsSentToServer).ToList())
                 };
 
+                var serverEvent = await GetReportServerDataAsync<Server.Data.Contracts.FileMessage>("Api/Catalogue/GetEventExportNew", GetEventArgs());
+                if (serverEvent.HasError)
+                    throw new HttpRequestException(serverEvent.Error);
+
                 var response = await PostReportServerDataAsync<Blazor.Contracts.EventResultMessage, Blazor.Contracts.EventResultMessage>("Api/Catalogue/SyncEventResults", message, GetEventArgs());
                 if (response.HasError)
                     throw new HttpRequestException(response.Error);
 
+                FileHelper.SaveFileFromBytes(serverEvent.Payload.FileContents, EventExportFile);
+                EventExportData = null;
+                UpdateEventResultsFromEventExport(EventExportFile);
                 UpdateEventResults(response.Payload);
             }
             finally

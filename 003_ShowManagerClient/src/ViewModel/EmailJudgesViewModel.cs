@@ -85,7 +85,8 @@ namespace ShowManager.Client.ViewModel
         #region Private Methods        
         /// <summary>
         /// Being async void, any exception would escape to no caller, so both steps sit inside this
-        /// try. Publishing runs only when the upload returns true.
+        /// try. Publishing runs only when the upload returns true; a refused upload ends the busy
+        /// state with a warning.
         /// </summary>
         private async void PublishMarkedCatalogueEmailJudges()
         {
@@ -99,6 +100,11 @@ namespace ShowManager.Client.ViewModel
                     string result = await LocalDomainModel.PublishMarkedCatalogueEmailJudges(EventExport.Show.ShowID, EventExport.Show.ShowPin);
                     IsBusy = false;
                     ShowMessageBox(result, "Email Result", x => IsBusy = false, MessageBoxImage.Information, MessageBoxButton.OK);
+                }
+                else
+                {
+                    WarningText = "Results failed to upload, the marked catalogue was not published";
+                    IsBusy = false;
                 }
             }
             catch (Exception ex)

@@ -104,7 +104,7 @@ namespace ShowManager.Tests.Data
         }
 
         [Fact]
-        public void MergeTakesTheResultsOfTheSameShowOnly()
+        public void MergeTakesTheResultsOfTheSameShowOnlyIntoFileAndStore()
         {
             var model = OpenEvent(614);
             var old = TestEvent.Create(614);
@@ -117,6 +117,9 @@ namespace ShowManager.Tests.Data
 
             var saved = FileHelper.DeSerializeZipFileToObject<EventExport>(model.EventExportFile);
             Assert.Equal("From the other computer", saved.Entry(4).Comments);
+            var reopened = new SmClientDomainModel { EventExportFile = model.EventExportFile };
+            reopened.CheckForUpdateEventResultsFromEventExport();
+            Assert.Equal(1, Stored(reopened, 4).ClassPlaceNumber);
 
             FileHelper.SerializeObjectToZipFile(TestEvent.Create(615), oldFile);
             Assert.Throws<Exception>(() => model.MergeResults(oldFile));

@@ -133,6 +133,24 @@ namespace ShowManager.Tests.Server
             Assert.All(local, x => Assert.True(x.IsSentToServer));
         }
 
+        [Fact]
+        public async Task SyncTakesTheServersLateEntryAndKeepsTheUnsentResults()
+        {
+            var export = TestEvent.Create(907);
+            export.EntryList.RemoveAll(x => x.EventEntryID == 8);
+            var model = LoadEvent(export);
+            Data.ResultStoreTests.SetResults(model, x => { x.ClassPlaceNumber = 1; x.IsSentToServer = false; }, 3);
+            _server.PlaceEvent(TestEvent.Create(907));
+            _server.Store.MergeResults(907, "PIN907", new EventResultMessage { CatalogueEntryResultList = new List<CatalogueEntryResult> { new CatalogueEntryResult { EventEntryID = 8, ClassPlaceNumber = 2 } } });
+
+            await model.SyncEventExportToShowManager(new EventFileModel(new FileInfo(model.EventExportFile)));
+
+            Assert.Equal("Pug 8", model.EventExportData.Entry(8).Dog.RegisteredName);
+            var local = model.GetLiteDatabaseService().GetCatalogueEntryResults();
+            Assert.Equal(2, local.Single(x => x.EventEntryID == 8).ClassPlaceNumber);
+            Assert.Equal(1, local.Single(x => x.EventEntryID == 3).ClassPlaceNumber);
+        }
+
         /// <summary>
         /// As the Email Judges screen does: upload the results, then publish.
         /// </summary>
@@ -169,7 +187,7 @@ namespace ShowManager.Tests.Server
         }
 
         [Fact]
-        public async Task StewardResultsReachTheJoinedClientAndEarnCertificatesOnce()
+        public async Task StewardResultsReachTheJoinedClientAndEarnCertificatesOnce_UnknownEntriesAreSkipped()
         {
             var model = LoadEvent(TestEvent.Create(906));
             var received = new TaskCompletionSource<EventResultMessage>();
@@ -189,7 +207,8 @@ namespace ShowManager.Tests.Server
                 {
                     new CatalogueEntryResult { EventEntryID = 3, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 1, StewardModifiedDateTime = now },
                     new CatalogueEntryResult { EventEntryID = 4, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 2, StewardModifiedDateTime = now },
-                    new CatalogueEntryResult { EventEntryID = 8, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 1, StewardModifiedDateTime = now }
+                    new CatalogueEntryResult { EventEntryID = 8, ClassPlaceNumber = 1, GenderPlaceNumber = 1, BreedPlaceNumber = 1, StewardModifiedDateTime = now },
+                    new CatalogueEntryResult { EventEntryID = 99, ClassPlaceNumber = 1, StewardModifiedDateTime = now }
                 },
                 BreedGenderSectionResultList = new List<BreedGenderSectionResult>()
             }));
