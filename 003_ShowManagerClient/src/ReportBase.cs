@@ -78,8 +78,8 @@ namespace ShowManager.Client
         }
 
         /// <summary>
-        /// Certificate export only runs when this is set. Printing a certificate enumerates it with
-        /// no null check, so it must be set before PrintReport when certificate printing is on.
+        /// Certificate export and printing only run when this is set; otherwise the Telerik report
+        /// is rendered or printed.
         /// </summary>
         public List<PrintCertificateModel> CertificateModels { get; set; }
 
@@ -211,7 +211,8 @@ namespace ShowManager.Client
             // undo it.
             UpdatePrintLog();
 
-            if (DoPrintCertificate())
+            // Certificate mode with no models falls back to printing the Telerik report.
+            if (DoPrintCertificate() && CertificateModels != null)
             {
                 return PrintCertificate(printerName, trayName);
             }

@@ -26,14 +26,14 @@ namespace ShowManager.Client.Data
         /// class in group or show winners are printed with them. These go to the BOB printer (the
         /// neuter BOB printer in the neuter section) and are recorded in the print log. "BOB" and
         /// "CH" export the best of breed or challenge certificates of the group's breeds into one
-        /// PDF and open it.
+        /// PDF and open it. False when a print did not go through.
         /// </summary>
-        public void PrintCertificates(int groupID, int breedSectionID, string certificateType)
+        public bool PrintCertificates(int groupID, int breedSectionID, string certificateType)
         {
             if (certificateType == CertificateTypes.BOB || certificateType == CertificateTypes.CH)
             {
                 Process.Start(new ProcessStartInfo(ExportChallengeCertificates(groupID, breedSectionID, certificateType)) { UseShellExecute = true });
-                return;
+                return true;
             }
 
             if (certificateType != ReportTypes.Group && certificateType != ReportTypes.Show)
@@ -54,17 +54,18 @@ namespace ShowManager.Client.Data
             var bestModels = entries.Where(x => place(x) == 1 || place(x) == 2).OrderBy(place)
                 .Select(x => GetBestInGroupCertificateModel(x, place(x) == 1 ? firstType : secondType, isGroup ? GetGroupJudge(x) : null))
                 .ToList();
+            var printed = true;
             if (bestModels.Any())
             {
                 if (isGroup)
                 {
-                    if (neuter) new NeuterBestInGroupReport(bestModels, title, documentProfiles).PrintReport(printerName);
-                    else new BestInGroupReport(bestModels, title, documentProfiles).PrintReport(printerName);
+                    if (neuter) printed = new NeuterBestInGroupReport(bestModels, title, documentProfiles).PrintReport(printerName);
+                    else printed = new BestInGroupReport(bestModels, title, documentProfiles).PrintReport(printerName);
                 }
                 else
                 {
-                    if (neuter) new NeuterBestInShowReport(bestModels, title, documentProfiles).PrintReport(printerName);
-                    else new BestInShowReport(bestModels, title, documentProfiles).PrintReport(printerName);
+                    if (neuter) printed = new NeuterBestInShowReport(bestModels, title, documentProfiles).PrintReport(printerName);
+                    else printed = new BestInShowReport(bestModels, title, documentProfiles).PrintReport(printerName);
                 }
             }
 
@@ -76,20 +77,22 @@ namespace ShowManager.Client.Data
                     .ToList();
                 if (classModels.Any())
                 {
-                    new ClassInGroupReport(classModels, title + "_Class", documentProfiles).PrintReport(printerName);
+                    printed &= new ClassInGroupReport(classModels, title + "_Class", documentProfiles).PrintReport(printerName);
                 }
             }
+
+            return printed;
         }
 
         /// <summary>
         /// Answers PrintCacibCertificateMessage: the CACIB certificate (CACIB1 for CACIB place 1,
         /// else CACIB2) of the breed's entry in the layout of the CacibDocumentType setting, to the
-        /// challenge printer, recorded in the print log.
+        /// challenge printer, recorded in the print log. False when it did not print.
         /// </summary>
-        public void PrintCacibCertificate(int breedID, int eventEntryID)
+        public bool PrintCacibCertificate(int breedID, int eventEntryID)
         {
             var entry = GetEntryExportForBreed(breedID).First(x => x.EventEntryID == eventEntryID);
-            PrintChallengeCertificate(entry, entry.CacibPlaceNumber == 1 ? CertificateTypes.CACIB1 : CertificateTypes.CACIB2);
+            return PrintChallengeCertificate(entry, entry.CacibPlaceNumber == 1 ? CertificateTypes.CACIB1 : CertificateTypes.CACIB2);
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace ShowManager.Client.Reports
         public ChallengeBasicReport(List<ChallengeCertificateForShow> challengeList, string challengeType, string reportTitle)
             :base(null, challengeList, reportTitle)
         {
-            // Only EventDate is overwritten here; these models have no formatted date text to
-            // refresh.
+            // Only EventDate is overwritten here; the printed ShowDateName follows it.
             if (Settings.Default.UsePCDateForCertificateDate)
             {
                 challengeList.ForEach(x => {

@@ -25,12 +25,12 @@ namespace ShowManager.Client.Reports
         }
 
         /// <summary>
-        /// Profile-aware constructor for one certificate: it either fills CertificateModels for
-        /// printing the whole certificate or picks the layout with the document profile of the
-        /// given ID (none when empty).
+        /// Profile-aware constructor for one certificate: it builds the layout for the type (the
+        /// preview shows it) and either fills CertificateModels for printing the whole certificate
+        /// or picks the document profile of the given ID (none when empty).
         /// </summary>
         public ChallengeReport(ChallengeCertificateReportModel item, string challengeType, string documentProfileID, string reportTitle, List<DocumentProfile> documentProfiles)
-            : base(null, new List<ChallengeCertificateReportModel> { item }, reportTitle)
+            : base(GetReportDocument(challengeType), new List<ChallengeCertificateReportModel> { item }, reportTitle)
         {
             SetPCDate(ReportDataSource);
 
@@ -65,7 +65,6 @@ namespace ShowManager.Client.Reports
             }
             else
             {
-                TelerikReportDocument = GetReportDocument(challengeType);
                 DocumentProfile = documentProfiles.Where(x => x.Id == documentProfileID).FirstOrDefault();
             }
         }

@@ -176,8 +176,7 @@ namespace ShowManager.Tests.Reports
 
         /// <summary>
         /// The print log is written before the printer is reached; with no printer installed (as
-        /// here) the whole certificate's print then fails quietly, so nothing lands in a printer
-        /// folder.
+        /// here) the whole certificate's print then fails, which the job reports.
         /// </summary>
         [Fact]
         public void GroupCertificatesJobPrintsBestAndRunnerUpInGroup()
@@ -186,7 +185,7 @@ namespace ShowManager.Tests.Reports
             Settings.Default.PrintEntireCertificate = true;
             try
             {
-                model.PrintCertificates(1, 1, "Group");
+                Assert.False(model.PrintCertificates(1, 1, "Group"));
             }
             finally
             {
@@ -215,6 +214,66 @@ namespace ShowManager.Tests.Reports
             finally
             {
                 Settings.Default.ResultBOBDocumentType = "";
+            }
+        }
+
+        [Fact]
+        public void ChallengePreviewShowsTheLayoutInWholeCertificateMode()
+        {
+            var model = LoadEvent(657);
+            Settings.Default.PrintEntireCertificate = true;
+            try
+            {
+                var report = new ChallengeReport(model.GetChallengeCertificateReportModel(model.EventExportData.Entry(4), "CH"), "Traditional", "", "CH", new List<DocumentProfile>());
+
+                Assert.IsType<ChallengeCertificateReportDocument>(report.TelerikReportDocument);
+                Assert.NotNull(report.CertificateModels);
+            }
+            finally
+            {
+                Settings.Default.PrintEntireCertificate = false;
+            }
+        }
+
+        private static ChallengeBasicReport Card()
+        {
+            var card = new ChallengeCertificateForShow { ShowName = "Spring", StateCode = "NSW", EventDate = new DateTime(2026, 3, 14), BreedName = "Pug", JudgeName = "Judge One" };
+            return new ChallengeBasicReport(new List<ChallengeCertificateForShow> { card }, "Traditional", "Card");
+        }
+
+        /// <summary>
+        /// Cards have no certificate template, so in whole-certificate mode they print their layout
+        /// (which here finds no printer installed) rather than failing quietly.
+        /// </summary>
+        [Fact]
+        public void PreprintedCardsPrintTheirLayoutInWholeCertificateMode()
+        {
+            Settings.Default.PrintEntireCertificate = true;
+            try
+            {
+                Assert.Equal("InvalidPrinterException", Assert.ThrowsAny<Exception>(() => Card().PrintReport()).GetType().Name);
+            }
+            finally
+            {
+                Settings.Default.PrintEntireCertificate = false;
+            }
+        }
+
+        [Fact]
+        public void PreprintedCardsShowTheDateOnlyInTheCertificateFontSize()
+        {
+            Settings.Default.CertificateFontSize = 14;
+            try
+            {
+                var text = PdfText(Card().ExportReport(TestSetup.DataHome));
+
+                Assert.Contains("(" + new DateTime(2026, 3, 14).ToString("dd MMM yyyy") + ")", text);
+                Assert.DoesNotContain("00:00", text);
+                Assert.Contains(" 14 Tf", text);
+            }
+            finally
+            {
+                Settings.Default.CertificateFontSize = 0;
             }
         }
     }

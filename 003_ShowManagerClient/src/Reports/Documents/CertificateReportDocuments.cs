@@ -45,12 +45,12 @@ namespace ShowManager.Client.Reports
     /// </summary>
     public class ChallengeCertificateEvlavikBasicReportDocument : ReportDocument
     {
-        public ChallengeCertificateEvlavikBasicReportDocument() : base(new[] { "ShowName", "StateName", "EventDate", "BreedName", "JudgeName" }) { }
+        public ChallengeCertificateEvlavikBasicReportDocument() : base(new[] { "ShowName", "StateName", "ShowDateName", "BreedName", "JudgeName" }) { }
     }
 
     public class ChallengeCertificateBasicReportDocument : ReportDocument
     {
-        public ChallengeCertificateBasicReportDocument() : base(new[] { "ShowName", "StateCode", "EventDate", "BreedName", "JudgeName" }) { }
+        public ChallengeCertificateBasicReportDocument() : base(new[] { "ShowName", "StateCode", "ShowDateName", "BreedName", "JudgeName" }) { }
     }
 
     /// <summary>

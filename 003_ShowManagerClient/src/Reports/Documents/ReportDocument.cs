@@ -7,7 +7,8 @@ namespace ShowManager.Client.Reports
     /// The plainest report layout: a detail section named "detail" holding one text box per field
     /// printed, one under the other, and a picture box per image (a signature) below them. Each
     /// item is bound to the data row's property of the same name ("= Fields.Name"), so document
-    /// profiles and the certificate places find it by that name.
+    /// profiles and the certificate places find it by that name. Text is 12 pt, a size the
+    /// CertificateFontSize setting replaces.
     /// </summary>
     public abstract class ReportDocument : Report
     {
@@ -24,7 +25,8 @@ namespace ShowManager.Client.Reports
                     Value = "= Fields." + field,
                     Location = new PointU(Unit.Cm(2), Unit.Cm(top)),
                     Width = Unit.Cm(17),
-                    Height = Unit.Cm(0.8)
+                    Height = Unit.Cm(0.8),
+                    Style = { Font = { Size = Unit.Point(12) } }
                 });
                 top += 1;
             }

@@ -272,8 +272,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         #region GenderChallenge
 
         /// <summary>
-        /// Assigning a challenge winner first clears every gender place and then marks the new
-        /// winner 1. This keeps at most one winner and drops any reserve based on the old winner.
+        /// Assigning a different challenge winner first clears every gender place and then marks
+        /// the new winner 1. This keeps at most one winner and drops any reserve based on the old
+        /// winner. Re-applying the same winner keeps the stored reserve and its status.
         /// </summary>
         public CatalogueEntryViewModel Challenge
         {
@@ -282,15 +283,19 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             {
                 var saveChange = _challenge != value;
                 _challenge = value;
-                GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.GenderPlaceNumber > 0).ToList().ForEach(x => x.CatalogueEntryResultViewModel.GenderPlaceNumber = 0);
+                if (saveChange || _challenge == null)
+                    GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.GenderPlaceNumber > 0).ToList().ForEach(x => x.CatalogueEntryResultViewModel.GenderPlaceNumber = 0);
                 if (_challenge != null)
                 {
                     _challenge.CatalogueEntryResultViewModel.GenderPlaceNumber = 1;
                     // A new winner resets the reserve status to the entry with ID 0, if the list
                     // has one. If it has none, the null is ignored by the reserve setter apart
                     // from a completeness check.
-                    SecondEntryResultStatus = EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).FirstOrDefault(); 
-                    ResChallenge = null;
+                    if (saveChange)
+                    {
+                        SecondEntryResultStatus = EntryResultStatusList.Where(x => x.EntryResultStatusID == 0).FirstOrDefault(); 
+                        ResChallenge = null;
+                    }
                 }
 
                 RaisePropertyChanged(() => Challenge);
@@ -400,8 +405,8 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             ChallengeResultList.Clear();
             FillChallengeList();
 
-            // Reapplying the stored winner through the setter clears and re-marks the places, then
-            // rebuilds the reserve list.
+            // Reapplying the stored winner through the setter keeps its places, then rebuilds the
+            // reserve list.
             Challenge = GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.GenderPlaceNumber == 1).FirstOrDefault();
 
             var saveChange = false;
@@ -575,8 +580,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         }
 
         /// <summary>
-        /// Mirrors Challenge for CACIB: all CACIB places are cleared, then the new winner is marked
-        /// 1. The second is cleared before the list of candidates is rebuilt.
+        /// Mirrors Challenge for CACIB: for a different winner all CACIB places are cleared, then
+        /// the new winner is marked 1 and the second is cleared before the list of candidates is
+        /// rebuilt. The same winner again keeps the stored second.
         /// </summary>
         public CatalogueEntryViewModel CacibWinner
         {
@@ -585,11 +591,12 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             {
                 var saveChange = _cacibWinner != value;
                 _cacibWinner = value;
-                GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.CacibPlaceNumber > 0).ToList().ForEach(x => x.CatalogueEntryResultViewModel.CacibPlaceNumber = 0);
+                if (saveChange || _cacibWinner == null)
+                    GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.CacibPlaceNumber > 0).ToList().ForEach(x => x.CatalogueEntryResultViewModel.CacibPlaceNumber = 0);
                 if (_cacibWinner != null)
                 {
                     _cacibWinner.CatalogueEntryResultViewModel.CacibPlaceNumber = 1;
-                    if (CacibSecond != null)
+                    if (CacibSecond != null && saveChange)
                         CacibSecond = null;
                 }
 
@@ -643,7 +650,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             CacibWinnerList.Clear();
             FillCacibWinnerList();
 
-            // Restores the stored CACIB winner through the setter, which resets places and
+            // Restores the stored CACIB winner through the setter, which keeps its places and
             // rebuilds the second list.
             CacibWinner = GetEntryViewModelList().Where(x => x.CatalogueEntryResultViewModel.CacibPlaceNumber == 1).FirstOrDefault();
 

@@ -259,15 +259,23 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         }
 
         /// <summary>
-        /// Saves what changed first, as the print reads the saved results; an error is shown.
+        /// Saves what changed first, as the print reads the saved results; an error is shown, and
+        /// so is a print that did not go through.
         /// </summary>
-        private void Print(Action print)
+        private void Print(Func<bool> print)
         {
             SaveChanges(false);
             try
             {
-                print();
-                ShowSuccessToast("Certificates sent to the printer.");
+                if (print())
+                {
+                    WarningText = string.Empty;
+                    ShowSuccessToast("Certificates sent to the printer.");
+                }
+                else
+                {
+                    WarningText = "The certificates did not print, please check the printer.";
+                }
             }
             catch (Exception ex)
             {
