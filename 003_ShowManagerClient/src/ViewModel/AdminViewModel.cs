@@ -98,8 +98,8 @@ namespace ShowManager.Client.ViewModel
 
 		#endregion
 		/// <summary>
-		/// This setter raises no change notification, so clearing the password in SaveSettings does
-		/// not update a bound view.
+		/// This setter raises no property change notification, so clearing the password in
+		/// SaveSettings does not update a bound view; it re-queries the Login command.
 		/// </summary>
 		public string AdminPassword
 		{
@@ -107,6 +107,8 @@ namespace ShowManager.Client.ViewModel
 			set
 			{
 				_adminPassword = value;
+				// Login is enabled only with a password, so the command is asked again.
+				ViewModelCommand.RaiseCanExecuteChanged();
 			}
 		}
 

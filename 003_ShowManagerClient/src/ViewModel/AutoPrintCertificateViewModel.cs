@@ -237,13 +237,15 @@ namespace ShowManager.Client.ViewModel
                     LocalDomainModel.UpdateEntryListFromDbResult(LocalDomainModel.GetLiteDatabaseService().GetCatalogueEntryResults(), eventExport);
 
                     var certificates = LocalDomainModel.GetCertificatesToPrint();
+                    var printedCount = 0;
                     foreach (var certificate in certificates)
                     {
                         var entry = eventExport.EntryList.First(x => x.EventEntryID == certificate.EventEntryID);
-                        LocalDomainModel.PrintChallengeCertificate(entry, certificate.CertificateType);
-                        ExecuteOnUIThread(() => PrintedList.Insert(0, string.Format("{0:HH:mm} {1} {2} - {3}", DateTime.Now, entry.ExhibitNumber, entry.Dog.RegisteredName, certificate.CertificateType)));
+                        var printed = LocalDomainModel.PrintChallengeCertificate(entry, certificate.CertificateType);
+                        printedCount += printed ? 1 : 0;
+                        ExecuteOnUIThread(() => PrintedList.Insert(0, string.Format("{0:HH:mm} {1} {2} - {3}{4}", DateTime.Now, entry.ExhibitNumber, entry.Dog.RegisteredName, certificate.CertificateType, printed ? "" : " (not printed)")));
                     }
-                    SendStatus(string.Format("{0} at {1:HH:mm}, {2} certificate(s) printed.", doneText, DateTime.Now, certificates.Count));
+                    SendStatus(string.Format("{0} at {1:HH:mm}, {2} certificate(s) printed.", doneText, DateTime.Now, printedCount));
                 }
                 catch (Exception ex)
                 {
