@@ -172,16 +172,20 @@ namespace ShowManager.Client.ViewModel
                 case "DownloadSignatures":
                     // The download runs on a worker thread and waits there, so the window stays
                     // responsive. RunWorkerCompleted is raised back on the thread that started the
-                    // worker, and IsBusy is reset there.
+                    // worker, and IsBusy is reset there. A download that throws or reports false
+                    // is shown as failed.
                     BackgroundWorker dl = new BackgroundWorker();
                     dl.DoWork += delegate (object o, DoWorkEventArgs ea)
                     {
-                        LocalDomainModel.DownloadJudgeSignatures().Wait();
+                        ea.Result = LocalDomainModel.DownloadJudgeSignatures().Result;
                     };
                     dl.RunWorkerCompleted += delegate (object o, RunWorkerCompletedEventArgs ea)
                     {
                         IsBusy = false;
-                        ShowMessageBox("Download Judge Signatures Complete, please click on each judge name to check the judge has a signature.", "Download Complete", null, MessageBoxImage.Asterisk, MessageBoxButton.OK);
+                        if (ea.Error != null || !(bool)ea.Result)
+                            ShowMessageBox("Download Judge Signatures Failed" + (ea.Error != null ? ", " + ea.Error.GetBaseException().Message : "."), "Download Failed", null, MessageBoxImage.Asterisk, MessageBoxButton.OK);
+                        else
+                            ShowMessageBox("Download Judge Signatures Complete, please click on each judge name to check the judge has a signature.", "Download Complete", null, MessageBoxImage.Asterisk, MessageBoxButton.OK);
                     };
                     ShowBusyText("Loading Data, please wait...");
                     dl.RunWorkerAsync();
@@ -249,9 +253,9 @@ namespace ShowManager.Client.ViewModel
                                     // Casting to int truncates the fractional coordinates, e.g. an
                                     // X of 10.7 becomes 10.
                                     System.Drawing.Rectangle crop = new System.Drawing.Rectangle((int)originalArea.CroppedRectAbsolute.X, (int)originalArea.CroppedRectAbsolute.Y, (int)originalArea.CroppedRectAbsolute.Width, (int)originalArea.CroppedRectAbsolute.Height);
-                                    // An all-zero rectangle means no area was selected, so nothing
-                                    // is written.
-                                    if (crop.X != 0 || crop.Y != 0 || crop.Width != 0 || crop.Height != 0)
+                                    // A rectangle with no width or height means no area was
+                                    // selected, so nothing is written.
+                                    if (crop.Width > 0 && crop.Height > 0)
                                     {
                                         // The copy is one-to-one in pixels. For example, crop (10,
                                         // 20, 300, 100) gives a 300 by 100 bitmap taken from
@@ -266,6 +270,7 @@ namespace ShowManager.Client.ViewModel
                                         // returned path becomes the displayed image.
                                         var cropFile = Path.GetTempFileName();
                                         newImage.Save(cropFile);
+                                        newImage.Dispose();
                                         imageFilepath = LocalDomainModel.SaveJudgeImageFile(SelectedJudge.JudgeID, cropFile, false);
                                         File.Delete(cropFile);
                                     }

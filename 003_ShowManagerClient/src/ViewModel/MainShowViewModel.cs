@@ -202,7 +202,7 @@ namespace ShowManager.Client.ViewModel
             }
         }
 
-        public override void ExecuteViewModelCommand(string parameter)
+        public override async void ExecuteViewModelCommand(string parameter)
         {
             switch (parameter)
             {
@@ -250,12 +250,13 @@ namespace ShowManager.Client.ViewModel
                                     }
                                 }
                             }
-                            this.DownloadEventFile();
+                            await this.DownloadEventFile();
                         }
                     }
                     catch (Exception e)
                     {
                         this.ShowMessageBox("Error Downloading the data, " + e.Message.ToString(), "Error", null);
+                        this.IsBusy = false;
                     }
                     break;
                 case "FindFile":
@@ -430,7 +431,7 @@ namespace ShowManager.Client.ViewModel
                                     // The file is moved into the archive folder rather than
                                     // deleted. The time prefix keeps repeated archives of the same
                                     // file name apart.
-                                    string archiveFile = Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("ArchiveData").FullName, string.Format(DateTime.Now.ToString("yyyyMMddHHss") + "_" + x.EventFileInfo.Name));
+                                    string archiveFile = Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("ArchiveData").FullName, string.Format(DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + x.EventFileInfo.Name));
                                     File.Move(x.EventFileInfo.FullName, archiveFile);
                                     // The event's results database is removed together with the
                                     // file, keyed by EventID.
@@ -517,10 +518,12 @@ namespace ShowManager.Client.ViewModel
                              });
                          };
                          // RunWorkerCompleted also fires when DoWork throws, so the busy text is
-                         // always hidden.
+                         // always hidden, and a failed sync is shown as a warning.
                          worker.RunWorkerCompleted += (s, ea) =>
                          {
                              this.HideBusyText();
+                             if (ea.Error != null)
+                                 this.WarningText = "Sync failed, " + ea.Error.GetBaseException().Message;
                          };
                          // The busy text is shown before the worker starts, so completion cannot
                          // hide it before it appears.
@@ -649,7 +652,7 @@ namespace ShowManager.Client.ViewModel
                 !string.IsNullOrEmpty(this.LocalDomainModel.EventExportData.Show.ShowStateCode) &&
                 (this.LocalDomainModel.EventExportData.Show.ShowStateCode.ToLower() == "sa" || this.LocalDomainModel.EventExportData.Show.ShowStateCode.ToLower() == "nsw"))
             {
-                Settings.Default.GroupCertificateType = "EVLAVIKCh";
+                Settings.Default.ShowCertificateType = "EVLAVIKCh";
                 Settings.Default.Save();
             }
 

@@ -386,10 +386,20 @@ namespace ShowManager.Client.ViewModel
                         challengeReportSKIP = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
                     }
                     // The file is saved off the UI thread. The printing is then marshalled back to
-                    // the UI thread, because the reports are built and shown there.
+                    // the UI thread, because the reports are built and shown there. A failed save
+                    // is shown to the user and nothing prints.
                     Task.Factory.StartNew(() => {
 
-                        SaveShowManagerExportFile();
+                        try
+                        {
+                            SaveShowManagerExportFile();
+                        }
+                        catch (Exception ex)
+                        {
+                            ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
+                            HideBusyText();
+                            return;
+                        }
                         ExecuteOnUIThread(() => {
                             try
                             {
@@ -403,11 +413,9 @@ namespace ShowManager.Client.ViewModel
                             }
                             catch (Exception ex)
                             {
+                                // The error is shown to the user; it is not rethrown, as nothing
+                                // above this callback would catch it.
                                 ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
-                                // The error is shown to the user and then rethrown, so the failure
-                                // is not swallowed.
-                                throw;
-                                
                             }
                             
                         });
@@ -437,7 +445,16 @@ namespace ShowManager.Client.ViewModel
                     }
                     Task.Factory.StartNew(() => {
 
-                        SaveShowManagerExportFile();
+                        try
+                        {
+                            SaveShowManagerExportFile();
+                        }
+                        catch (Exception ex)
+                        {
+                            ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
+                            HideBusyText();
+                            return;
+                        }
                         ExecuteOnUIThread(() => {
                             try
                             {
@@ -449,8 +466,6 @@ namespace ShowManager.Client.ViewModel
                             catch (Exception ex)
                             {
                                 ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
-                                throw;
-                                
                             }
                         });
                         HideBusyText();

@@ -189,10 +189,11 @@ namespace ShowManager.Client.ViewModel
                             ExecuteOnUIThread(() => { ShowSuccessToast("Send Complete!"); });
                         };
                         // RunWorkerCompleted fires even when DoWork throws, so the busy text is
-                        // cleared on failure as well.
+                        // cleared on failure as well, and the failure is shown as a warning.
                         bgw.RunWorkerCompleted += (o, ea) =>
                         {
                             HideBusyText();
+                            WarningText = ea.Error == null ? string.Empty : "Send failed, " + ea.Error.GetBaseException().Message;
                         };
                         // The busy text is shown before the worker starts, so it is already up
                         // when RunWorkerCompleted hides it.
