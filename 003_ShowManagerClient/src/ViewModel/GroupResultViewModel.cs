@@ -188,13 +188,14 @@ namespace ShowManager.Client.ViewModel
                 if(_winner != null)
                 {
                     // Every other entry is reset to 0, so only the winner keeps place 1 and any
-                    // earlier place 2 is cleared.
+                    // earlier place 2 is cleared, with Second.
                     GroupBreedResults.Where(x => x.EventEntryID != _winner.EventEntryID).ToList().ForEach(x =>
                     {
                         x.GroupPlaceNumber = 0;
                     });
 
                     _winner.GroupPlaceNumber = 1;
+                    this.Second = null;
                     SetBreedSeconds();
                     if (_hasLoaded)
                     {

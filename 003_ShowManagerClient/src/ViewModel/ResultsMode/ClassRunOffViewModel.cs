@@ -42,9 +42,10 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
             set
             {
-                // Only entries already marked ClassInBreed are reset, and their group, show and
-                // automatic flags are cleared with it, so no higher placing outlives the lost win.
-                WinnerList.Where(x=>x.CatalogueEntryResultViewModel.ClassInBreed).ToList().ForEach(x=>{ x.CatalogueEntryResultViewModel.ClassInBreed = false;
+                // Only other entries already marked ClassInBreed are reset, and their group, show
+                // and automatic flags are cleared with it, so no higher placing outlives the lost
+                // win. The same winner again keeps its flags.
+                WinnerList.Where(x=>x.CatalogueEntryResultViewModel.ClassInBreed && x != value).ToList().ForEach(x=>{ x.CatalogueEntryResultViewModel.ClassInBreed = false;
                                                                                                         x.CatalogueEntryResultViewModel.ClassInGroup = false;
                                                                                                         x.CatalogueEntryResultViewModel.ClassInShow = false;
                                                                                                         x.CatalogueEntryResultViewModel.ClassInBreedAutomatic= false;
@@ -53,7 +54,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
                 _winner = value;
 
-                // Only ClassInBreed is set; the automatic flags of the new winner stay false.
+                // Only ClassInBreed is set; the automatic flags of the winner are left as they are.
                 if (_winner!=null) { _winner.CatalogueEntryResultViewModel.ClassInBreed = true;}
 
                 RaisePropertyChanged(() => Winner);

@@ -432,6 +432,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             if (saveChange)
                 Messenger.Default.Send(new SaveChangesMessage(false) { BreedID = BreedID });
 
+            RaisePropertyChanged(() => IsChallengeEnabled);
             CheckIsGenderComplete();
         }
 

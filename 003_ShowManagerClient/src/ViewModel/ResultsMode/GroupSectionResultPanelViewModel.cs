@@ -159,9 +159,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         bool CanExecuteSetPlaceCommand(CatalogueEntryViewModel entry)
         {
-            // An entry that already has a group result status cannot be placed again; a null entry
-            // is allowed only while placings remain.
-            if (entry != null && entry.CatalogueEntryResultViewModel.GroupResultStatusID > 0)
+            // An entry that already has a group result status or a group place cannot be placed
+            // again; a null entry is allowed only while placings remain.
+            if (entry != null && (entry.CatalogueEntryResultViewModel.GroupResultStatusID > 0 || entry.CatalogueEntryResultViewModel.GroupPlaceNumber > 0))
             {
                 return false;
             }

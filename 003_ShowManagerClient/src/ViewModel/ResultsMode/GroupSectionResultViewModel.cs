@@ -123,15 +123,17 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             get => _winner;
             set
             {
+                var changed = _winner != value;
                 _winner = value;
-                // Setting the winner resets every group placing, because places 2 to 4 depend on
-                // who won.
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 0).ToList()
-                    .ForEach(x =>
-                    {
-                        x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
-                        x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
-                    });
+                // Setting a different winner resets every group placing, because places 2 to 4
+                // depend on who won; re-applying the same winner keeps the stored placings.
+                if (changed || _winner == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 0).ToList()
+                        .ForEach(x =>
+                        {
+                            x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
+                            x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
+                        });
                 if (_winner != null)
                 {
                     // Only one entry per class carries ClassInGroup, so the flag is moved off the
@@ -144,7 +146,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                     _winner.CatalogueEntryResultViewModel.ClassInGroup = _winner.CatalogueEntryResultViewModel.ClassInGroupAutomatic = true;
                     // A winner change invalidates the runner-up; its setter then cascades and
                     // clears third and fourth.
-                    if (Second != null)
+                    if (Second != null && changed)
                     {
                         Second = null;
                     }
@@ -165,14 +167,17 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             get => _second;
             set
             {
+                var changed = _second != value;
                 _second = value;
-                // Clears only places 2 to 4, so the winner's place 1 is kept.
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 1).ToList()
-                    .ForEach(x =>
-                    {
-                        x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
-                        x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
-                    });
+                // Clears only places 2 to 4, so the winner's place 1 is kept; re-applying the same
+                // second keeps places 3 and 4.
+                if (changed || _second == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 1).ToList()
+                        .ForEach(x =>
+                        {
+                            x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
+                            x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
+                        });
                 if (_second != null)
                 {
                     _second.CatalogueEntryResultViewModel.GroupPlaceNumber = 2;
@@ -188,11 +193,12 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                             });
                         _second.CatalogueEntryResultViewModel.ClassInGroup = _second.CatalogueEntryResultViewModel.ClassInGroupAutomatic = true;
                     }
-                    // A new runner-up invalidates third, and clearing third clears fourth in turn.
-                    if (Third != null)
-                    {
-                        Third = null;
-                    }
+                }
+                // A new or cleared runner-up invalidates third, and clearing third clears fourth in
+                // turn.
+                if (Third != null && (changed || _second == null))
+                {
+                    Third = null;
                 }
 
                 CheckIsComplete();
@@ -208,13 +214,16 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             get => _third;
             set
             {
+                var changed = _third != value;
                 _third = value;
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 2).ToList()
-                    .ForEach(x =>
-                    {
-                        x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
-                        x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
-                    });
+                // Re-applying the same third keeps place 4.
+                if (changed || _third == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber > 2).ToList()
+                        .ForEach(x =>
+                        {
+                            x.CatalogueEntryResultViewModel.GroupPlaceNumber = 0;
+                            x.CatalogueEntryResultViewModel.ClassInGroup = x.CatalogueEntryResultViewModel.ClassInGroupAutomatic = false;
+                        });
                 if (_third != null)
                 {
                     _third.CatalogueEntryResultViewModel.GroupPlaceNumber = 3;
@@ -229,6 +238,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                             });
                         _third.CatalogueEntryResultViewModel.ClassInGroup = _third.CatalogueEntryResultViewModel.ClassInGroupAutomatic = true;
                     }
+                }
+                // A new or cleared third invalidates fourth.
+                if (Fourth != null && (changed || _third == null))
+                {
+                    Fourth = null;
                 }
                 CheckIsComplete();
                 SetFourthList();
@@ -424,7 +438,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             WinnerList.Clear();
             FillWinnerList();
             // Assigning through the setter re-applies the group flags and saves, even when the
-            // stored winner is unchanged.
+            // stored winner is unchanged; an unchanged winner keeps the stored lower placings.
             Winner = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1).FirstOrDefault();
             bool isUpdated = false;
             if (Winner == null)
@@ -486,10 +500,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void SetSecondList()
         {
+            // Emptied without a winner too, so no stale candidate can be picked.
+            SecondList.Clear();
+            FillSecondList();
             if (Winner != null)
             {
-                SecondList.Clear();
-                FillSecondList();
                 var second = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 2).FirstOrDefault();
                 // Reapplies the stored second only when a second is already chosen, so an earlier
                 // reset is not undone.
@@ -529,10 +544,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void SetThirdList()
         {
+            // Emptied without a second too, so no stale candidate can be picked.
+            ThirdList.Clear();
+            FillThirdList();
             if (Second != null)
             {
-                ThirdList.Clear();
-                FillThirdList();
                 var third = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 3).FirstOrDefault();
                 if (third != null && Third != null)
                 {
@@ -569,10 +585,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void SetFourthList()
         {
+            // Emptied without a third too, so no stale candidate can be picked.
+            FourthList.Clear();
+            FillFourthList();
             if (Third != null)
             {
-                FourthList.Clear();
-                FillFourthList();
                 var fourth = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 4).FirstOrDefault();
                 if (fourth != null && Fourth != null)
                 {

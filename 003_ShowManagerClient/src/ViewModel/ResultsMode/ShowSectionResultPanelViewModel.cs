@@ -156,8 +156,8 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private bool CanExecuteSetPlaceCommand(CatalogueEntryViewModel entry)
         {
-            // Entries that already have a show result status cannot take a placing.
-            if (entry != null && entry.CatalogueEntryResultViewModel.ShowResultStatusID > 0)
+            // Entries that already have a show result status or a show place cannot take a placing.
+            if (entry != null && (entry.CatalogueEntryResultViewModel.ShowResultStatusID > 0 || entry.CatalogueEntryResultViewModel.ShowPlaceNumber > 0))
             {
                 return false;
             }

@@ -9,10 +9,10 @@ using System.Linq;
 namespace ShowManager.Client.ViewModel.ResultsMode
 {
     /// <summary>
-    /// Holds the four show places for one breed section. Setting a place clears every place below
-    /// it, moves the class-in-show flag to the placed entry's class, refills the next place's list
-    /// and asks for a save. Places must be filled in order, because each setter reads the places
-    /// above it.
+    /// Holds the four show places for one breed section. Setting a new entry in a place clears
+    /// every place below it, moves the class-in-show flag to the placed entry's class, refills the
+    /// next place's list and asks for a save. Places must be filled in order, because each setter
+    /// reads the places above it.
     /// </summary>
     public class ShowSectionResultViewModel : NotifyPropertyBaseClass
     {
@@ -170,10 +170,12 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
             set
             {
+                var changed = _winner != value;
                 _winner = value;
 
-                //First clear lower numbers
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 0).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
+                //First clear lower numbers, unless the same winner is re-applied
+                if (changed || _winner == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 0).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
 
                 // Only one entry per class may carry the class-in-show flag, so the previous
                 // holder in the winner's class loses it before the winner takes it.
@@ -187,7 +189,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                     _winner.CatalogueEntryResultViewModel.ClassInShowAutomatic = true;
                     // A new winner invalidates second place; clearing it cascades through the
                     // Second setter down to third and fourth.
-                    if (Second != null)
+                    if (Second != null && changed)
                     {
                         Second = null;
                     }
@@ -215,9 +217,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
             set
             {
+                var changed = _second != value;
                 _second = value;
-                //First clear lower places
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 1).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
+                //First clear lower places, unless the same second is re-applied
+                if (changed || _second == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 1).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
 
                 if (_second != null)
                 {
@@ -230,10 +234,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                         _second.CatalogueEntryResultViewModel.ClassInShow = true;
                         _second.CatalogueEntryResultViewModel.ClassInShowAutomatic = true;
                     }
-                    if (Third != null)
-                    {
-                        Third = null;
-                    }
+                }
+                // A new or cleared second invalidates third, and clearing third clears fourth.
+                if (Third != null && (changed || _second == null))
+                {
+                    Third = null;
                 }
                 CheckIsComplete();
                 SetThirdList();
@@ -254,9 +259,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
             set
             {
+                var changed = _third != value;
                 _third = value;
-                //First clear lower places
-                EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 2).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
+                //First clear lower places, unless the same third is re-applied
+                if (changed || _third == null)
+                    EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber > 2).ToList().ForEach(x => { x.CatalogueEntryResultViewModel.ShowPlaceNumber = 0; x.CatalogueEntryResultViewModel.ClassInShow = false; x.CatalogueEntryResultViewModel.ClassInShowAutomatic = false; });
 
                 if (_third != null)
                 {
@@ -270,6 +277,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                         _third.CatalogueEntryResultViewModel.ClassInShowAutomatic = true;
                     }
 
+                }
+                // A new or cleared third invalidates fourth.
+                if (Fourth != null && (changed || _third == null))
+                {
+                    Fourth = null;
                 }
                 CheckIsComplete();
                 SetFourthList();
@@ -523,9 +535,10 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
             FillWinnerList();
 
-            // Setting Winner wipes every show place, including place 1. The stored winner is
-            // therefore read from the data before the setter runs, and the setter immediately
-            // reassigns place 1 to that same entry.
+            // Setting a different Winner wipes every show place, including place 1. The stored
+            // winner is therefore read from the data before the setter runs, and the setter
+            // reassigns place 1 to that same entry; re-applying the current winner keeps the
+            // stored lower places.
             Winner = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1).FirstOrDefault();
 
             bool SaveRequired = false;
@@ -587,11 +600,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         }
         private void SetSecondList()
         {
+            // Emptied without a winner too, so no stale candidate can be picked.
+            SecondList.Clear();
+            FillSecondList();
             if (Winner != null)
             {
-                SecondList.Clear();
-                FillSecondList();
-
                 CatalogueEntryViewModel second = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 2).FirstOrDefault();
 
                 // When a second is already selected, the stored second is re-applied. A non-null
@@ -632,12 +645,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void SetThirdList()
         {
+            // Emptied without a second too, so no stale candidate can be picked.
+            ThirdList.Clear();
+            FillThirdList();
             if (Second != null)
             {
-                ThirdList.Clear();
-
-                FillThirdList();
-
                 CatalogueEntryViewModel third = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 3).FirstOrDefault();
 
                 if (third != null && Third != null)
@@ -672,11 +684,11 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void SetFourthList()
         {
+            // Emptied without a third too, so no stale candidate can be picked.
+            FourthList.Clear();
+            FillFourthList();
             if (Third != null)
             {
-                FourthList.Clear();
-                FillFourthList();
-
                 CatalogueEntryViewModel fourth = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 4).FirstOrDefault();
 
                 if (fourth != null && Fourth != null)

@@ -92,10 +92,10 @@ namespace ShowManager.Client.ViewModel.ShowResults
         public bool IsWinnerEnabled => ChallengeWinners.Count > 0;
 
         /// <summary>
-        /// A runner-up can only be picked once a winner exists and there is a second challenge
-        /// winner.
+        /// A runner-up can only be picked once a winner exists and there is a runner-up
+        /// candidate.
         /// </summary>
-        public bool IsSecondEnabled => BobWinner != null && ChallengeWinners.Count > 1;
+        public bool IsSecondEnabled => BobWinner != null && ChallengeSeconds.Count > 0;
 
         private void SetChallengeWinners()
         {
@@ -169,6 +169,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 // Resets every breed place, including the runner-up's 2, so a new winner also
                 // voids the runner-up place.
                 _breedResults.ForEach(x => { x.BreedPlaceNumber = 0; });
+                _bobSecond = null;
                 if (_bobWinner != null)
                 {
                     _bobWinner.BreedPlaceNumber = 1;
@@ -189,6 +190,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 Messenger.Default.Send(new CheckIsBreedComplete(BreedID));
 
                 RaisePropertyChanged(() => BobWinner);
+                RaisePropertyChanged(() => BobSecond);
             }
         }
 

@@ -124,9 +124,16 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 {
                     _selectWinnerCommand = new RelayCommand<EntryResult>(exec =>
                     {
-                        // The argument must not be null, because BreedPoints is set on it straight
-                        // away.
+                        // The previous winner loses best of breed and its breed points. The
+                        // argument must not be null, because BestInBreed and BreedPoints are set
+                        // on it straight away.
+                        GenderWinners.Where(e => e.BestInBreed).ToList().ForEach(e =>
+                        {
+                            e.BestInBreed = false;
+                            e.BreedPoints = 0;
+                        });
                         _winner = exec;
+                        _winner.BestInBreed = true;
                         _winner.BreedPoints = Points;
                         RaisePropertyChanged(() => GenderSeconds);
                     }, canExec => true);

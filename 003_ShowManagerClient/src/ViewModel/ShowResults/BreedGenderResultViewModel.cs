@@ -164,8 +164,8 @@ namespace ShowManager.Client.ViewModel.ShowResults
             get
             {
                 // A reserve can only be picked once a winner exists and there is at least one
-                // other class winner.
-                return Winner != null && ClassWinners.Count > 1;
+                // reserve candidate.
+                return Winner != null && ClassSeconds.Count > 0;
             }
         }
 
@@ -210,6 +210,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 {
                     x.GenderPlaceNumber = 0;
                 });
+                _second = null;
 
                 if (_winner != null)
                 {
@@ -225,6 +226,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
                     Messenger.Default.Send<ChallengeResultPlaceChanged>(new ChallengeResultPlaceChanged(BreedID, Gender, _genderResults.First().Class.BreedSectionID));
                 }
                 RaisePropertyChanged(() => Winner); 
+                RaisePropertyChanged(() => Second);
 
             }
         }
