@@ -50,6 +50,8 @@ namespace ShowManager.Client
         public T ReportDataSource { get; set; }
         public string ReportTitle { get; set; }
         public DocumentProfile DocumentProfile { get; set; }
+        // The report document the document profile was last applied to.
+        private Telerik.Reporting.Report _profiledReportDocument;
         public bool ShowItemBorder { get; set; }
         public double DefaultFontSize { get; set; }
 
@@ -264,8 +266,8 @@ namespace ShowManager.Client
 
         /// <summary>
         /// Rebinds data, parameters and layout on every call. Location, size and font changes are
-        /// made to the shared report object, so calling this again on the same instance applies
-        /// relative adjustments a second time.
+        /// made to the shared report object, so the document profile is applied to a report
+        /// document only once, or its relative adjustments would be added again.
         /// </summary>
         private void BindReportData(Dictionary<string, object> reportParameters = null)
         {
@@ -352,8 +354,9 @@ namespace ShowManager.Client
                     }
                 }
 
-                if (DocumentProfile != null)
+                if (DocumentProfile != null && _profiledReportDocument != TelerikReportDocument)
                 {
+                    _profiledReportDocument = TelerikReportDocument;
                     foreach (var item in (TelerikReportDocument.Items.Find("detail", true)[0] as DetailSection).Items)
                     {
                         if (item is TextBox)
@@ -534,9 +537,13 @@ namespace ShowManager.Client
             var certBytes = new List<byte[]>();
             foreach (var certItem in CertificateModels)
             {
-                // If no print places exist for a type, CreateCertificate returns null, and that
-                // null is passed to JoinFiles.
-                certBytes.Add(CreateCertificate(PdfTemplates, PrintPlaces, certItem, false));
+                // If no print places exist for a type, CreateCertificate returns null and that
+                // certificate is left out.
+                var certificate = CreateCertificate(PdfTemplates, PrintPlaces, certItem, false);
+                if (certificate != null)
+                {
+                    certBytes.Add(certificate);
+                }
             }
 
             var combinedBytes = PDFHelper.JoinFiles(certBytes);
@@ -572,9 +579,18 @@ namespace ShowManager.Client
                 }
 
                 // Each certificate is sent as a separate print job.
+                var printed = true;
                 foreach (var certItem in CertificateModels)
                 {
                     var payload = CreateCertificate(PdfTemplates, PrintPlaces, certItem, false);
+                    // A type with no print places gives no certificate; the rest still print and
+                    // the result tells that one did not.
+                    if (payload == null)
+                    {
+                        printed = false;
+                        continue;
+                    }
+
                     using (PdfDocument document = PdfiumViewer.PdfDocument.Load(new MemoryStream(payload)))
                     using (var printDocument = document.CreatePrintDocument(PdfPrintMode.AdjustMargin))
                     {
@@ -584,10 +600,11 @@ namespace ShowManager.Client
                     }
                 }
 
-                return true;
+                return printed;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                StringHelper.Log.Error(ex.Message, ex);
                 return false;
             }
         }

@@ -121,6 +121,7 @@ namespace ShowManager.Server.Data.Contracts
         /// <summary>
         /// Gets or sets the judges mobile phone number
         /// </summary>
+        [DataMember]
         public string Mobile { get; set; }
 
         /// <summary>

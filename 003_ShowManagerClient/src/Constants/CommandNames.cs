@@ -67,7 +67,7 @@ namespace ShowManager.Client.Constants
 			public const string ExhibitorNumbersReport = nameof(ExhibitorNumbersReport);
 			public const string ChallengeCertificate = nameof(ChallengeCertificate);
 			public const string BestInShowCertificate = nameof(BestInShowCertificate);
-			public const string BestInGroupCertificate = nameof(BestInShowCertificate);
+			public const string BestInGroupCertificate = nameof(BestInGroupCertificate);
 			public const string BreedScoreCardReport = nameof(BreedScoreCardReport);
 			public const string ExhibitorNumberEnvelopeMappingReport = nameof(ExhibitorNumberEnvelopeMappingReport);
 		}

@@ -210,10 +210,9 @@ namespace ShowManager.Client.Data
 
         public bool IsEventValid(int eventID, string eventPIN)
         {
-            // The file is matched on a name suffix of "<eventID>.eventexport.dat", compared
-            // case-insensitively. Note that event 12 would also match "112.eventexport.dat", and
-            // the first file enumerated wins.
-            var eventExportFile = StringHelper.GetSpecialDataDirectoryInfo("Data").EnumerateFiles().Where(s => s.Name.ToLower().EndsWith($"{eventID}.eventexport.dat")).FirstOrDefault();
+            // The file is matched on the export name's suffix "_<eventID>.eventexport.dat", compared
+            // case-insensitively, so event 12 does not match "..._112.eventexport.dat".
+            var eventExportFile = StringHelper.GetSpecialDataDirectoryInfo("Data").EnumerateFiles().Where(s => s.Name.ToLower().EndsWith($"_{eventID}.eventexport.dat")).FirstOrDefault();
             if (eventExportFile == null)
                 return false;
             var eventExport = FileHelper.DeSerializeZipFileToObject<EventExport>(eventExportFile.FullName);

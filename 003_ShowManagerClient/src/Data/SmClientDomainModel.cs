@@ -362,15 +362,17 @@ namespace ShowManager.Client.Data
         {
             try
             {
-                Ping myPing = new Ping();
-                string host = "google.com";
-                byte[] buffer = new byte[32];
-                int timeout = 1000;
-                PingOptions pingOptions = new PingOptions();
-                // The host is pinged with a one-second timeout. Any exception counts as having no
-                // connection.
-                PingReply reply = myPing.Send(host, timeout, buffer, pingOptions);
-                return reply.Status == IPStatus.Success;
+                using (Ping myPing = new Ping())
+                {
+                    string host = "google.com";
+                    byte[] buffer = new byte[32];
+                    int timeout = 1000;
+                    PingOptions pingOptions = new PingOptions();
+                    // The host is pinged with a one-second timeout. Any exception counts as having
+                    // no connection.
+                    PingReply reply = myPing.Send(host, timeout, buffer, pingOptions);
+                    return reply.Status == IPStatus.Success;
+                }
             }
             catch (Exception ex)
             {

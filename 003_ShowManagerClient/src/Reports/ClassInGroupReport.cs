@@ -17,13 +17,13 @@ namespace ShowManager.Client.Reports
         public ClassInGroupReport(List<ClassInGroupCertificateModel> items, string reportTitle)
             :base(null, items, reportTitle)
         {
-            // Only EventDate changes; ShowDateName is not refreshed, so the print path still
-            // copies the original date text.
+            // ShowDateName is rebuilt so the printed text matches EventDate.
             if (Properties.Settings.Default.UsePCDateForCertificateDate)
             {
                 items.ForEach(x =>
                 {
                     x.EventDate = DateTime.Now.Date;
+                    x.ShowDateName = x.EventDate.ToString("dd MMM yyyy");
                 });
             }
 
@@ -55,6 +55,7 @@ namespace ShowManager.Client.Reports
                 items.ForEach(x =>
                 {
                     x.EventDate = DateTime.Now.Date;
+                    x.ShowDateName = x.EventDate.ToString("dd MMM yyyy");
                 });
             }
 

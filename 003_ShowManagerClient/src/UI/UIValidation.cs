@@ -130,6 +130,7 @@ namespace ShowManager.Client.UI
                 {
                     // we'll first remove the error
                     this.Remove(controlError);
+                    control.Unloaded -= control_Unloaded;
                 }
             }
         }
@@ -150,6 +151,7 @@ namespace ShowManager.Client.UI
                 // Remove the control error.
                 this.Remove(controlError);
             }
+            controlType.Unloaded -= control_Unloaded;
         }
     }
 }

@@ -121,7 +121,7 @@ namespace ShowManager.Client.ViewModel
                     // 1 prints to tray 1 only.
                     if (entryList.Count(x => x.Class.IncludeInChallenge) > 1)
                     {
-                        var challengeCert = Mapper.Map<Catalogue.Data.Contracts.EntryExport, ChallengeCertificateForShow>(g.First());
+                        var challengeCert = Mapper.Map<Catalogue.Data.Contracts.EntryExport, ChallengeCertificateForShow>(entryList.First());
                         FillChallengeCertificateForShowFromEntryExport(challengeCert, EventExport.Show);
                         var reportCtrl = new ChallengeBasicReport(new List<ChallengeCertificateForShow> { challengeCert }, "EVLAVIK", "");
                         reportCtrl.PrintReport(Settings.Default.BulkChallengePrinterName, null, Settings.Default.Tray2Name);

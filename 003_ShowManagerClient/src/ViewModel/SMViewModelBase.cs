@@ -39,15 +39,22 @@ namespace ShowManager.Client.ViewModel
         private string _warningText;
         private bool _showWarningText;
 
+        /// <summary>
+        /// The class handler is registered once. It fires for Validation.Error raised in any
+        /// UserControl and hands it to the view model that is that UserControl's DataContext, so
+        /// only the screens the control sits in record the error. WPF raises that event only for
+        /// bindings with NotifyOnValidationError set.
+        /// </summary>
+        static SMViewModelBase()
+        {
+            EventManager.RegisterClassHandler(typeof(UserControl),
+                Validation.ErrorEvent, new RoutedEventHandler((sender, e) => ((sender as FrameworkElement)?.DataContext as SMViewModelBase)?.ErrorRaised(sender, e)));
+        }
+
         public SMViewModelBase(SmClientDomainModel domainModel)
         {
             this._localDomainModel = domainModel;
             CanCloseViewModel = true;
-            // This class handler fires for Validation.Error raised in any UserControl, and each
-            // instance constructed registers another one. WPF raises that event only for bindings
-            // with NotifyOnValidationError set.
-            EventManager.RegisterClassHandler(typeof(UserControl),
-                Validation.ErrorEvent, new RoutedEventHandler(ErrorRaised));
 
         }
 

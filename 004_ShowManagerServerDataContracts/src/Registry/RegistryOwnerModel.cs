@@ -60,12 +60,9 @@ namespace ShowManager.Server.Data.Contracts.Registry
         {
             get
             {
-                // Falls back only when the first name has at least two characters. A one-letter
-                // first name such as "J" returns the stored initial unchanged, which may be null
-                // or empty.
+                // Falls back to the first letter of the first name, e.g. "J" for a first name "J".
                 if (string.IsNullOrEmpty(this.initial) &&
-                    !string.IsNullOrEmpty(this.FirstName) &&
-                    this.FirstName.Length > 1)
+                    !string.IsNullOrEmpty(this.FirstName))
                 {
                     // For example, FirstName "Margaret" with no stored initial reads back as "M".
                     // The value is computed on each read and never written to the field.

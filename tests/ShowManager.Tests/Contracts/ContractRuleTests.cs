@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
 using ShowManager.Catalogue.Data.Contracts;
 using ShowManager.Server.Data.Contracts.NZ;
 using Owner = ShowManager.Server.Data.Contracts.NZ.Owner;
+using ServerJudge = ShowManager.Server.Data.Contracts.Judge;
 using Xunit;
 
 namespace ShowManager.Tests.Contracts
@@ -49,6 +52,20 @@ namespace ShowManager.Tests.Contracts
             var runOff = new Class { ClassID = 99 };
             entry.ClassForRunOff = runOff;
             Assert.Same(runOff, entry.ClassForRunOff);
+        }
+
+        [Fact]
+        public void JudgeKeepsItsContactDetailsWhenSerialised()
+        {
+            var serializer = new DataContractSerializer(typeof(ServerJudge));
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, new ServerJudge { Phone = "02 1234", Mobile = "0400 123 456", Email = "judge@example.org" });
+                ms.Position = 0;
+                var judge = (ServerJudge)serializer.ReadObject(ms);
+
+                Assert.Equal("02 1234 0400 123 456 judge@example.org", $"{judge.Phone} {judge.Mobile} {judge.Email}");
+            }
         }
 
         [Fact]

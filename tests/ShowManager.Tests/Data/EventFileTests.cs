@@ -23,6 +23,16 @@ namespace ShowManager.Tests.Data
         }
 
         [Fact]
+        public void EventPinIsCheckedAgainstThatEventsFileOnly()
+        {
+            TestEvent.WriteToDataFolder(TestEvent.Create(1603));
+            var model = new SmClientDomainModel();
+
+            Assert.True(model.IsEventValid(1603, "pin1603"));
+            Assert.False(model.IsEventValid(603, "PIN1603"));
+        }
+
+        [Fact]
         public void StoredResultsAreWrittenToTheEventFile()
         {
             var path = TestEvent.WriteToDataFolder(TestEvent.Create(602));

@@ -6,6 +6,7 @@ using System.Text;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using ShowManager.Catalogue.Data.Contracts;
+using CommandNames = ShowManager.Client.Constants.CommandNames;
 using ShowManager.Client.Data;
 using ShowManager.Client.Data.DAL;
 using ShowManager.Client.Model;
@@ -65,10 +66,11 @@ namespace ShowManager.Tests.Reports
             return text.ToString();
         }
 
-        [Fact]
-        public void WholeCertificateIsTheTemplateWithTheVisiblePlacesFilled()
+        /// <summary>
+        /// The certificate pack with a one-page "TEMPLATE" for each type named.
+        /// </summary>
+        private static void WriteTemplates(params string[] certificateTypes)
         {
-            var model = LoadEvent(651);
             byte[] template;
             using (var ms = new MemoryStream())
             {
@@ -79,7 +81,14 @@ namespace ShowManager.Tests.Reports
                 document.Close();
                 template = ms.ToArray();
             }
-            File.WriteAllBytes(Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, "certificates.dat"), FileHelper.BytesToZip(new Dictionary<string, byte[]> { { "big1.pdf", template } }));
+            File.WriteAllBytes(Path.Combine(StringHelper.GetSpecialDataDirectoryInfo("Data").FullName, "certificates.dat"), FileHelper.BytesToZip(certificateTypes.ToDictionary(x => x + ".pdf", x => template)));
+        }
+
+        [Fact]
+        public void WholeCertificateIsTheTemplateWithTheVisiblePlacesFilled()
+        {
+            var model = LoadEvent(651);
+            WriteTemplates("big1");
             using (var settingsDb = new LiteDatabaseService())
             {
                 settingsDb.InsertPrintCertificate(new List<PrintCertificate>
@@ -100,6 +109,33 @@ namespace ShowManager.Tests.Reports
                 Assert.Contains("TEMPLATE", text);
                 Assert.Contains("(Pug 3)", text);
                 Assert.DoesNotContain("Judge Two", text);
+            }
+            finally
+            {
+                Settings.Default.PrintEntireCertificate = false;
+            }
+        }
+
+        /// <summary>
+        /// A type with no print places gives no certificate; the others are still made.
+        /// </summary>
+        [Fact]
+        public void WholeCertificatesSkipATypeWithNoPrintPlaces()
+        {
+            var model = LoadEvent(659);
+            WriteTemplates("cig", "cis");
+            using (var settingsDb = new LiteDatabaseService())
+            {
+                settingsDb.InsertPrintCertificate(new List<PrintCertificate> { new PrintCertificate { CertificateType = "CIG", PropertyName = "DogRegisteredName", IsVisible = true, x = 50, y = 100, Width = 400 } });
+            }
+
+            Settings.Default.PrintEntireCertificate = true;
+            try
+            {
+                var certificates = new[] { "CIS", "CIG" }.Select(x => model.GetClassInGroupCertificateModel(model.EventExportData.Entry(3), x, null)).ToList();
+                var text = PdfText(new ClassInGroupReport(certificates, "Class", new List<DocumentProfile>()).ExportReport(model.GetReportsDirectory().FullName));
+
+                Assert.Contains("(Pug 3)", text);
             }
             finally
             {
@@ -160,6 +196,35 @@ namespace ShowManager.Tests.Reports
             Assert.Equal(DateTime.Now.Date, group.EventDate);
             Assert.Equal(12, group.Points);
             Assert.Equal("10 (BOB) 12 (BIG)", group.PointsDisplay);
+        }
+
+        [Fact]
+        public void ClassCertificatesTakeThePcDateWhenSet()
+        {
+            var model = LoadEvent(658);
+            model.EventExportData.Show.ShowDate = new DateTime(2020, 1, 4);
+            var certificate = model.GetClassInGroupCertificateModel(model.EventExportData.Entry(3), "CIG", null);
+            Settings.Default.UsePCDateForCertificateDate = true;
+            Settings.Default.PrintEntireCertificate = true;
+            try
+            {
+                var report = new ClassInGroupReport(new List<ClassInGroupCertificateModel> { certificate }, "Class", new List<DocumentProfile>());
+
+                Assert.Equal(DateTime.Now.Date.ToString("dd MMM yyyy"), report.CertificateModels.Single().EventDate);
+            }
+            finally
+            {
+                Settings.Default.UsePCDateForCertificateDate = false;
+                Settings.Default.PrintEntireCertificate = false;
+            }
+        }
+
+        [Fact]
+        public void ReportCommandKeysAreDistinct()
+        {
+            var keys = typeof(CommandNames.Reports).GetFields().Select(x => (string)x.GetValue(null)).ToList();
+
+            Assert.Equal(keys, keys.Distinct());
         }
 
         [Fact]

@@ -79,8 +79,18 @@ namespace ShowManager.Client.UI.Controls
                 return;
             // The sender must be a FrameworkElement, or this cast throws.
             var host = (FrameworkElement)sender;
-            host.GotFocus += OnHostGotFocus;
-            host.LostFocus += OnHostLostFocus;
+            if ((bool)e.NewValue)
+            {
+                host.GotFocus += OnHostGotFocus;
+                host.LostFocus += OnHostLostFocus;
+            }
+            else
+            {
+                host.GotFocus -= OnHostGotFocus;
+                host.LostFocus -= OnHostLostFocus;
+                if (_selectedHost == host)
+                    _selectedHost = null;
+            }
         }
 
         private static void OnHostGotFocus(object sender, RoutedEventArgs e)

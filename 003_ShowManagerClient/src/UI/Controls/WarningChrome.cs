@@ -33,6 +33,16 @@ namespace ShowManager.Client.UI.Controls
         public WarningChrome()
         {
         }
+
+        /// <summary>
+        /// A HasError set before the template was applied finds no states, so the state is set
+        /// again once the template is there.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            UpdateVisualState();
+        }
         /// <summary>
         /// Keeps ShowErrorDisplay equal to HasError. A value set on it directly is overwritten on
         /// the next HasError change.
