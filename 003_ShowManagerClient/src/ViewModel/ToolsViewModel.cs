@@ -149,6 +149,8 @@ namespace ShowManager.Client.ViewModel
                 this._extractSinglePage = value;
                 RaisePropertyChanged(() => ExtractSinglePage);
 
+                this.ViewModelCommand.RaiseCanExecuteChanged();
+
             }
         }
 
@@ -165,7 +167,7 @@ namespace ShowManager.Client.ViewModel
 
                 RaisePropertyChanged(() => InvertDocument);
 
-                
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -182,7 +184,7 @@ namespace ShowManager.Client.ViewModel
 
                 RaisePropertyChanged(() => AddWatermark);
 
-                
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -200,7 +202,7 @@ namespace ShowManager.Client.ViewModel
                 RaisePropertyChanged(() => ExtractPageRange);
                 RaisePropertyChanged(() => Page2IsVisible);
 
-                
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -218,7 +220,7 @@ namespace ShowManager.Client.ViewModel
                 RaisePropertyChanged(() => SplitPageRange);
                 RaisePropertyChanged(() => Page2IsVisible);
 
-                
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -233,6 +235,8 @@ namespace ShowManager.Client.ViewModel
                 this._splitDocument = value;
 
                 RaisePropertyChanged(() => SplitDocument);
+
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
 
         }
@@ -456,8 +460,8 @@ namespace ShowManager.Client.ViewModel
             else if (parameter == "MergeFiles")
             {
                 // The suggested name appends ".join.pdf" to the full path of the first listed
-                // file, so "C:\a.pdf" suggests "C:\a.pdf.join.pdf". The list needs at least one
-                // file, because First() throws on an empty list.
+                // file, so "C:\a.pdf" suggests "C:\a.pdf.join.pdf". CanExecuteViewModelCommand
+                // keeps this command disabled until the list has a file.
                 var savef = new System.Windows.Forms.SaveFileDialog();
                 savef.FileName = $"{this.PDFFileList.First()}.join.pdf";
 
@@ -485,6 +489,8 @@ namespace ShowManager.Client.ViewModel
             else if (parameter == "ClearAllFiles")
             {
                 this.PDFFileList.Clear();
+
+                this.ViewModelCommand.RaiseCanExecuteChanged();
             }
             else if (parameter == "AddDocument")
             {
@@ -522,8 +528,9 @@ namespace ShowManager.Client.ViewModel
                     return false;
                 }
 
-                // Invert mode needs only an existing file and skips every page check.
-                if(this.InvertDocument == true)
+                // Invert mode needs only an existing file and skips every page check, once no mode
+                // that runs before it is set.
+                if(this.InvertDocument == true && !this.ExtractSinglePage && !this.SplitDocument && !this.ExtractPageRange && !this.SplitPageRange)
                 {
                     return true;
                 }
@@ -559,6 +566,11 @@ namespace ShowManager.Client.ViewModel
             {
                 // The "SplitDocument" command needs only a start page above zero.
                 return this.StartPage > 0;
+            }
+            else if (parameter == "MergeFiles")
+            {
+                // Merging needs at least one listed file.
+                return this.PDFFileList.Any();
             }
 
             return base.CanExecuteViewModelCommand(parameter);

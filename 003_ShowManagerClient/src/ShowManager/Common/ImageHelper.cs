@@ -71,7 +71,7 @@ namespace ShowManager.Common
                         new float[] {      0,       0,       0, 1, 0},
                         new float[] {      0,       0,       0, 0, 1} };
 
-                Drawing.Imaging.ImageAttributes attributes = new Drawing.Imaging.ImageAttributes();
+                using Drawing.Imaging.ImageAttributes attributes = new Drawing.Imaging.ImageAttributes();
                 attributes.SetColorMatrix(new Drawing.Imaging.ColorMatrix(colorMatrixElements));
                 // With the threshold, each channel ends up either fully on or fully off, so the
                 // grey result becomes pure black or white.
@@ -80,7 +80,7 @@ namespace ShowManager.Common
                 graphics.DrawImage(sourceImage, drawingRectangle, 0, 0, sourceImage.Width, sourceImage.Height, Drawing.GraphicsUnit.Pixel, attributes);
             }
 
-            Drawing.Bitmap bitmapImage = new Drawing.Bitmap(sourceImage);
+            using Drawing.Bitmap bitmapImage = new Drawing.Bitmap(sourceImage);
             // White pixels become transparent, leaving only the black strokes, as for a signature;
             // PNG is used because it keeps that transparency.
             bitmapImage.MakeTransparent(Drawing.Color.White);
@@ -181,6 +181,8 @@ namespace ShowManager.Common
                                 " isn't implemented.");
                     }
                 }
+                // The full-size image is no longer needed once the orientation is read.
+                returnItem.Dispose();
                 return resizedBitmap;
             }
 
@@ -194,10 +196,10 @@ namespace ShowManager.Common
             // An empty array yields null instead of letting Bitmap throw on an empty stream.
             if ((myByteArray.Length > 0))
             {
-                using (MemoryStream ms = new MemoryStream(myByteArray, true))
-                {
-                    return StreamToResizeImage(ms, pixelWidth);
-                }
+                // The stream is left open: an image returned at its own size reads from it for as
+                // long as the image is used.
+                MemoryStream ms = new MemoryStream(myByteArray, true);
+                return StreamToResizeImage(ms, pixelWidth);
             }
 
             return returnItem;

@@ -47,25 +47,25 @@ namespace ShowManager.Common
                             // with item.y 100 gives y = 742.
                             y = (int)(pageSize.Height - item.y);
                             var right = x + item.Width;
-                            // The first column is two lines (30 points) tall above the flipped y,
-                            // and it is only used to count how many lines the text wraps to.
+                            // The column is two lines (30 points) tall above the flipped y. The
+                            // dry run's column reaches a page height further down, so it has room
+                            // to count every line the text wraps to.
                             var top = y + 2 * LineHeight;
                             var phrase = new Phrase(i.Text, font);
 
                             var textBox = new ColumnText(overContent);
-                            textBox.SetSimpleColumn(phrase, x, y, right, top, LineHeight, item.Alignment);
+                            textBox.SetSimpleColumn(phrase, x, y - pageSize.Height, right, top, LineHeight, item.Alignment);
                             // This dry run lays out the text without drawing it, so LinesWritten
                             // tells how many lines the text needs at this width.
                             textBox.Go(simulate: true);
 
                             // For wrapped text, the column grows upward by (lines - 1) *
-                            // LineHeight. For example, 3 lines gives 30, so top = y + 60 and the
-                            // bottom becomes y + 30.
+                            // LineHeight, so the last line stays where a single line would be.
+                            // For example, 3 lines gives 30, so top = y + 60 and the bottom stays y.
                             if (textBox.LinesWritten > 1)
                             {
                                 var heightdif = (LineHeight * textBox.LinesWritten) - LineHeight;
                                 top += heightdif;
-                                y += heightdif;
                             }
 
                             // The column and phrase are set again before the real pass, so the dry
@@ -163,7 +163,7 @@ namespace ShowManager.Common
                             if (showBorder)
                             {
                                 var actualY = go.YLine;
-                                overContent.Rectangle(x, actualY, right, (top - actualY));
+                                overContent.Rectangle(x, actualY, (right - x), (top - actualY));
                                 overContent.Stroke();
                             }
                         }
@@ -318,7 +318,7 @@ namespace ShowManager.Common
                 // even after a failure.
                 document.Close();
             }
-            return outputStream.GetBuffer();
+            return outputStream.ToArray();
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace ShowManager.Common
                 reader.Close();
             }
             doc.Close();
-            return memoryStream.GetBuffer();
+            return memoryStream.ToArray();
         }
 
         /// <summary>
@@ -525,8 +525,10 @@ namespace ShowManager.Common
                 var outputfilename = Path.Combine(outputPdfPath, sourceFileName + "_Split1.pdf");
                 ExtractPages(sourcePdfPath, 1, splitPage, outputfilename);
 
+                // A split at the last page leaves no second part, so no second file is written.
                 outputfilename = Path.Combine(outputPdfPath, sourceFileName + "_Split2.pdf");
-                ExtractPages(sourcePdfPath, splitPage + 1, pageCount, outputfilename);
+                if (splitPage < pageCount)
+                    ExtractPages(sourcePdfPath, splitPage + 1, pageCount, outputfilename);
             }
             catch (Exception e)
             {
@@ -536,8 +538,9 @@ namespace ShowManager.Common
         }
 
         /// <summary>
-        /// Writes three files: the pages before the range, the range itself, and the pages after
-        /// it. For example, 10 pages with range 3-6 gives 1-2, 3-6 and 7-10.
+        /// Writes up to three files: the pages before the range, the range itself, and the pages after
+        /// it. For example, 10 pages with range 3-6 gives 1-2, 3-6 and 7-10, and range 1-6 gives
+        /// 1-6 and 7-10.
         /// </summary>
         public static string SplitDocumentRange(string sourcePdfPath, int startPage, int endPage, string outputPdfPath = null)
         {
@@ -555,14 +558,18 @@ namespace ShowManager.Common
 
                 string sourceFileName = Path.GetFileNameWithoutExtension(sourcePdfPath);
 
+                // A range from page 1 has no pages before it, and a range to the last page none
+                // after it; those files are not written.
                 var outputfilename = Path.Combine(outputPdfPath, sourceFileName + String.Format("_SplitRange_1_{0}.pdf", startPage - 1));
-                ExtractPages(sourcePdfPath, 1, startPage - 1, outputfilename);
+                if (startPage > 1)
+                    ExtractPages(sourcePdfPath, 1, startPage - 1, outputfilename);
 
                 outputfilename = Path.Combine(outputPdfPath, sourceFileName + String.Format("_SplitRange_{0}_{1}.pdf", startPage, endPage));
                 ExtractPages(sourcePdfPath, startPage, endPage, outputfilename);
 
                 outputfilename = Path.Combine(outputPdfPath, sourceFileName + String.Format("_SplitRange_{0}_{1}.pdf", endPage + 1, pageCount));
-                ExtractPages(sourcePdfPath, endPage + 1, pageCount, outputfilename);
+                if (endPage < pageCount)
+                    ExtractPages(sourcePdfPath, endPage + 1, pageCount, outputfilename);
 
             }
             catch (Exception e)
@@ -587,7 +594,9 @@ namespace ShowManager.Common
             {
                 reader = new PdfReader(sourcePdfPath);
                 sourceDocument = new Document(reader.GetPageSizeWithRotation(extractThesePages[0]));
-                pdfCopyProvider = new PdfCopy(sourceDocument, new System.IO.FileStream(outputPdfPath, System.IO.FileMode.Create));
+                // Disposed on leaving, so a failed copy does not keep the output file open.
+                using var outputStream = new System.IO.FileStream(outputPdfPath, System.IO.FileMode.Create);
+                pdfCopyProvider = new PdfCopy(sourceDocument, outputStream);
 
                 sourceDocument.Open();
 
@@ -683,9 +692,7 @@ namespace ShowManager.Common
         private static void AddWaterMark(PdfContentByte dc, Rectangle realPageSize, Image image)
         {
             dc.SaveState();
-            dc.BeginText();
             dc.AddImage(image);
-            dc.EndText();
             dc.RestoreState();
         }
 
