@@ -390,16 +390,8 @@ namespace ShowManager.Client.ViewModel
                     // is shown to the user and nothing prints.
                     Task.Factory.StartNew(() => {
 
-                        try
-                        {
-                            SaveShowManagerExportFile();
-                        }
-                        catch (Exception ex)
-                        {
-                            ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
-                            HideBusyText();
+                        if (!SaveShowManagerExportFile())
                             return;
-                        }
                         ExecuteOnUIThread(() => {
                             try
                             {
@@ -445,16 +437,8 @@ namespace ShowManager.Client.ViewModel
                     }
                     Task.Factory.StartNew(() => {
 
-                        try
-                        {
-                            SaveShowManagerExportFile();
-                        }
-                        catch (Exception ex)
-                        {
-                            ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
-                            HideBusyText();
+                        if (!SaveShowManagerExportFile())
                             return;
-                        }
                         ExecuteOnUIThread(() => {
                             try
                             {
@@ -510,11 +494,25 @@ namespace ShowManager.Client.ViewModel
          
         }
 
-        private void SaveShowManagerExportFile()
+        /// <summary>
+        /// A failed save is shown to the user, the busy text is hidden and false is returned, so
+        /// nothing prints.
+        /// </summary>
+        private bool SaveShowManagerExportFile()
         {
-            // The false argument is passed through unchanged. Its meaning lies in
-            // SaveEventExportDataToFile.
-            LocalDomainModel.SaveEventExportDataToFile(false);
+            try
+            {
+                // The false argument is passed through unchanged. Its meaning lies in
+                // SaveEventExportDataToFile.
+                LocalDomainModel.SaveEventExportDataToFile(false);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ShowMessageBox(ex.Message.ToString(), "Error Printing", null, icon: MessageBoxImage.Asterisk);
+                HideBusyText();
+                return false;
+            }
         }
 
 
