@@ -13,7 +13,7 @@ namespace ShowManager.Blazor.Contracts
         /// 12, BreedID 3, BreedSectionID 4 and Gender true give "12341", which is 12341.
         /// Convert.ToInt64 throws OverflowException if the joined digits go past the long range.
         /// </summary>
-        public long Id => Convert.ToInt64(string.Format($"{EventID}{BreedID}{BreedSectionID}{(Gender ? 1 : 0)}"));
+        public long Id => Convert.ToInt64($"{EventID}{BreedID}{BreedSectionID}{(Gender ? 1 : 0)}");
         public int BreedID { get; set; }
         public int BreedSectionID { get; set; }
         public bool Gender { get; set; }

@@ -90,8 +90,7 @@ namespace ShowManager.Blazor.Contracts
         /// </summary>
         public List<CatalogueEntry> GetNormalCatalogueEntryList()
         {
-            var list = CatalogueEntryList.Where(x => x.ClassTypeID == 1).ToList();
-            return list;
+            return CatalogueEntryList.Where(x => x.ClassTypeID == 1).ToList();
         }
 
         /// <summary>
@@ -100,8 +99,7 @@ namespace ShowManager.Blazor.Contracts
         /// </summary>
         public List<CatalogueEntry> GetSpecialCatalogueEntryList()
         {
-            var list = CatalogueEntryList.Where(x => x.ClassTypeID != 1).ToList();
-            return list;
+            return CatalogueEntryList.Where(x => x.ClassTypeID != 1).ToList();
         }
 
         public List<Judge> JudgeList { get; set; }
@@ -114,8 +112,7 @@ namespace ShowManager.Blazor.Contracts
         /// </summary>
         public List<EntryResultStatus> GetEntryResultStatusListForClass()
         {
-            var list = EntryResultStatusList.Where(x => x.SequenceOrder != 99).ToList();
-            return list;
+            return EntryResultStatusList.Where(x => x.SequenceOrder != 99).ToList();
         }
 
         /// <summary>
@@ -124,8 +121,7 @@ namespace ShowManager.Blazor.Contracts
         /// </summary>
         public List<EntryResultStatus> GetEntryResultStatusListForGender()
         {
-            var list = EntryResultStatusList.ToList();
-            return list;
+            return EntryResultStatusList.ToList();
         }
 
 
