@@ -347,13 +347,13 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             if (Challenge != null)
             {
-                CatalogueEntryViewModel lastEntryViewModel = null;
+                CatalogueEntryViewModel classRunnerUp = null;
                 var list = ClassResultList.SelectMany(x => x.EntryResultList.Where(er => er.EventEntryID != Challenge.EventEntryID && er.EligibleForChallenge && er.CatalogueEntryResultViewModel.ClassPlaceNumber == 1)).ToList();
-                if (lastEntryViewModel == null)
-                    lastEntryViewModel = GetEntryViewModelList().Where(x => x.ClassID == Challenge.ClassID && x.CatalogueEntryResultViewModel.ClassPlaceNumber == 2).FirstOrDefault();
+                if (classRunnerUp == null)
+                    classRunnerUp = GetEntryViewModelList().Where(x => x.ClassID == Challenge.ClassID && x.CatalogueEntryResultViewModel.ClassPlaceNumber == 2).FirstOrDefault();
         
-                if (lastEntryViewModel != null)
-                    list.Add(lastEntryViewModel);
+                if (classRunnerUp != null)
+                    list.Add(classRunnerUp);
             
                 // Candidates are shown in catalogue order.
                 list.OrderBy(x => x.CatalogueSequenceOrder).ToList().ForEach(x => ResChallengeResultList.Add(x));
@@ -686,14 +686,14 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             if (CacibWinner != null)
             {
-                CatalogueEntryViewModel lastEntryViewModel = null;
+                CatalogueEntryViewModel classRunnerUp = null;
                 var list = GetEntryViewModelList().Where(er => er.EventEntryID != CacibWinner.EventEntryID && er.EligibleForCacib && er.CatalogueEntryResultViewModel.ClassPlaceNumber == 1 && er.CatalogueEntryResultViewModel.Qualification == "EXCELLENT").ToList();
 
-                if (lastEntryViewModel == null)
-                    lastEntryViewModel = GetEntryViewModelList().Where(x => x.ClassID == CacibWinner.ClassID && x.CatalogueEntryResultViewModel.ClassPlaceNumber == 2 && x.CatalogueEntryResultViewModel.Qualification == "EXCELLENT").FirstOrDefault();
+                if (classRunnerUp == null)
+                    classRunnerUp = GetEntryViewModelList().Where(x => x.ClassID == CacibWinner.ClassID && x.CatalogueEntryResultViewModel.ClassPlaceNumber == 2 && x.CatalogueEntryResultViewModel.Qualification == "EXCELLENT").FirstOrDefault();
 
-                if (lastEntryViewModel != null)
-                    list.Add(lastEntryViewModel);
+                if (classRunnerUp != null)
+                    list.Add(classRunnerUp);
 
                 list.OrderBy(x => x.CatalogueSequenceOrder).ToList().ForEach(x => CacibSecondList.Add(x));
             }

@@ -175,10 +175,10 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
             // The next place is one above the highest current place, e.g. with places 1 and 2 set
             // the new entry gets 3. An empty list makes Max throw.
-            var s = EntryResultListForGroup.Max(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber);
-            entry.CatalogueEntryResultViewModel.GroupPlaceNumber = s + 1;
+            var highestPlace = EntryResultListForGroup.Max(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber);
+            entry.CatalogueEntryResultViewModel.GroupPlaceNumber = highestPlace + 1;
 
-            var q = SpecialsRunOffViewModelList.Where(x => x.ClassID == entry.ClassID).FirstOrDefault();
+            var classRunOff = SpecialsRunOffViewModelList.Where(x => x.ClassID == entry.ClassID).FirstOrDefault();
             // First place always marks its class as in group automatically; lower places mark it
             // only when the class run-off has no automatic winner yet.
             if (entry.CatalogueEntryResultViewModel.GroupPlaceNumber == 1)
@@ -188,9 +188,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
             else
             {
-                if (q != null)
+                if (classRunOff != null)
                 {
-                    if (q.Winner == null || !q.Winner.CatalogueEntryResultViewModel.ClassInGroupAutomatic)
+                    if (classRunOff.Winner == null || !classRunOff.Winner.CatalogueEntryResultViewModel.ClassInGroupAutomatic)
                     {
                         entry.CatalogueEntryResultViewModel.ClassInGroup = true;
                     }
@@ -311,13 +311,13 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             //this is a bit of a hack to find the missing entry and add it to display the placings
             if (entryResult != null && entryResultSecond == null && GeneralSpecialsType == "Standard")
             {
-                var escond = EntryResultListForGroup.Where(x => x.BreedID == entryResult.BreedID && x.CatalogueEntryResultViewModel.BreedPlaceNumber == 2).FirstOrDefault();
-                if (escond != null)
+                var breedRunnerUp = EntryResultListForGroup.Where(x => x.BreedID == entryResult.BreedID && x.CatalogueEntryResultViewModel.BreedPlaceNumber == 2).FirstOrDefault();
+                if (breedRunnerUp != null)
                 {
                     //only add if winner is not displayed
-                    if (!entryResultList.Any(x => x.EventEntryID == escond.EventEntryID))
+                    if (!entryResultList.Any(x => x.EventEntryID == breedRunnerUp.EventEntryID))
                     {
-                        entryResultList.Add(escond);
+                        entryResultList.Add(breedRunnerUp);
                     }
                 }
             }
@@ -386,17 +386,17 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only challenge-eligible entries with no entry result status count towards
             // completeness.
-            var l = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
             // No pending entries means complete; a single pending entry is complete once it holds
             // first place.
-            if (l.Count == 0)
+            if (pendingEntries.Count == 0)
             {
                 IsComplete = true;
                 return;
             }
-            if (l.Count == 1)
+            if (pendingEntries.Count == 1)
             {
-                if (l.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
+                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
                 {
                     IsComplete = true;
                     return;
@@ -415,7 +415,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 }
                 else
                 {
-                    placings = l.Count;
+                    placings = pendingEntries.Count;
                     if (placings > 4)
                     {
                         placings = 4;
@@ -428,7 +428,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // makes the group incomplete.
             for (int i = 1; i < placings + 1; i++)
             {
-                if (!l.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
+                if (!pendingEntries.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
                 {
                     IsComplete = false;
                 }

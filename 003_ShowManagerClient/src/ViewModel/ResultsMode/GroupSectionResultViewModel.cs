@@ -475,19 +475,19 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             if (Winner != null)
             {
-                CatalogueEntryViewModel cat = null;
+                CatalogueEntryViewModel breedRunnerUp = null;
                 var list = EntryResultListForGroup
                     .Where(er => er.EventEntryID != Winner.EventEntryID && er.EligibleForChallenge && er.CatalogueEntryResultViewModel.BreedPlaceNumber == 1).ToList();
-                // cat is always null at this point. Only Standard sections offer the winner's
-                // breed runner-up (BreedPlaceNumber 2) as a candidate for second place.
-                if (cat == null && GeneralSpecialsType == "Standard")
+                // breedRunnerUp is always null at this point. Only Standard sections offer the
+                // winner's breed runner-up (BreedPlaceNumber 2) as a candidate for second place.
+                if (breedRunnerUp == null && GeneralSpecialsType == "Standard")
                 {
-                    cat = EntryResultListForGroup
+                    breedRunnerUp = EntryResultListForGroup
                         .Where(x => x.BreedID == Winner.BreedID && x.CatalogueEntryResultViewModel.BreedPlaceNumber == 2).FirstOrDefault();
                 }
-                if (cat != null)
+                if (breedRunnerUp != null)
                 {
-                    list.Add(cat);
+                    list.Add(breedRunnerUp);
                 }
                 list.OrderBy(x => x.CatalogueSequenceOrder).ToList().ForEach(x =>
                 {
@@ -628,16 +628,16 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only entries eligible for challenge with EntryResultStatusID 0 count towards
             // completeness.
-            var entriesForNRun = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
-            if (entriesForNRun.Count == 0)
+            var entriesInRun = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            if (entriesInRun.Count == 0)
             {
                 IsComplete = true;
                 return;
             }
             // A lone entry is complete once it holds first place, whatever the section type.
-            if (entriesForNRun.Count == 1)
+            if (entriesInRun.Count == 1)
             {
-                if (entriesForNRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
+                if (entriesInRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
                 {
                     IsComplete = true;
                     return;
@@ -645,30 +645,30 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             }
 
             // Standard sections require first and second place.
-            int numOfSpeceilsToCheck = 2;
+            int placesToCheck = 2;
             if (GeneralSpecialsType == "Alternative")
             {
                 if (BreedSectionID == 2)
                 {
                     // Alternative sections with BreedSectionID 2 require only the first place.
-                    numOfSpeceilsToCheck = 1;
+                    placesToCheck = 1;
                 }
                 else
                 {
                     // For Alternative non-neuter sections, one place is required per entry still
                     // in the run, capped at four; for example, six entries require places 1 to 4.
-                    numOfSpeceilsToCheck = entriesForNRun.Count;
-                    if (numOfSpeceilsToCheck > 4) numOfSpeceilsToCheck = 4;
+                    placesToCheck = entriesInRun.Count;
+                    if (placesToCheck > 4) placesToCheck = 4;
                 }
             }
 
             IsComplete = true;
-            // Places 1 to numOfSpeceilsToCheck must each be held by an entry still in the run; a
+            // Places 1 to placesToCheck must each be held by an entry still in the run; a
             // single missing place makes the result incomplete. For example, with three entries in
             // an Alternative non-neuter section, places 1, 2 and 3 must all be set.
-            for (int i = 1; i < numOfSpeceilsToCheck + 1; i++)
+            for (int i = 1; i < placesToCheck + 1; i++)
             {
-                if (!entriesForNRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
+                if (!entriesInRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
                 {
                     IsComplete = false;
                 }

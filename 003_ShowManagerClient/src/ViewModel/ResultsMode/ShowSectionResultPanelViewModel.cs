@@ -299,9 +299,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
             // Placed entries come first in place order, then unplaced entries by group number;
             // Union also drops duplicates.
-            var ssorted = (from res in list where res.CatalogueEntryResultViewModel.ShowPlaceNumber > 0 orderby res.CatalogueEntryResultViewModel.ShowPlaceNumber select res).ToList();
-            var s2 = (from res in list where res.CatalogueEntryResultViewModel.ShowPlaceNumber == 0 orderby res.GroupNumber select res).ToList();
-            list = ssorted.Union(s2).ToList();
+            var placed = (from res in list where res.CatalogueEntryResultViewModel.ShowPlaceNumber > 0 orderby res.CatalogueEntryResultViewModel.ShowPlaceNumber select res).ToList();
+            var unplaced = (from res in list where res.CatalogueEntryResultViewModel.ShowPlaceNumber == 0 orderby res.GroupNumber select res).ToList();
+            list = placed.Union(unplaced).ToList();
 
             // Appends without clearing, so callers other than SetWinnerList must start from an
             // empty WinnerList or entries repeat.
@@ -354,19 +354,19 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         public void CheckIsComplete()
         {
             // Only eligible entries with no entry result status count towards completeness.
-            var completeList = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
 
             // if group wasn't challenged then complete
-            if (completeList.Count == 0)
+            if (pendingEntries.Count == 0)
             {
                 IsComplete = true;
                 return;
             }
 
             // if only one entry and they are a winner then complete
-            if (completeList.Count == 1)
+            if (pendingEntries.Count == 1)
             {
-                if (completeList.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1))
+                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1))
                 {
                     IsComplete = true;
                     return;
@@ -391,7 +391,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // incomplete.
             for (int i = 1; i < placingsCount + 1; i++)
             {
-                if (!completeList.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i))
+                if (!pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i))
                 {
                     IsComplete = false;
                 }

@@ -541,7 +541,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // stored lower places.
             Winner = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1).FirstOrDefault();
 
-            bool SaveRequired = false;
+            bool saveRequired = false;
 
 
             // With no stored winner, any leftover place numbers are cleared and a save is
@@ -558,7 +558,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 foreach (var item in currentPlaceNumbers)
                 {
                     item.CatalogueEntryResultViewModel.ShowPlaceNumber = 0;
-                    SaveRequired = true;
+                    saveRequired = true;
                 }
 
                 if (EntryResultListForGroup.Where(er => er.EligibleForChallenge).Count() == 1 && WinnerList.Count == 1)
@@ -567,7 +567,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 }
             }
 
-            if (SaveRequired)
+            if (saveRequired)
             {
                 Messenger.Default.Send(new SaveChangesMessage(false));
             }
@@ -725,16 +725,16 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only eligible entries with a result status of 0 count. With none, the section is
             // complete; with one, it is complete once that entry holds first.
-            var winnerList = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
 
-            if (winnerList.Count ==0)
+            if (pendingEntries.Count ==0)
             {
                 IsComplete = true;
                 return;
             }
-            if (winnerList.Count == 1)
+            if (pendingEntries.Count == 1)
             {
-                if (winnerList.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
+                if (pendingEntries.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
                 {
                     IsComplete = true;
                     return;
@@ -751,7 +751,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             IsComplete = true;
             for (int i = 1; i < maxPlace + 1; i++)
             {
-                if (winnerList.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
+                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
                 {
                     IsComplete = false;
                 }

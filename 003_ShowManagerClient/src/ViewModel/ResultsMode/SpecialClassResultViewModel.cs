@@ -38,23 +38,23 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 					_excludeCommand = new RelayCommand<int>(
 						(exec) =>
 						{
-							var catalogueEntryResultViewModel = GetCatalogueEntryViewModel(exec);
+							var entry = GetCatalogueEntryViewModel(exec);
 							// Exclude is flipped each time, so the same command both sets and
 							// clears an exclusion.
-							catalogueEntryResultViewModel.CatalogueEntryResultViewModel.Exclude = !catalogueEntryResultViewModel.CatalogueEntryResultViewModel.Exclude;
+							entry.CatalogueEntryResultViewModel.Exclude = !entry.CatalogueEntryResultViewModel.Exclude;
 							CheckIsComplete();
 
 							Messenger.Default.Send(new SaveChangesMessage(false));
 						},
 						(canExec) =>
 						{
-							var catalogueEntryResultViewModel = GetCatalogueEntryViewModel(canExec);
+							var entry = GetCatalogueEntryViewModel(canExec);
 							// An unknown or missing entry leaves the command enabled. A placed
 							// entry cannot be excluded.
-							if (catalogueEntryResultViewModel == null)
+							if (entry == null)
 								return true;
 
-							if (catalogueEntryResultViewModel.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0)
+							if (entry.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0)
 								return false;
 
 							return true;
@@ -77,18 +77,18 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 						{
 							// Reset works in two stages. The first use clears places, and a later
 							// use, once no places remain, clears the result statuses.
-							var eList = EntryResultList.Where(x => x.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0).ToList();
-							if (eList.Any())
+							var placedEntries = EntryResultList.Where(x => x.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0).ToList();
+							if (placedEntries.Any())
 							{
-								eList.ForEach(e =>
+								placedEntries.ForEach(e =>
 								{
 									e.CatalogueEntryResultViewModel.SpecialClassPlaceNumber = 0;
 								});
 							}
 							else
 							{
-								var rList = EntryResultList.Where(x => x.CatalogueEntryResultViewModel.EntryResultStatusID > 0).ToList();
-								rList.ForEach(entry =>
+								var entriesWithStatus = EntryResultList.Where(x => x.CatalogueEntryResultViewModel.EntryResultStatusID > 0).ToList();
+								entriesWithStatus.ForEach(entry =>
 								{
 									entry.CatalogueEntryResultViewModel.EntryResultStatusID = 0;
 									// After the ID is set to 0, the status object is looked up
@@ -112,14 +112,14 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 			}
 		}
 
-		RelayCommand<int> _selectedClassCommand;
+		RelayCommand<int> _setPlaceCommand;
 		public RelayCommand<int> SetPlaceCommand
 		{
 			get
 			{
-				if (_selectedClassCommand == null)
+				if (_setPlaceCommand == null)
 				{
-					_selectedClassCommand = new RelayCommand<int>(
+					_setPlaceCommand = new RelayCommand<int>(
 						(exec) =>
 						{
 							// The next place is one past the current highest, so with places 1 and
@@ -131,26 +131,25 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 						},
 						(canExec) =>
 						{
-							var cev = GetCatalogueEntryViewModel(canExec);
+							var entry = GetCatalogueEntryViewModel(canExec);
 
-							if (cev == null || cev.CatalogueEntryResultViewModel == null)
+							if (entry == null || entry.CatalogueEntryResultViewModel == null)
 								return true;
 
-							if (cev.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0)
+							if (entry.CatalogueEntryResultViewModel.SpecialClassPlaceNumber > 0)
 								return false;
 
 							// Only entries with status 0 and no place yet can be placed.
-							return (cev.CatalogueEntryResultViewModel.EntryResultStatusID == 0);
+							return (entry.CatalogueEntryResultViewModel.EntryResultStatusID == 0);
 						});
 				}
-				return _selectedClassCommand;
+				return _setPlaceCommand;
 			}
 		}
 
 		public CatalogueEntryViewModel GetCatalogueEntryViewModel(int eventEntryID)
 		{
-			var result = EntryResultList.Where(x => x.EventEntryID == eventEntryID).FirstOrDefault();
-			return result;
+			return EntryResultList.Where(x => x.EventEntryID == eventEntryID).FirstOrDefault();
 		}
 
 		internal void CheckIsComplete()
