@@ -27,10 +27,10 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
             // The IsComplete value depends on entry statuses changed elsewhere, so a status-change
             // save message makes the view re-read it.
-            Messenger.Default.Register<SaveChangesMessageFromStatusChange>(this, (r) => this.OnShowCommentMessageFromStatusChange(r));
+            Messenger.Default.Register<SaveChangesMessageFromStatusChange>(this, (r) => this.OnSaveChangesMessageFromStatusChange(r));
         }
 
-        private void OnShowCommentMessageFromStatusChange(SaveChangesMessageFromStatusChange r)
+        private void OnSaveChangesMessageFromStatusChange(SaveChangesMessageFromStatusChange r)
         {
             RaisePropertyChanged(() => this.IsComplete);
         }

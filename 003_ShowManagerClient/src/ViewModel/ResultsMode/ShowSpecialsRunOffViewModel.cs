@@ -27,10 +27,10 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // The status-change message only re-raises IsComplete, because IsComplete is computed
             // from entry statuses rather than stored.
             Messenger.Default.Register<SaveChangesMessageFromStatusChange>(this,
-                r => OnShowCommentMessageFromStatusChange(r));
+                r => OnSaveChangesMessageFromStatusChange(r));
         }
 
-        private void OnShowCommentMessageFromStatusChange(SaveChangesMessageFromStatusChange r)
+        private void OnSaveChangesMessageFromStatusChange(SaveChangesMessageFromStatusChange r)
         {
             RaisePropertyChanged(() => IsComplete);
         }
