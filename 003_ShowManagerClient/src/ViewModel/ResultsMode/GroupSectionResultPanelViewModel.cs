@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Catalogue.Data.Contracts;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Messages;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,7 +23,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             BreedSectionID = breedSectionID;
             GeneralSpecialsType = generalSpecialsType;
 
-            if (breedSectionID == 2)
+            if (breedSectionID == BreedSections.Neuter)
             {
                 PrintBOBTitle = "View all Best Neuter of Breed Certificates PDF";
                 PrintChallengeTitle = "View all Neuter Challenge Certificates PDF";
@@ -409,7 +410,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // need 1 and 2.
             if (GeneralSpecialsType == "Alternative")
             {
-                if (BreedSectionID == 2)
+                if (BreedSectionID == BreedSections.Neuter)
                 {
                     placings = MaxGroupPlacings; //2nd3rd4th. Dont know max
                 }

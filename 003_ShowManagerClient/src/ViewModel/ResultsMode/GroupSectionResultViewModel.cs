@@ -2,6 +2,7 @@ using AutoMapper;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Messages;
 using System;
 using System.Collections.Generic;
@@ -55,7 +56,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             BIG4Title = "Best in Group 4th";
 
             // BreedSectionID 2 selects the neuter certificate names and titles.
-            if (breedSectionID == 2)
+            if (breedSectionID == BreedSections.Neuter)
             {
                 PrintBOBTitle = "View all Best Neuter of Breed Certificates PDF";
                 PrintChallengeTitle = "View all Neuter Challenge Certificates PDF";
@@ -648,7 +649,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             int placesToCheck = 2;
             if (GeneralSpecialsType == "Alternative")
             {
-                if (BreedSectionID == 2)
+                if (BreedSectionID == BreedSections.Neuter)
                 {
                     // Alternative sections with BreedSectionID 2 require only the first place.
                     placesToCheck = 1;

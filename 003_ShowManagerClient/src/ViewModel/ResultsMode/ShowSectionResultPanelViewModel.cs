@@ -4,6 +4,7 @@ using System.Linq;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ShowManager.Catalogue.Data.Contracts;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Messages;
 
 namespace ShowManager.Client.ViewModel.ResultsMode
@@ -252,7 +253,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void ExecuteViewModelCommand(string param)
         {
-            Messenger.Default.Send(new PrintCertificatesMessage(-1, BreedSectionID, param));
+            Messenger.Default.Send(new PrintCertificatesMessage(GroupTypes.GeneralSpecials, BreedSectionID, param));
         }
         public void SetWinnersForLoad()
         {
@@ -379,7 +380,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // check if alternate agility secondary-requires 1 because 2 not possible
             if (GeneralSpecialsType == "Alternative")
             {
-                if (BreedSectionID == 2)
+                if (BreedSectionID == BreedSections.Neuter)
                 {
                     placingsCount = 1;
                 }

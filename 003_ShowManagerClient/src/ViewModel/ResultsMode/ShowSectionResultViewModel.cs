@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Messages;
 using System;
 using System.Collections.Generic;
@@ -492,9 +493,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void ExecuteViewModelCommand(string param)
         {
-            // A -1 is passed together with this section's id and the place key taken from the
-            // command parameter.
-            Messenger.Default.Send<PrintCertificatesMessage>(new PrintCertificatesMessage(-1, BreedSectionID, param));
+            // GroupTypes.GeneralSpecials (all groups) is passed together with this section's id and
+            // the place key taken from the command parameter.
+            Messenger.Default.Send<PrintCertificatesMessage>(new PrintCertificatesMessage(GroupTypes.GeneralSpecials, BreedSectionID, param));
         }
         #endregion
         #region Methods
@@ -744,7 +745,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // Example: maxPlace 2 requires one counted entry with show place 1 and one with show
             // place 2. The alternative scheme in section 2 needs only show place 1.
             int maxPlace = 2;
-            if (GeneralSpecialsType == "Alternative" && BreedSectionID == 2)
+            if (GeneralSpecialsType == "Alternative" && BreedSectionID == BreedSections.Neuter)
             {
                 maxPlace = 1;
             }
