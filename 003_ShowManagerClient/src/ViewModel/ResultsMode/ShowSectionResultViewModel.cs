@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
+using ShowManager.Client.Constants;
 using ShowManager.Client.Messages;
 using System;
 using System.Collections.Generic;
@@ -492,9 +493,9 @@ namespace ShowManager.Client.ViewModel.ResultsMode
 
         private void ExecuteViewModelCommand(string param)
         {
-            // A -1 is passed together with this section's id and the place key taken from the
-            // command parameter.
-            Messenger.Default.Send<PrintCertificatesMessage>(new PrintCertificatesMessage(-1, BreedSectionID, param));
+            // GroupTypes.GeneralSpecials (all groups) is passed together with this section's id and
+            // the place key taken from the command parameter.
+            Messenger.Default.Send<PrintCertificatesMessage>(new PrintCertificatesMessage(GroupTypes.GeneralSpecials, BreedSectionID, param));
         }
         #endregion
         #region Methods
@@ -541,7 +542,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // stored lower places.
             Winner = EntryResultListForGroup.Where(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1).FirstOrDefault();
 
-            bool SaveRequired = false;
+            bool saveRequired = false;
 
 
             // With no stored winner, any leftover place numbers are cleared and a save is
@@ -558,7 +559,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 foreach (var item in currentPlaceNumbers)
                 {
                     item.CatalogueEntryResultViewModel.ShowPlaceNumber = 0;
-                    SaveRequired = true;
+                    saveRequired = true;
                 }
 
                 if (EntryResultListForGroup.Where(er => er.EligibleForChallenge).Count() == 1 && WinnerList.Count == 1)
@@ -567,7 +568,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 }
             }
 
-            if (SaveRequired)
+            if (saveRequired)
             {
                 Messenger.Default.Send(new SaveChangesMessage(false));
             }
@@ -725,16 +726,16 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only eligible entries with a result status of 0 count. With none, the section is
             // complete; with one, it is complete once that entry holds first.
-            var winnerList = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
 
-            if (winnerList.Count ==0)
+            if (pendingEntries.Count ==0)
             {
                 IsComplete = true;
                 return;
             }
-            if (winnerList.Count == 1)
+            if (pendingEntries.Count == 1)
             {
-                if (winnerList.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
+                if (pendingEntries.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
                 {
                     IsComplete = true;
                     return;
@@ -744,14 +745,14 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // Example: maxPlace 2 requires one counted entry with show place 1 and one with show
             // place 2. The alternative scheme in section 2 needs only show place 1.
             int maxPlace = 2;
-            if (GeneralSpecialsType == "Alternative" && BreedSectionID == 2)
+            if (GeneralSpecialsType == "Alternative" && BreedSectionID == BreedSections.Neuter)
             {
                 maxPlace = 1;
             }
             IsComplete = true;
             for (int i = 1; i < maxPlace + 1; i++)
             {
-                if (winnerList.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
+                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
                 {
                     IsComplete = false;
                 }
