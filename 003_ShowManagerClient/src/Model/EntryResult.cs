@@ -212,32 +212,32 @@ namespace ShowManager.Client.Model
 			get
 			{
 
-				if (this.BreedClassResultStatusID == 2
-					| this.BreedClassResultStatusID == 3)
+				if (this.BreedClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.BreedClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return true;
 				}
 
-				if (this.GroupResultStatusID == 2
-					| this.GroupResultStatusID == 3)
+				if (this.GroupResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.GroupResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return true;
 				}
 
-				if (this.GroupClassResultStatusID == 2
-					| this.GroupClassResultStatusID == 3)
+				if (this.GroupClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.GroupClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return true;
 				}
 
 
-				if (this.ShowResultStatusID == 2
-					| this.ShowResultStatusID == 3)
+				if (this.ShowResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.ShowResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return true;
 				}
-				if (this.ShowClassResultStatusID == 2
-					| this.ShowClassResultStatusID == 3)
+				if (this.ShowClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.ShowClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return true;
 				}
@@ -256,32 +256,32 @@ namespace ShowManager.Client.Model
 			get
 			{
 
-				if (this.BreedClassResultStatusID == 2
-					| this.BreedClassResultStatusID == 3)
+				if (this.BreedClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.BreedClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return this.BreedClassResultStatusID;
 				}
 
-				if (this.GroupResultStatusID == 2
-					| this.GroupResultStatusID == 3)
+				if (this.GroupResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.GroupResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return this.GroupResultStatusID;
 				}
 
-				if (this.GroupClassResultStatusID == 2
-					| this.GroupClassResultStatusID == 3)
+				if (this.GroupClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.GroupClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return this.GroupClassResultStatusID;
 				}
 
 
-				if (this.ShowResultStatusID == 2
-					| this.ShowResultStatusID == 3)
+				if (this.ShowResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.ShowResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return this.ShowResultStatusID;
 				}
-				if (this.ShowClassResultStatusID == 2
-					| this.ShowClassResultStatusID == 3)
+				if (this.ShowClassResultStatusID == (int)Common.ClassResultStatus.Withdrawn
+					| this.ShowClassResultStatusID == (int)Common.ClassResultStatus.Proxy)
 				{
 					return this.ShowClassResultStatusID;
 				}

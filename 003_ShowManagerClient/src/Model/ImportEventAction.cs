@@ -33,16 +33,16 @@ namespace ShowManager.Client.Model
 			// Only groups 1 to 4 are valid, and any other value throws.
 			switch (actionGroupID)
 			{
-				case 1:
+				case Constants.ActionGroupIDs.Dogs:
 					this.ActionGroupName = "Dogs";
 					break;
-				case 2:
+				case Constants.ActionGroupIDs.Entries:
 					this.ActionGroupName = "Entries";
 					break;
-				case 3:
+				case Constants.ActionGroupIDs.Breed:
 					this.ActionGroupName = "Breed";
 					break;
-				case 4:
+				case Constants.ActionGroupIDs.Class:
 					this.ActionGroupName = "Class";
 					break;
 				default:
