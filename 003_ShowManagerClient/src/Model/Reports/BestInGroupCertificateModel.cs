@@ -48,16 +48,15 @@ namespace ShowManager.Client.Model.Reports
                 if (!string.IsNullOrEmpty(value))
                 {
                     _judgeSignature = value;
-                    var fi = _judgeSignature;
-                    if (File.Exists(fi))
+                    if (File.Exists(value))
                     {
-                        if (fi.EndsWith(".dat"))
+                        if (value.EndsWith(".dat"))
                         {
-                            JudgeSignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(fi));
+                            JudgeSignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(value));
                         }
                         else
                         {
-                            JudgeSignatureData = File.ReadAllBytes(fi);
+                            JudgeSignatureData = File.ReadAllBytes(value);
                         }
                     }
                 }

@@ -50,20 +50,19 @@ namespace ShowManager.Client.Model.Reports
                 if (!string.IsNullOrEmpty(value))
                 {
                     _judgeSignature = value;
-                    var fi = _judgeSignature;
                     // When the file does not exist, the path is stored but the data keeps its old
                     // bytes.
-                    if (File.Exists(fi))
+                    if (File.Exists(value))
                     {
                         // A ".dat" file holds protected bytes and must be unprotected. Any other
                         // file is read as a raw image. The test is case-sensitive.
-                        if (fi.EndsWith(".dat"))
+                        if (value.EndsWith(".dat"))
                         {
-                            JudgeSignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(fi));
+                            JudgeSignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(value));
                         }
                         else
                         {
-                            JudgeSignatureData = File.ReadAllBytes(fi);
+                            JudgeSignatureData = File.ReadAllBytes(value);
                         }
                     }
                 }
@@ -86,16 +85,15 @@ namespace ShowManager.Client.Model.Reports
                 if (!string.IsNullOrEmpty(value))
                 {
                     _secretarySignature = value;
-                    var fi = _secretarySignature;
-                    if (File.Exists(fi))
+                    if (File.Exists(value))
                     {
-                        if (fi.EndsWith(".dat"))
+                        if (value.EndsWith(".dat"))
                         {
-                            SecretarySignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(fi));
+                            SecretarySignatureData = EncryptionHelper.Unprotect(File.ReadAllBytes(value));
                         }
                         else
                         {
-                            SecretarySignatureData = File.ReadAllBytes(fi);
+                            SecretarySignatureData = File.ReadAllBytes(value);
                         }
                     }
                 }
