@@ -8,8 +8,8 @@ namespace ShowManager.Client.Reports
     /// </summary>
     class BreedScoreCardReport : ReportBase<List<BreedScoreCard>>
     {
-        public BreedScoreCardReport(List<BreedScoreCard> exhibitorNumberlist, string reportTitle)
-            :base(new BreedScoreCardReportDocument(), exhibitorNumberlist, reportTitle)
+        public BreedScoreCardReport(List<BreedScoreCard> breedScoreCards, string reportTitle)
+            :base(new BreedScoreCardReportDocument(), breedScoreCards, reportTitle)
         {
             
         }
