@@ -122,9 +122,7 @@ namespace ShowManager.Common
         }
         public static Drawing.Image StreamToResizeImage(Stream stream, int pixelWidth)
         {
-            Drawing.Image returnItem = null;
-
-            returnItem = new Drawing.Bitmap(stream);
+            Drawing.Image returnItem = new Drawing.Bitmap(stream);
 
             if (returnItem.Width > pixelWidth)
             {
@@ -189,20 +187,18 @@ namespace ShowManager.Common
             return returnItem;
         }
 
-        public static Drawing.Image BytesToResizeImage(byte[] myByteArray, int pixelWidth)
+        public static Drawing.Image BytesToResizeImage(byte[] imageBytes, int pixelWidth)
         {
-            Drawing.Image returnItem = null;
-
             // An empty array yields null instead of letting Bitmap throw on an empty stream.
-            if ((myByteArray.Length > 0))
+            if ((imageBytes.Length > 0))
             {
                 // The stream is left open: an image returned at its own size reads from it for as
                 // long as the image is used.
-                MemoryStream ms = new MemoryStream(myByteArray, true);
+                MemoryStream ms = new MemoryStream(imageBytes, true);
                 return StreamToResizeImage(ms, pixelWidth);
             }
 
-            return returnItem;
+            return null;
         }
 
         public static byte[] ImageToByte(Drawing.Image Image, Drawing.Imaging.ImageFormat ImageFormat)

@@ -30,12 +30,12 @@ namespace ShowManager.Common
                     {
                         if (item is PdfTextItem)
                         {
-                            PdfTextItem i = item as PdfTextItem;
+                            PdfTextItem textItem = item as PdfTextItem;
                             // A new Font is created for each item, so the size and bold setting of
                             // one item never carry over to the next.
                             iTextSharp.text.Font font = new iTextSharp.text.Font();
-                            font.Size = i.FontSize;
-                            if (i.IsBold) font.SetStyle(Font.BOLD);
+                            font.Size = textItem.FontSize;
+                            if (textItem.IsBold) font.SetStyle(Font.BOLD);
 
                             var x = item.x;
                             var y = item.y;
@@ -51,7 +51,7 @@ namespace ShowManager.Common
                             // dry run's column reaches a page height further down, so it has room
                             // to count every line the text wraps to.
                             var top = y + 2 * LineHeight;
-                            var phrase = new Phrase(i.Text, font);
+                            var phrase = new Phrase(textItem.Text, font);
 
                             var textBox = new ColumnText(overContent);
                             textBox.SetSimpleColumn(phrase, x, y - pageSize.Height, right, top, LineHeight, item.Alignment);
@@ -143,26 +143,26 @@ namespace ShowManager.Common
                     {
                         if (item is PdfTextItem)
                         {
-                            PdfTextItem i = item as PdfTextItem;
+                            PdfTextItem textItem = item as PdfTextItem;
                             iTextSharp.text.Font font = new iTextSharp.text.Font();
-                            font.Size = i.FontSize;
+                            font.Size = textItem.FontSize;
 
                             var x = item.x;
                             var y = item.y;
 
                             y = (int)(pageSize.Height - item.y);
 
-                            var phrase = new Phrase(i.Text, font);
-                            var go = new ColumnText(overContent);
+                            var phrase = new Phrase(textItem.Text, font);
+                            var column = new ColumnText(overContent);
                             var right = x + 20;
                             var top = y + 200;
 
-                            go.SetSimpleColumn(phrase, x, y, right, top, 10, Element.ALIGN_BOTTOM);  // do not forget to set a leading
-                            go.Go();
+                            column.SetSimpleColumn(phrase, x, y, right, top, 10, Element.ALIGN_BOTTOM);  // do not forget to set a leading
+                            column.Go();
 
                             if (showBorder)
                             {
-                                var actualY = go.YLine;
+                                var actualY = column.YLine;
                                 overContent.Rectangle(x, actualY, (right - x), (top - actualY));
                                 overContent.Stroke();
                             }

@@ -228,12 +228,12 @@ namespace ShowManager.Common
             }
             else if (generalSpecialsType != "Alternative" && entryResult.GroupPlaceNumber == 2)
             {
-                string withOrMinus = "BOB";
+                string breedAward = "BOB";
                 if (entryResult.BreedPlaceNumber == 2)
                 {
-                    withOrMinus = "R/BOB";
+                    breedAward = "R/BOB";
                 }
-                return String.Format(breedPoints.ToString() + " (" + withOrMinus + ") " + entryResult.Points.ToString() + " (R/BIG)");
+                return String.Format(breedPoints.ToString() + " (" + breedAward + ") " + entryResult.Points.ToString() + " (R/BIG)");
             }
             else
             {
