@@ -142,16 +142,16 @@ namespace ShowManager.Client.UI
         private void control_Unloaded(object sender, RoutedEventArgs e)
         {
             // get a reference to the control
-            Control controlType = (Control)sender;
+            Control control = (Control)sender;
 
             // retrieve any errors for the control
-            ControlError controlError = this.Where(x => x.Control == controlType).FirstOrDefault();
+            ControlError controlError = this.Where(x => x.Control == control).FirstOrDefault();
             if (controlError != null)
             {
                 // Remove the control error.
                 this.Remove(controlError);
             }
-            controlType.Unloaded -= control_Unloaded;
+            control.Unloaded -= control_Unloaded;
         }
     }
 }

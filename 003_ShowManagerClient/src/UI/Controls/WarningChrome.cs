@@ -18,10 +18,10 @@ namespace ShowManager.Client.UI.Controls
            DependencyProperty.Register("HasError", typeof(bool), typeof(WarningChrome),
            new FrameworkPropertyMetadata(false, (d, e) =>
            {
-               var c = d as WarningChrome;
-               if (c != null)
+               var chrome = d as WarningChrome;
+               if (chrome != null)
                {
-                   c.UpdateVisualState();
+                   chrome.UpdateVisualState();
                }
            }));
 

@@ -22,10 +22,6 @@ namespace ShowManager.Client.UI.Converters
                 CharacterSet = "UTF-8"
             };
 
-            var writer = new ZXing.BarcodeWriterPixelData();
-            writer.Format = ZXing.BarcodeFormat.QR_CODE;
-            writer.Options = options;
-
             var barcodeWriter = new ZXing.BarcodeWriterPixelData();
             barcodeWriter.Options = options;
             barcodeWriter.Format = ZXing.BarcodeFormat.QR_CODE;
