@@ -14,7 +14,7 @@ namespace ShowManager.Client.Windows
         /// <summary>
         /// Identifies the <see cref="ShowDates"/> dependency property
         /// </summary>
-        public static readonly DependencyProperty MyPropertyProperty =
+        public static readonly DependencyProperty ShowDatesProperty =
             DependencyProperty.Register("ShowDates", typeof(List<ShowHelperForReportSelector>),
                 typeof(ChallengeCertificateBasic), null);
 
@@ -27,11 +27,11 @@ namespace ShowManager.Client.Windows
                 {
                     // The callback runs only when the value changes, so re-selecting the same type
                     // does not rewrite the setting.
-                    ChallengeType val = e.NewValue as ChallengeType;
-                    val.IsSelected = true;
+                    ChallengeType challengeType = e.NewValue as ChallengeType;
+                    challengeType.IsSelected = true;
                     // The chosen type code is stored as the default, so the next dialog opens with
                     // the same certificate type preselected.
-                    Properties.Settings.Default.DefaultChallengeType = val.TypeCode;
+                    Properties.Settings.Default.DefaultChallengeType = challengeType.TypeCode;
                 }));
 
         /// <summary>
@@ -169,13 +169,13 @@ namespace ShowManager.Client.Windows
         }
 
         /// <summary>
-        /// This is backed by the dependency property registered as MyPropertyProperty, under the
+        /// This is backed by the dependency property registered as ShowDatesProperty, under the
         /// name "ShowDates".
         /// </summary>
         public List<ShowHelperForReportSelector> ShowDates
         {
-            get { return (List<ShowHelperForReportSelector>)GetValue(MyPropertyProperty); }
-            set { SetValue(MyPropertyProperty, value); }
+            get { return (List<ShowHelperForReportSelector>)GetValue(ShowDatesProperty); }
+            set { SetValue(ShowDatesProperty, value); }
         }
 
         public ChallengeType SelectedChallengeType
@@ -236,7 +236,7 @@ namespace ShowManager.Client.Windows
             {
                 if (Show.IsMultiDayShow)
                 {
-                    return (List<DateTime>)ShowDates.Where(x => x.IsSelected).Select(x => x.EventDate).ToList();
+                    return ShowDates.Where(x => x.IsSelected).Select(x => x.EventDate).ToList();
                 }
                 else
                 {
