@@ -40,26 +40,26 @@ namespace ShowManager.Client.Data
                 case "A20DocumentType":
                     // The six challenge-style settings names share one layout, and documentType
                     // chooses the variant.
-                    var doc = new ChallengeReport(new List<ChallengeCertificateReportModel>(), documentType, "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc.TelerikReportDocument.Name, doc.GetReportItemProperties());
+                    var challengeReport = new ChallengeReport(new List<ChallengeCertificateReportModel>(), documentType, "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(challengeReport.TelerikReportDocument.Name, challengeReport.GetReportItemProperties());
                 case "GroupCertificateType":
-                    var doc1 = new BestInGroupReport(new List<BestInGroupCertificateModel>(), "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc1.TelerikReportDocument.Name, doc1.GetReportItemProperties());
+                    var groupReport = new BestInGroupReport(new List<BestInGroupCertificateModel>(), "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(groupReport.TelerikReportDocument.Name, groupReport.GetReportItemProperties());
                 case "NeuterGroupCertificateType":
-                    var doc2 = new NeuterBestInGroupReport(new List<BestInGroupCertificateModel>(), "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc2.TelerikReportDocument.Name, doc2.GetReportItemProperties());
+                    var neuterGroupReport = new NeuterBestInGroupReport(new List<BestInGroupCertificateModel>(), "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(neuterGroupReport.TelerikReportDocument.Name, neuterGroupReport.GetReportItemProperties());
                 case "ShowCertificateType":
-                    var doc3 = new BestInShowReport(new List<BestInGroupCertificateModel>(), "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc3.TelerikReportDocument.Name, doc3.GetReportItemProperties());
+                    var showReport = new BestInShowReport(new List<BestInGroupCertificateModel>(), "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(showReport.TelerikReportDocument.Name, showReport.GetReportItemProperties());
                 case "NeuterBISType":
-                    var doc4 = new NeuterBestInShowReport(new List<BestInGroupCertificateModel>(), "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc4.TelerikReportDocument.Name, doc4.GetReportItemProperties());
+                    var neuterShowReport = new NeuterBestInShowReport(new List<BestInGroupCertificateModel>(), "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(neuterShowReport.TelerikReportDocument.Name, neuterShowReport.GetReportItemProperties());
                 case "ClassCertificateType":
-                    var doc5 = new ClassInGroupReport(new List<ClassInGroupCertificateModel>(), "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc5.TelerikReportDocument.Name, doc5.GetReportItemProperties());
+                    var classReport = new ClassInGroupReport(new List<ClassInGroupCertificateModel>(), "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(classReport.TelerikReportDocument.Name, classReport.GetReportItemProperties());
                 case "CacibDocumentType":
-                    var doc6 = new ChallengeReport(new List<ChallengeCertificateReportModel>(), documentType, "");
-                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(doc6.TelerikReportDocument.Name, doc6.GetReportItemProperties());
+                    var cacibReport = new ChallengeReport(new List<ChallengeCertificateReportModel>(), documentType, "");
+                    return new KeyValuePair<string, Dictionary<string, Telerik.Reporting.ReportItem>>(cacibReport.TelerikReportDocument.Name, cacibReport.GetReportItemProperties());
             }
             throw new NotImplementedException("unknown document " + certificateSettingsName);
         }
