@@ -52,26 +52,26 @@ namespace ShowManager.Client.Data
         {
           // Records are matched on the key built from the export record and this event's ID, so
           // results from another event never match.
-          var lbgs = breedGenderSectionResults.Where(x => x.Id == bgs.GetKeyValue(dbService.EventID)).FirstOrDefault();
-          if (lbgs == null)
+          var storedSection = breedGenderSectionResults.Where(x => x.Id == bgs.GetKeyValue(dbService.EventID)).FirstOrDefault();
+          if (storedSection == null)
           {
             // The new record is inserted first and then falls through to the update below, so it
             // is written twice.
-            lbgs = Mapper.Map<BreedGenderSection, BreedGenderSectionResult>(bgs);
-            lbgs.EventID = dbService.EventID;
-            dbService.InsertBreedGenderSectionResult(lbgs);
+            storedSection = Mapper.Map<BreedGenderSection, BreedGenderSectionResult>(bgs);
+            storedSection.EventID = dbService.EventID;
+            dbService.InsertBreedGenderSectionResult(storedSection);
           }
-          lbgs.WinnerEntryResultStatusID = bgs.WinnerEntryResultStatusID;
-          lbgs.SecondEntryResultStatusID = bgs.SecondEntryResultStatusID;
-          lbgs.CacibWinnerEntryResultStatusID = bgs.CacibWinnerEntryResultStatusID;
-          lbgs.CacibSecondEntryResultStatusID = bgs.CacibSecondEntryResultStatusID;
-          lbgs.ClientModifiedDateTime = bgs.ClientModifiedDateTime;
-          lbgs.ServerModifiedDateTime = bgs.ServerModifiedDateTime;
-          lbgs.StewardModifiedDateTime = bgs.StewardModifiedDateTime;
+          storedSection.WinnerEntryResultStatusID = bgs.WinnerEntryResultStatusID;
+          storedSection.SecondEntryResultStatusID = bgs.SecondEntryResultStatusID;
+          storedSection.CacibWinnerEntryResultStatusID = bgs.CacibWinnerEntryResultStatusID;
+          storedSection.CacibSecondEntryResultStatusID = bgs.CacibSecondEntryResultStatusID;
+          storedSection.ClientModifiedDateTime = bgs.ClientModifiedDateTime;
+          storedSection.ServerModifiedDateTime = bgs.ServerModifiedDateTime;
+          storedSection.StewardModifiedDateTime = bgs.StewardModifiedDateTime;
           // Values that came from the export count as already sent, so they are not pushed back to
           // the server.
-          lbgs.IsSentToServer = true;
-          dbService.UpdateBreedGenderSectionResult(lbgs);
+          storedSection.IsSentToServer = true;
+          dbService.UpdateBreedGenderSectionResult(storedSection);
         }
       }
 

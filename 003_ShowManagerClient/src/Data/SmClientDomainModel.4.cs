@@ -27,13 +27,13 @@ namespace ShowManager.Client.Data
                 BreedName = EventExportData.BreedList.Where(x => x.BreedID == breedID).First().BreedName
             };
 
-            var siteDb = GetLiteDatabaseService();
+            var dbService = GetLiteDatabaseService();
 
             // Local results are read once up front and matched in memory below. Rows inserted
             // later in this call are not in these lists.
-            var allBreedGenderResultsForLocalEvent = siteDb.FindBreedGenderSectionResults(x => x.BreedID == breedID);
+            var allBreedGenderResultsForLocalEvent = dbService.FindBreedGenderSectionResults(x => x.BreedID == breedID);
 
-            var allResultsForLocalEvent = siteDb.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == (int)ClassTypes.Results);
+            var allResultsForLocalEvent = dbService.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == (int)ClassTypes.Results);
 
             // Entries are grouped by breed section. Section 2 is shown as Neuter and every other
             // key as Normal, so only keys 1 and 2 give distinct names.
@@ -60,7 +60,7 @@ namespace ShowManager.Client.Data
 
                 // gender.Key is the Dog.Gender flag. A true key takes the class's Name and a false
                 // key takes NameForFemale.
-                thisSectionBreedResult.GenderResultList = section.GroupBy(x => x.Dog.Gender).Select(gender => new GenderResultViewModel(siteDb.EventID, breedID, section.Key, gender.Key, EventExportData.Show.FCIShow)
+                thisSectionBreedResult.GenderResultList = section.GroupBy(x => x.Dog.Gender).Select(gender => new GenderResultViewModel(dbService.EventID, breedID, section.Key, gender.Key, EventExportData.Show.FCIShow)
                 {
                     BreedSectionResultViewModel = thisSectionBreedResult,
                     GenderSectionName = $"{(section.Key == 2 ? "Neuter " : "")}{gender.First().Dog.DogGenderName} Classes",
@@ -103,9 +103,9 @@ namespace ShowManager.Client.Data
                             BreedID = breedID,
                             BreedSectionID = thisSectionBreedResult.BreedSectionID,
                             Gender = gr.Gender,
-                            EventID = siteDb.EventID,
+                            EventID = dbService.EventID,
                         };
-                        siteDb.InsertBreedGenderSectionResult(genderResult);
+                        dbService.InsertBreedGenderSectionResult(genderResult);
                     }
 
                     foreach (var @class in gr.ClassResultList)
@@ -115,7 +115,7 @@ namespace ShowManager.Client.Data
                         // One database handle is opened per class and disposed after its entries
                         // are processed. Inserts made here go straight into the entry result
                         // collection.
-                        using (var db = siteDb.GetLiteDatabase())
+                        using (var db = dbService.GetLiteDatabase())
                         {
                             ILiteCollection<CatalogueEntryResult> catalogueEntryResultTable = db.GetCatalogueEntryResultTable();
 
@@ -144,7 +144,7 @@ namespace ShowManager.Client.Data
                                     // one breed group.
                                     var newEntryResult = new CatalogueEntryResult
                                     {
-                                        EventID = siteDb.EventID,
+                                        EventID = dbService.EventID,
                                         EventEntryID = entryResult.EventEntryID,
                                         UserID = (int)SpecialUserIDs.Admin,
                                         ExhibitNumber = entryResult.ExhibitNumber,
@@ -246,11 +246,11 @@ namespace ShowManager.Client.Data
                 bgList.Add(allSpecialsGroup);
             }
 
-            var siteDb = GetLiteDatabaseService();
+            var dbService = GetLiteDatabaseService();
             // All gender results and Results-type entry results are loaded once, then filtered per
             // breed below so the database is not queried again for each breed.
-            var thisBreedGenderResults = siteDb.GetBreedGenderSectionResults();
-            var thisBreedResults = siteDb.FindCatalogueEntryResults(x => x.ClassTypeID == (int)ClassTypes.Results);
+            var thisBreedGenderResults = dbService.GetBreedGenderSectionResults();
+            var thisBreedResults = dbService.FindCatalogueEntryResults(x => x.ClassTypeID == (int)ClassTypes.Results);
 
             var groups = EventExportData.BreedList.OrderBy(x => x.BreedGroup.SequenceOrder).GroupBy(x => x.BreedGroupID).ToList();
             groups.ForEach(x =>

@@ -130,15 +130,15 @@ namespace ShowManager.Client.Data
         /// </summary>
         public bool IsBreedComplete(int breedID)
         {
-            foreach (var sectionID in GetBreedSectionsForBreed(breedID).GroupBy(x => x.BreedSectionID).ToList())
+            foreach (var section in GetBreedSectionsForBreed(breedID).GroupBy(x => x.BreedSectionID).ToList())
             {
-                foreach (var gender in sectionID.ToList())
+                foreach (var gender in section.ToList())
                 {
-                    if (!IsBreedSectionGenderComplete(breedID, sectionID.Key, gender.Gender)) return false;
+                    if (!IsBreedSectionGenderComplete(breedID, section.Key, gender.Gender)) return false;
                 }
 
-                if (!IsBOBSectionComplete(breedID, sectionID.Key)) return false;
-                if (!IsBOBSectionRunOffComplete(breedID, sectionID.Key)) return false;
+                if (!IsBOBSectionComplete(breedID, section.Key)) return false;
+                if (!IsBOBSectionRunOffComplete(breedID, section.Key)) return false;
             }
             return true;
         }

@@ -423,25 +423,25 @@ namespace ShowManager.Client.Data
         public void Cleanup()
         {
             var backupDir = Common.StringHelper.GetSpecialDataDirectoryInfo("BackUp", "");
-            // Despite the variable name, this value is six months before now. Backup folders
-            // created earlier than that are deleted together with their contents.
-            var sixMonthsFromToday = DateTime.Now.AddMonths(-6);
+            // Backup folders created earlier than six months before now are deleted together with
+            // their contents.
+            var sixMonthsAgo = DateTime.Now.AddMonths(-6);
 
             var directories = backupDir.GetDirectories();
             foreach (var directory in directories)
             {
-                if (directory.CreationTime < sixMonthsFromToday)
+                if (directory.CreationTime < sixMonthsAgo)
                     directory.Delete(true);
             }
 
             var judgeSignDir = Common.StringHelper.GetSpecialDataDirectoryInfo("JudgeSignature", "");
             // Judge signature images not accessed in the last fourteen days are deleted. They can
             // be downloaded again from the server.
-            var fourteenDaysFromToday = DateTime.Now.AddDays(-14);
+            var fourteenDaysAgo = DateTime.Now.AddDays(-14);
 
             foreach (var image in judgeSignDir.GetFiles())
             {
-                if (image.LastAccessTime < fourteenDaysFromToday)
+                if (image.LastAccessTime < fourteenDaysAgo)
                     image.Delete();
             }
         }
@@ -453,9 +453,9 @@ namespace ShowManager.Client.Data
             var responseMessage = await HttpClient.GetAsync(url.ToString());
             var certificateVersion = responseMessage.Content.ReadAsAsync<AppVersion>().Result;
 
-            var appSetting = new Version(GetAppSetting("CertificateVersion").SettingValue);
+            var storedVersion = new Version(GetAppSetting("CertificateVersion").SettingValue);
 
-            return certificateVersion.CurrentVersion > appSetting;
+            return certificateVersion.CurrentVersion > storedVersion;
         }
 
         public AppSetting GetAppSetting(string settingName)
