@@ -59,12 +59,12 @@ namespace ShowManager.Client
 
         public List<PrintCertificate> PrintPlaces { get; set; }
         public List<AdditionalPrintCertificate> AdditionalPrintCertificateList { get; set; } = new List<AdditionalPrintCertificate>();
-        private Dictionary<string, byte[]> _pdfTempaltes;
+        private Dictionary<string, byte[]> _pdfTemplates;
         public Dictionary<string, byte[]> PdfTemplates
         {
             get
             {
-                if (_pdfTempaltes == null)
+                if (_pdfTemplates == null)
                 {
                     // The archive is read and unzipped once per instance, on first access. A
                     // missing file throws at that point, not in the constructor.
@@ -72,10 +72,10 @@ namespace ShowManager.Client
                     // Keys are template file names. CreateCertificate looks them up as the
                     // lower-cased certificate type plus ".pdf", so archive entries must be named
                     // that way.
-                    _pdfTempaltes = FileHelper.UnZipFile(templateData);
+                    _pdfTemplates = FileHelper.UnZipFile(templateData);
                 }
 
-                return _pdfTempaltes;
+                return _pdfTemplates;
             }
         }
 
@@ -340,15 +340,15 @@ namespace ShowManager.Client
                         }
                         else if (item is PictureBox)
                         {
-                            var textbox = item as PictureBox;
-                            if (textbox.Value != null)
+                            var pictureBox = item as PictureBox;
+                            if (pictureBox.Value != null)
                             {
-                                textbox.Style.BorderStyle.Top = Telerik.Reporting.Drawing.BorderType.Solid;
-                                textbox.Style.BorderStyle.Left = Telerik.Reporting.Drawing.BorderType.Solid;
-                                textbox.Style.BorderStyle.Right = Telerik.Reporting.Drawing.BorderType.Solid;
-                                textbox.Style.BorderStyle.Bottom = Telerik.Reporting.Drawing.BorderType.Solid;
-                                textbox.Style.BorderColor.Default = System.Drawing.Color.Gray;
-                                textbox.Style.BorderWidth.Default = new Telerik.Reporting.Drawing.Unit(0.25, Telerik.Reporting.Drawing.UnitType.Pixel);
+                                pictureBox.Style.BorderStyle.Top = Telerik.Reporting.Drawing.BorderType.Solid;
+                                pictureBox.Style.BorderStyle.Left = Telerik.Reporting.Drawing.BorderType.Solid;
+                                pictureBox.Style.BorderStyle.Right = Telerik.Reporting.Drawing.BorderType.Solid;
+                                pictureBox.Style.BorderStyle.Bottom = Telerik.Reporting.Drawing.BorderType.Solid;
+                                pictureBox.Style.BorderColor.Default = System.Drawing.Color.Gray;
+                                pictureBox.Style.BorderWidth.Default = new Telerik.Reporting.Drawing.Unit(0.25, Telerik.Reporting.Drawing.UnitType.Pixel);
                             }
                         }
                     }
@@ -401,10 +401,10 @@ namespace ShowManager.Client
                         }
                         else if (item is PictureBox)
                         {
-                            var textbox = item as PictureBox;
-                            if (textbox.Value != null)
+                            var pictureBox = item as PictureBox;
+                            if (pictureBox.Value != null)
                             {
-                                var fieldName = GetCleanFieldName(textbox.Value.ToString());
+                                var fieldName = GetCleanFieldName(pictureBox.Value.ToString());
                                 var fieldSetting = DocumentProfile.DocumentFieldSettings.Where(x => x.FieldName == fieldName).FirstOrDefault();
                                 if (fieldSetting != null)
                                 {
@@ -412,22 +412,22 @@ namespace ShowManager.Client
                                     {
                                         var xAdjustment = new Telerik.Reporting.Drawing.Unit((double)fieldSetting.XAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
                                         var yAdjustment = new Telerik.Reporting.Drawing.Unit((double)fieldSetting.YAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
-                                        textbox.Location = new Telerik.Reporting.Drawing.PointU(xAdjustment, yAdjustment);
+                                        pictureBox.Location = new Telerik.Reporting.Drawing.PointU(xAdjustment, yAdjustment);
                                         if (fieldSetting.Width > 0)
                                         {
-                                            textbox.Width = new Telerik.Reporting.Drawing.Unit((double)fieldSetting.Width, Telerik.Reporting.Drawing.UnitType.Cm);
+                                            pictureBox.Width = new Telerik.Reporting.Drawing.Unit((double)fieldSetting.Width, Telerik.Reporting.Drawing.UnitType.Cm);
                                         }
 
                                         if (fieldSetting.Width <= 0)
                                         {
-                                            textbox.Visible = false;
+                                            pictureBox.Visible = false;
                                         }
                                     }
                                     else
                                     {
-                                        var xAdjustment = textbox.Location.X + new Telerik.Reporting.Drawing.Unit((double)fieldSetting.XAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
-                                        var yAdjustment = textbox.Location.Y + new Telerik.Reporting.Drawing.Unit((double)fieldSetting.YAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
-                                        textbox.Location = new Telerik.Reporting.Drawing.PointU(xAdjustment, yAdjustment);
+                                        var xAdjustment = pictureBox.Location.X + new Telerik.Reporting.Drawing.Unit((double)fieldSetting.XAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
+                                        var yAdjustment = pictureBox.Location.Y + new Telerik.Reporting.Drawing.Unit((double)fieldSetting.YAdjustment, Telerik.Reporting.Drawing.UnitType.Cm);
+                                        pictureBox.Location = new Telerik.Reporting.Drawing.PointU(xAdjustment, yAdjustment);
                                     }
                                 }
                             }
@@ -648,7 +648,7 @@ namespace ShowManager.Client
                         var value = certModel.GetPropValue(item.PropertyName);
                         if (value != null)
                         {
-                            var txt = new PdfImageItem()
+                            var imageItem = new PdfImageItem()
                             {
                                 x = x,
                                 y = y,
@@ -656,20 +656,20 @@ namespace ShowManager.Client
                             };
                             if (item.Width.HasValue)
                             {
-                                txt.Width = item.Width.Value;
+                                imageItem.Width = item.Width.Value;
                             }
 
                             if (item.Height.HasValue)
                             {
-                                txt.Height = item.Height.Value;
+                                imageItem.Height = item.Height.Value;
                             }
 
                             if (item.Alignment.HasValue)
                             {
-                                txt.Alignment = item.Alignment.Value;
+                                imageItem.Alignment = item.Alignment.Value;
                             }
 
-                            textItems.Add(txt);
+                            textItems.Add(imageItem);
                         }
                     }
                     else
@@ -679,7 +679,7 @@ namespace ShowManager.Client
                         if (value != null)
                         {
                             var text = value.ToString();
-                            var txt = new PdfTextItem()
+                            var textItem = new PdfTextItem()
                             {
                                 x = x,
                                 y = y,
@@ -688,25 +688,25 @@ namespace ShowManager.Client
                             };
                             if (item.Width.HasValue)
                             {
-                                txt.Width = item.Width.Value;
+                                textItem.Width = item.Width.Value;
                             }
 
                             if (item.Height.HasValue)
                             {
-                                txt.Height = item.Height.Value;
+                                textItem.Height = item.Height.Value;
                             }
 
                             if (item.Alignment.HasValue)
                             {
-                                txt.Alignment = item.Alignment.Value;
+                                textItem.Alignment = item.Alignment.Value;
                             }
 
                             if (item.FontSize.HasValue)
                             {
-                                txt.FontSize = item.FontSize.Value;
+                                textItem.FontSize = item.FontSize.Value;
                             }
 
-                            textItems.Add(txt);
+                            textItems.Add(textItem);
                         }
                     }
                 }
@@ -723,7 +723,7 @@ namespace ShowManager.Client
                             var value = item.ImageBytes;
                             if (value != null)
                             {
-                                var txt = new PdfImageItem()
+                                var imageItem = new PdfImageItem()
                                 {
                                     x = item.x,
                                     y = item.y,
@@ -731,20 +731,20 @@ namespace ShowManager.Client
                                 };
                                 if (item.Width.HasValue)
                                 {
-                                    txt.Width = item.Width.Value;
+                                    imageItem.Width = item.Width.Value;
                                 }
 
                                 if (item.Height.HasValue)
                                 {
-                                    txt.Height = item.Height.Value;
+                                    imageItem.Height = item.Height.Value;
                                 }
 
                                 if (item.Alignment.HasValue)
                                 {
-                                    txt.Alignment = item.Alignment.Value;
+                                    imageItem.Alignment = item.Alignment.Value;
                                 }
 
-                                textItems.Add(txt);
+                                textItems.Add(imageItem);
                             }
                         }
                         else
@@ -761,7 +761,7 @@ namespace ShowManager.Client
                             {
                                 // turn value into text
                                 var text = value.ToString();
-                                var txt = new PdfTextItem()
+                                var textItem = new PdfTextItem()
                                 {
                                     x = item.x,
                                     y = item.y,
@@ -770,25 +770,25 @@ namespace ShowManager.Client
                                 };
                                 if (item.Width.HasValue)
                                 {
-                                    txt.Width = item.Width.Value;
+                                    textItem.Width = item.Width.Value;
                                 }
 
                                 if (item.Height.HasValue)
                                 {
-                                    txt.Height = item.Height.Value;
+                                    textItem.Height = item.Height.Value;
                                 }
 
                                 if (item.Alignment.HasValue)
                                 {
-                                    txt.Alignment = item.Alignment.Value;
+                                    textItem.Alignment = item.Alignment.Value;
                                 }
 
                                 if (item.FontSize.HasValue)
                                 {
-                                    txt.FontSize = item.FontSize.Value;
+                                    textItem.FontSize = item.FontSize.Value;
                                 }
 
-                                textItems.Add(txt);
+                                textItems.Add(textItem);
                             }
                         }
                     }
