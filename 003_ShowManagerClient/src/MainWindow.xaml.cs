@@ -214,10 +214,7 @@ namespace ShowManager.Client
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(
                    new Action(() =>
                    {
-                       MessageBoxResult Result;
-                       Result = MessageBox.Show(msg.Content, msg.Caption, msg.Button, msg.Icon);
-
-                       msg.ProcessCallback(Result);
+                       msg.ProcessCallback(MessageBox.Show(msg.Content, msg.Caption, msg.Button, msg.Icon));
                    }));
 
 

@@ -111,8 +111,7 @@ namespace ShowManager.Client.Data
           {
             // Matches on both section and gender, so a breed with only a dog record for a section
             // still gets a bitch record when bitches are entered.
-            var breedSectionByGender = breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key);
-            if (!breedSectionByGender)
+            if (!breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key))
             {
               var breedGenderSection = new BreedGenderSection()
               {

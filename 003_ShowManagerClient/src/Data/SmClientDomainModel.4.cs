@@ -33,7 +33,7 @@ namespace ShowManager.Client.Data
             // later in this call are not in these lists.
             var allBreedGenderResultsForLocalEvent = dbService.FindBreedGenderSectionResults(x => x.BreedID == breedID);
 
-            var allResultsForLocalEvent = dbService.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == (int)ClassTypes.Results);
+            var allResultsForLocalEvent = dbService.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == ClassTypes.Results);
 
             // Entries are grouped by breed section. Section 2 is shown as Neuter and every other
             // key as Normal, so only keys 1 and 2 give distinct names.
@@ -146,7 +146,7 @@ namespace ShowManager.Client.Data
                                     {
                                         EventID = dbService.EventID,
                                         EventEntryID = entryResult.EventEntryID,
-                                        UserID = (int)SpecialUserIDs.Admin,
+                                        UserID = SpecialUserIDs.Admin,
                                         ExhibitNumber = entryResult.ExhibitNumber,
                                         BreedID = entryResult.BreedID,
                                         GroupID = section.First().Dog.Breed.GroupID,
@@ -154,7 +154,7 @@ namespace ShowManager.Client.Data
                                         Gender = entryResult.Gender,
                                         ClassID = @class.ClassID,
                                         ClassIDForRunOff = @class.ClassIDForRunOff,
-                                        ClassTypeID = (int)ClassTypes.Results,
+                                        ClassTypeID = ClassTypes.Results,
                                         EligibleForCacib = entryResult.EligibleForCacib
                                     };
 
@@ -250,7 +250,7 @@ namespace ShowManager.Client.Data
             // All gender results and Results-type entry results are loaded once, then filtered per
             // breed below so the database is not queried again for each breed.
             var thisBreedGenderResults = dbService.GetBreedGenderSectionResults();
-            var thisBreedResults = dbService.FindCatalogueEntryResults(x => x.ClassTypeID == (int)ClassTypes.Results);
+            var thisBreedResults = dbService.FindCatalogueEntryResults(x => x.ClassTypeID == ClassTypes.Results);
 
             var groups = EventExportData.BreedList.OrderBy(x => x.BreedGroup.SequenceOrder).GroupBy(x => x.BreedGroupID).ToList();
             groups.ForEach(x =>

@@ -18,8 +18,7 @@ namespace ShowManager.Client.Data
 
         public List<EntryExport> GetEntryExportForGroup(int groupID)
         {
-            var eeList = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
-            return eeList;
+            return EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
         }
 
         public List<EntryExport> GetEntryExportForGroupSection(int groupID, int sectionID)
