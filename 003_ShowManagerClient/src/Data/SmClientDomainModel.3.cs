@@ -482,14 +482,14 @@ namespace ShowManager.Client.Data
         // than 1 with gender place 1 overrides to CH, or NCH outside section 1. Example: section
         // 2, breed place 3, gender place 1 gives NCH.
         var certType = "BOB";
-        if (result.BreedSectionID != 1)
+        if (result.BreedSectionID != Constants.BreedSections.Normal)
         {
           certType = "BNOB";
         }
         if (result.BreedPlaceNumber != 1 && result.GenderPlaceNumber == 1)
         {
           certType = "CH";
-          if (result.BreedSectionID != 1)
+          if (result.BreedSectionID != Constants.BreedSections.Normal)
           {
             certType = "NCH";
           }

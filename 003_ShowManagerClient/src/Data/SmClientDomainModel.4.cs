@@ -43,8 +43,8 @@ namespace ShowManager.Client.Data
             {
                 var thisSectionBreedResult = new BreedSectionResultViewModel(breedID, section.Key)
                 {
-                    BreedSectionName = section.Key == 2 ? "Neuter" : "Normal",
-                    BreedSectionNameForBOB = section.Key == 2 ? "Neuter " : "",
+                    BreedSectionName = section.Key == BreedSections.Neuter ? "Neuter" : "Normal",
+                    BreedSectionNameForBOB = section.Key == BreedSections.Neuter ? "Neuter " : "",
                     GeneralSpecialsType = EventExportData.Show.GeneralSpecialsType,
                     FciShow = EventExportData.Show.FCIShow,
                     EntryResultStatusList = EventExportData.EntryResultStatusList
@@ -63,7 +63,7 @@ namespace ShowManager.Client.Data
                 thisSectionBreedResult.GenderResultList = section.GroupBy(x => x.Dog.Gender).Select(gender => new GenderResultViewModel(dbService.EventID, breedID, section.Key, gender.Key, EventExportData.Show.FCIShow)
                 {
                     BreedSectionResultViewModel = thisSectionBreedResult,
-                    GenderSectionName = $"{(section.Key == 2 ? "Neuter " : "")}{gender.First().Dog.DogGenderName} Classes",
+                    GenderSectionName = $"{(section.Key == BreedSections.Neuter ? "Neuter " : "")}{gender.First().Dog.DogGenderName} Classes",
                     GenderName = gender.First().Dog.DogGenderName,
                     EntryResultStatusList = EventExportData.EntryResultStatusList,
                     QualificationList = Constants.Qualifications.All.ToList(),
@@ -229,7 +229,7 @@ namespace ShowManager.Client.Data
                     BreedID = sc.ClassID * -1,
                     BreedName = sc.ClassName,
                     BreedOrder = sc.SequenceOrder,
-                    GroupID = -2,
+                    GroupID = GroupTypes.SpecialClasses,
                     BreedErrors = GetSpecialClassErrors(sc.ClassID)
                 }).ToList();
 
@@ -304,7 +304,7 @@ namespace ShowManager.Client.Data
             // the IsGeneralSpecials and IsSpecialClasses flags and by GroupNumber.
             var showSpecialGroups = new BreedGroupViewModel
             {
-                BreedGroupID = -1,
+                BreedGroupID = GroupTypes.GeneralSpecials,
                 GroupName = "General Specials",
                 GroupNumber = -1,
                 SequenceOrder = 999,
