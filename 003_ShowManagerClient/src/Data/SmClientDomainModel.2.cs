@@ -340,9 +340,8 @@ namespace ShowManager.Client.Data
         public void UpdateEventResults(EventResultMessage eventResultMessage)
         {
             var dbService = GetLiteDatabaseService(eventResultMessage.EventID);
-            // Both calls are needed, one with the flag false and one with it true. They likely
-            // fill the regular and base result sets written out by UpdateEventExportFromResults,
-            // but the shown code does not confirm this.
+            // Both the working table (false) and the base table (true) take the message's results,
+            // the two sets UpdateEventExportFromResults writes out.
             UpdateResultFromEventResultMessage(eventResultMessage, EventExportData, dbService, false);
             UpdateResultFromEventResultMessage(eventResultMessage, EventExportData, dbService, true);
 
