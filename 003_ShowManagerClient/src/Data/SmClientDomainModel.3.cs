@@ -589,7 +589,7 @@ namespace ShowManager.Client.Data
         var message = new SendCertificatesMessage();
         message.EventID = EventExportData.Show.ShowID;
         message.EventPin = EventExportData.Show.ShowPin;
-        if (!await GetReportServerResultAsync<SendCertificatesMessage>("Api/Catalogue/SendCertificatesMessage", message))
+        if (!await PostReportServerResultAsync<SendCertificatesMessage>("Api/Catalogue/SendCertificatesMessage", message))
         {
           return "Error: Failed to send Certificates.";
         }

@@ -786,7 +786,7 @@ namespace ShowManager.Client.Data
         /// <summary>
         /// POST of a JSON body; true when the server accepts it.
         /// </summary>
-        public async Task<bool> GetReportServerResultAsync<T>(string path, T body)
+        public async Task<bool> PostReportServerResultAsync<T>(string path, T body)
         {
             var responseMessage = await HttpClient.PostAsJsonAsync(GenerateShowManagerURI(path, GetDefaultShowManagerUrlParams()).ToString(), body);
             return responseMessage.IsSuccessStatusCode;
