@@ -95,9 +95,9 @@ namespace ShowManager.Client.Data
         /// </summary>
         public bool IsGroupComplete(int groupID)
         {
-            var challengeClasses = GetEntryExportForGroup(groupID).GroupBy(x => x.Class.BreedSectionID).ToList();
+            var groupSections = GetEntryExportForGroup(groupID).GroupBy(x => x.Class.BreedSectionID).ToList();
             bool isComplete = true;
-            challengeClasses.ForEach(groupSection =>
+            groupSections.ForEach(groupSection =>
             {
                 if (groupSection.Where(r => r.EntryResultStatusID == 0 && r.Class.IncludeInChallenge).ToList().Count == 0)
                 {
