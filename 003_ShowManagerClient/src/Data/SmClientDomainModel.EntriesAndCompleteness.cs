@@ -18,8 +18,7 @@ namespace ShowManager.Client.Data
 
         public List<EntryExport> GetEntryExportForGroup(int groupID)
         {
-            var eeList = EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
-            return eeList;
+            return EventExportData.GetNormalClassEntryList().Where(x => x.Dog.Breed.GroupID == groupID).ToList();
         }
 
         public List<EntryExport> GetEntryExportForGroupSection(int groupID, int sectionID)
@@ -96,9 +95,9 @@ namespace ShowManager.Client.Data
         /// </summary>
         public bool IsGroupComplete(int groupID)
         {
-            var challengeClasses = GetEntryExportForGroup(groupID).GroupBy(x => x.Class.BreedSectionID).ToList();
+            var groupSections = GetEntryExportForGroup(groupID).GroupBy(x => x.Class.BreedSectionID).ToList();
             bool isComplete = true;
-            challengeClasses.ForEach(groupSection =>
+            groupSections.ForEach(groupSection =>
             {
                 if (groupSection.Where(r => r.EntryResultStatusID == 0 && r.Class.IncludeInChallenge).ToList().Count == 0)
                 {
@@ -130,15 +129,15 @@ namespace ShowManager.Client.Data
         /// </summary>
         public bool IsBreedComplete(int breedID)
         {
-            foreach (var sectionID in GetBreedSectionsForBreed(breedID).GroupBy(x => x.BreedSectionID).ToList())
+            foreach (var section in GetBreedSectionsForBreed(breedID).GroupBy(x => x.BreedSectionID).ToList())
             {
-                foreach (var gender in sectionID.ToList())
+                foreach (var gender in section.ToList())
                 {
-                    if (!IsBreedSectionGenderComplete(breedID, sectionID.Key, gender.Gender)) return false;
+                    if (!IsBreedSectionGenderComplete(breedID, section.Key, gender.Gender)) return false;
                 }
 
-                if (!IsBOBSectionComplete(breedID, sectionID.Key)) return false;
-                if (!IsBOBSectionRunOffComplete(breedID, sectionID.Key)) return false;
+                if (!IsBOBSectionComplete(breedID, section.Key)) return false;
+                if (!IsBOBSectionRunOffComplete(breedID, section.Key)) return false;
             }
             return true;
         }

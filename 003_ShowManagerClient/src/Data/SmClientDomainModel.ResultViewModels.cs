@@ -27,13 +27,13 @@ namespace ShowManager.Client.Data
                 BreedName = EventExportData.BreedList.Where(x => x.BreedID == breedID).First().BreedName
             };
 
-            var siteDb = GetLiteDatabaseService();
+            var dbService = GetLiteDatabaseService();
 
             // Local results are read once up front and matched in memory below. Rows inserted
             // later in this call are not in these lists.
-            var allBreedGenderResultsForLocalEvent = siteDb.FindBreedGenderSectionResults(x => x.BreedID == breedID);
+            var allBreedGenderResultsForLocalEvent = dbService.FindBreedGenderSectionResults(x => x.BreedID == breedID);
 
-            var allResultsForLocalEvent = siteDb.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == (int)ClassTypes.Results);
+            var allResultsForLocalEvent = dbService.FindCatalogueEntryResults(x => x.BreedID == breedID && x.ClassTypeID == ClassTypes.Results);
 
             // Entries are grouped by breed section. Section 2 is shown as Neuter and every other
             // key as Normal, so only keys 1 and 2 give distinct names.
@@ -43,8 +43,8 @@ namespace ShowManager.Client.Data
             {
                 var thisSectionBreedResult = new BreedSectionResultViewModel(breedID, section.Key)
                 {
-                    BreedSectionName = section.Key == 2 ? "Neuter" : "Normal",
-                    BreedSectionNameForBOB = section.Key == 2 ? "Neuter " : "",
+                    BreedSectionName = section.Key == BreedSections.Neuter ? "Neuter" : "Normal",
+                    BreedSectionNameForBOB = section.Key == BreedSections.Neuter ? "Neuter " : "",
                     GeneralSpecialsType = EventExportData.Show.GeneralSpecialsType,
                     FciShow = EventExportData.Show.FCIShow,
                     EntryResultStatusList = EventExportData.EntryResultStatusList
@@ -60,10 +60,10 @@ namespace ShowManager.Client.Data
 
                 // gender.Key is the Dog.Gender flag. A true key takes the class's Name and a false
                 // key takes NameForFemale.
-                thisSectionBreedResult.GenderResultList = section.GroupBy(x => x.Dog.Gender).Select(gender => new GenderResultViewModel(siteDb.EventID, breedID, section.Key, gender.Key, EventExportData.Show.FCIShow)
+                thisSectionBreedResult.GenderResultList = section.GroupBy(x => x.Dog.Gender).Select(gender => new GenderResultViewModel(dbService.EventID, breedID, section.Key, gender.Key, EventExportData.Show.FCIShow)
                 {
                     BreedSectionResultViewModel = thisSectionBreedResult,
-                    GenderSectionName = $"{(section.Key == 2 ? "Neuter " : "")}{gender.First().Dog.DogGenderName} Classes",
+                    GenderSectionName = $"{(section.Key == BreedSections.Neuter ? "Neuter " : "")}{gender.First().Dog.DogGenderName} Classes",
                     GenderName = gender.First().Dog.DogGenderName,
                     EntryResultStatusList = EventExportData.EntryResultStatusList,
                     QualificationList = Constants.Qualifications.All.ToList(),
@@ -103,9 +103,9 @@ namespace ShowManager.Client.Data
                             BreedID = breedID,
                             BreedSectionID = thisSectionBreedResult.BreedSectionID,
                             Gender = gr.Gender,
-                            EventID = siteDb.EventID,
+                            EventID = dbService.EventID,
                         };
-                        siteDb.InsertBreedGenderSectionResult(genderResult);
+                        dbService.InsertBreedGenderSectionResult(genderResult);
                     }
 
                     foreach (var @class in gr.ClassResultList)
@@ -115,7 +115,7 @@ namespace ShowManager.Client.Data
                         // One database handle is opened per class and disposed after its entries
                         // are processed. Inserts made here go straight into the entry result
                         // collection.
-                        using (var db = siteDb.GetLiteDatabase())
+                        using (var db = dbService.GetLiteDatabase())
                         {
                             ILiteCollection<CatalogueEntryResult> catalogueEntryResultTable = db.GetCatalogueEntryResultTable();
 
@@ -144,9 +144,9 @@ namespace ShowManager.Client.Data
                                     // one breed group.
                                     var newEntryResult = new CatalogueEntryResult
                                     {
-                                        EventID = siteDb.EventID,
+                                        EventID = dbService.EventID,
                                         EventEntryID = entryResult.EventEntryID,
-                                        UserID = (int)SpecialUserIDs.Admin,
+                                        UserID = SpecialUserIDs.Admin,
                                         ExhibitNumber = entryResult.ExhibitNumber,
                                         BreedID = entryResult.BreedID,
                                         GroupID = section.First().Dog.Breed.GroupID,
@@ -154,7 +154,7 @@ namespace ShowManager.Client.Data
                                         Gender = entryResult.Gender,
                                         ClassID = @class.ClassID,
                                         ClassIDForRunOff = @class.ClassIDForRunOff,
-                                        ClassTypeID = (int)ClassTypes.Results,
+                                        ClassTypeID = ClassTypes.Results,
                                         EligibleForCacib = entryResult.EligibleForCacib
                                     };
 
@@ -229,7 +229,7 @@ namespace ShowManager.Client.Data
                     BreedID = sc.ClassID * -1,
                     BreedName = sc.ClassName,
                     BreedOrder = sc.SequenceOrder,
-                    GroupID = -2,
+                    GroupID = GroupTypes.SpecialClasses,
                     BreedErrors = GetSpecialClassErrors(sc.ClassID)
                 }).ToList();
 
@@ -246,11 +246,11 @@ namespace ShowManager.Client.Data
                 bgList.Add(allSpecialsGroup);
             }
 
-            var siteDb = GetLiteDatabaseService();
+            var dbService = GetLiteDatabaseService();
             // All gender results and Results-type entry results are loaded once, then filtered per
             // breed below so the database is not queried again for each breed.
-            var thisBreedGenderResults = siteDb.GetBreedGenderSectionResults();
-            var thisBreedResults = siteDb.FindCatalogueEntryResults(x => x.ClassTypeID == (int)ClassTypes.Results);
+            var thisBreedGenderResults = dbService.GetBreedGenderSectionResults();
+            var thisBreedResults = dbService.FindCatalogueEntryResults(x => x.ClassTypeID == ClassTypes.Results);
 
             var groups = EventExportData.BreedList.OrderBy(x => x.BreedGroup.SequenceOrder).GroupBy(x => x.BreedGroupID).ToList();
             groups.ForEach(x =>
@@ -304,7 +304,7 @@ namespace ShowManager.Client.Data
             // the IsGeneralSpecials and IsSpecialClasses flags and by GroupNumber.
             var showSpecialGroups = new BreedGroupViewModel
             {
-                BreedGroupID = -1,
+                BreedGroupID = GroupTypes.GeneralSpecials,
                 GroupName = "General Specials",
                 GroupNumber = -1,
                 SequenceOrder = 999,

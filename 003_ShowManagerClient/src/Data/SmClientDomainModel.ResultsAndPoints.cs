@@ -52,26 +52,26 @@ namespace ShowManager.Client.Data
         {
           // Records are matched on the key built from the export record and this event's ID, so
           // results from another event never match.
-          var lbgs = breedGenderSectionResults.Where(x => x.Id == bgs.GetKeyValue(dbService.EventID)).FirstOrDefault();
-          if (lbgs == null)
+          var storedSection = breedGenderSectionResults.Where(x => x.Id == bgs.GetKeyValue(dbService.EventID)).FirstOrDefault();
+          if (storedSection == null)
           {
             // The new record is inserted first and then falls through to the update below, so it
             // is written twice.
-            lbgs = Mapper.Map<BreedGenderSection, BreedGenderSectionResult>(bgs);
-            lbgs.EventID = dbService.EventID;
-            dbService.InsertBreedGenderSectionResult(lbgs);
+            storedSection = Mapper.Map<BreedGenderSection, BreedGenderSectionResult>(bgs);
+            storedSection.EventID = dbService.EventID;
+            dbService.InsertBreedGenderSectionResult(storedSection);
           }
-          lbgs.WinnerEntryResultStatusID = bgs.WinnerEntryResultStatusID;
-          lbgs.SecondEntryResultStatusID = bgs.SecondEntryResultStatusID;
-          lbgs.CacibWinnerEntryResultStatusID = bgs.CacibWinnerEntryResultStatusID;
-          lbgs.CacibSecondEntryResultStatusID = bgs.CacibSecondEntryResultStatusID;
-          lbgs.ClientModifiedDateTime = bgs.ClientModifiedDateTime;
-          lbgs.ServerModifiedDateTime = bgs.ServerModifiedDateTime;
-          lbgs.StewardModifiedDateTime = bgs.StewardModifiedDateTime;
+          storedSection.WinnerEntryResultStatusID = bgs.WinnerEntryResultStatusID;
+          storedSection.SecondEntryResultStatusID = bgs.SecondEntryResultStatusID;
+          storedSection.CacibWinnerEntryResultStatusID = bgs.CacibWinnerEntryResultStatusID;
+          storedSection.CacibSecondEntryResultStatusID = bgs.CacibSecondEntryResultStatusID;
+          storedSection.ClientModifiedDateTime = bgs.ClientModifiedDateTime;
+          storedSection.ServerModifiedDateTime = bgs.ServerModifiedDateTime;
+          storedSection.StewardModifiedDateTime = bgs.StewardModifiedDateTime;
           // Values that came from the export count as already sent, so they are not pushed back to
           // the server.
-          lbgs.IsSentToServer = true;
-          dbService.UpdateBreedGenderSectionResult(lbgs);
+          storedSection.IsSentToServer = true;
+          dbService.UpdateBreedGenderSectionResult(storedSection);
         }
       }
 
@@ -111,8 +111,7 @@ namespace ShowManager.Client.Data
           {
             // Matches on both section and gender, so a breed with only a dog record for a section
             // still gets a bitch record when bitches are entered.
-            var breedSectionByGender = breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key);
-            if (!breedSectionByGender)
+            if (!breed.BreedGenderSections.Any(x => x.BreedSectionID == breedBySection.Key && x.Gender == sectionByGender.Key))
             {
               var breedGenderSection = new BreedGenderSection()
               {
@@ -483,14 +482,14 @@ namespace ShowManager.Client.Data
         // than 1 with gender place 1 overrides to CH, or NCH outside section 1. Example: section
         // 2, breed place 3, gender place 1 gives NCH.
         var certType = "BOB";
-        if (result.BreedSectionID != 1)
+        if (result.BreedSectionID != Constants.BreedSections.Normal)
         {
           certType = "BNOB";
         }
         if (result.BreedPlaceNumber != 1 && result.GenderPlaceNumber == 1)
         {
           certType = "CH";
-          if (result.BreedSectionID != 1)
+          if (result.BreedSectionID != Constants.BreedSections.Normal)
           {
             certType = "NCH";
           }
@@ -590,7 +589,7 @@ namespace ShowManager.Client.Data
         var message = new SendCertificatesMessage();
         message.EventID = EventExportData.Show.ShowID;
         message.EventPin = EventExportData.Show.ShowPin;
-        if (!await GetReportServerResultAsync<SendCertificatesMessage>("Api/Catalogue/SendCertificatesMessage", message))
+        if (!await PostReportServerResultAsync<SendCertificatesMessage>("Api/Catalogue/SendCertificatesMessage", message))
         {
           return "Error: Failed to send Certificates.";
         }
