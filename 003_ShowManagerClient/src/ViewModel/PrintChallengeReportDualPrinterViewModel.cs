@@ -344,46 +344,46 @@ namespace ShowManager.Client.ViewModel
                     ShowBusyText("Preparing Report Data...");
                     SelectedBOBEntry.BreedPoints = BOBPoints.Value;
                     SelectedBOBEntry.ChallengePrinted = true;
-                    var jjSKIP = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
+                    var printerBobEntry = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
 
                     // The certificate title comes from the placing. First in breed gives "BOB",
                     // otherwise "CH". In breed section 2 the pair becomes "BNOB" and "NCH". For
                     // example, place 2 in section 2 gives "NCH".
-                    string title = "BOB";
-                    if (jjSKIP.BreedPlaceNumber != 1)
-                        title = "CH";
-                    if (jjSKIP.BreedSectionID == 2)
+                    string bobTitle = "BOB";
+                    if (printerBobEntry.BreedPlaceNumber != 1)
+                        bobTitle = "CH";
+                    if (printerBobEntry.BreedSectionID == 2)
                     {
-                        title = "BNOB";
-                        if (jjSKIP.BreedPlaceNumber != 1)
-                            title = "NCH";
+                        bobTitle = "BNOB";
+                        if (printerBobEntry.BreedPlaceNumber != 1)
+                            bobTitle = "NCH";
                     }
-                    var bobModelSKIP = LocalDomainModel.GetChallengeCertificateReportModel(jjSKIP, title);
+                    var printerBobModel = LocalDomainModel.GetChallengeCertificateReportModel(printerBobEntry, bobTitle);
 
                     // The export name plus the exhibit number and a suffix makes the document
                     // name, for example "<ExportName>_42_BOB".
-                    ChallengeReport bobReportSKIP = new ChallengeReport(bobModelSKIP, SelectedBOBType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_BOB", SelectedBOBEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
+                    ChallengeReport printerBobReport = new ChallengeReport(printerBobModel, SelectedBOBType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_BOB", SelectedBOBEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
 
-                    ChallengeReport challengeReportSKIP = null;
+                    ChallengeReport printerChallengeReport = null;
                     // Only build the second certificate when a challenge entry is actually
                     // selected.
                     if (HasChallengeExhibit)
                     {
-                        var j = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
+                        var challengeEntry = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
                         SelectedChallengeEntry.GenderPoints = ChallengePoints.Value;
                         SelectedChallengeEntry.ChallengePrinted = true;
-                        string titleSKIP = "BOB";
-                        if (j.BreedPlaceNumber != 1)
-                            titleSKIP = "CH";
-                        if (j.BreedSectionID == 2)
+                        string challengeTitle = "BOB";
+                        if (challengeEntry.BreedPlaceNumber != 1)
+                            challengeTitle = "CH";
+                        if (challengeEntry.BreedSectionID == 2)
                         {
-                            titleSKIP = "BNOB";
-                            if (j.BreedPlaceNumber != 1)
-                                titleSKIP = "NCH";
+                            challengeTitle = "BNOB";
+                            if (challengeEntry.BreedPlaceNumber != 1)
+                                challengeTitle = "NCH";
                         }
 
-                        var Model = LocalDomainModel.GetChallengeCertificateReportModel(j, titleSKIP);
-                        challengeReportSKIP = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
+                        var challengeModel = LocalDomainModel.GetChallengeCertificateReportModel(challengeEntry, challengeTitle);
+                        printerChallengeReport = new ChallengeReport(challengeModel, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
                     }
                     // The file is saved off the UI thread. The printing is then marshalled back to
                     // the UI thread, because the reports are built and shown there. A failed save
@@ -397,11 +397,11 @@ namespace ShowManager.Client.ViewModel
                             {
                                 // Each certificate goes to its own printer, both taken from user
                                 // settings.
-                                bobReportSKIP.PrintReport(BOBPrinterName);
+                                printerBobReport.PrintReport(BOBPrinterName);
                                 // Null when no challenge exhibit was selected (challenge number
                                 // 0), and then only the BOB certificate prints.
-                                if (challengeReportSKIP != null)
-                                    challengeReportSKIP.PrintReport(ChallengePrinterName);
+                                if (printerChallengeReport != null)
+                                    printerChallengeReport.PrintReport(ChallengePrinterName);
                             }
                             catch (Exception ex)
                             {
@@ -422,18 +422,18 @@ namespace ShowManager.Client.ViewModel
                     ShowBusyText("Preparing Report Data...");
                     SelectedBOBEntry.BreedPoints = BOBPoints.Value;
                     SelectedBOBEntry.ChallengePrinted = true;
-                    var jj = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
-                    var bobModel = LocalDomainModel.GetChallengeCertificateReportModel(jj, "BOB");
+                    var bobEntry = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedBOBEntry.EventEntryID).FirstOrDefault();
+                    var bobModel = LocalDomainModel.GetChallengeCertificateReportModel(bobEntry, "BOB");
                     ChallengeReport bobReport = new ChallengeReport(bobModel, SelectedBOBType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_BOB", SelectedBOBEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
 
-                    ChallengeReport ChallengeReport = null;
+                    ChallengeReport challengeReport = null;
                     if (HasChallengeExhibit)
                     {
-                        var j = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
+                        var challengeEntry = LocalDomainModel.EventExportData.EntryList.Where(x => x.EventEntryID == SelectedChallengeEntry.EventEntryID).FirstOrDefault();
                         SelectedChallengeEntry.GenderPoints = ChallengePoints.Value;
                         SelectedChallengeEntry.ChallengePrinted = true;
-                        var Model = LocalDomainModel.GetChallengeCertificateReportModel(j, "CH");
-                        ChallengeReport = new ChallengeReport(Model, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
+                        var challengeModel = LocalDomainModel.GetChallengeCertificateReportModel(challengeEntry, "CH");
+                        challengeReport = new ChallengeReport(challengeModel, SelectedChallengeType.TypeCode, "", EventExport.Show.ExportName + string.Format("_{0}_Challenge", SelectedChallengeEntry.ExhibitNumber),LocalDomainModel.GetDocumentProfileList());
                     }
                     Task.Factory.StartNew(() => {
 
@@ -444,8 +444,8 @@ namespace ShowManager.Client.ViewModel
                             {
                                 // The dialogs open one after the other, BOB first.
                                 bobReport.ShowDialog();
-                                if (ChallengeReport != null)
-                                    ChallengeReport.ShowDialog();
+                                if (challengeReport != null)
+                                    challengeReport.ShowDialog();
                             }
                             catch (Exception ex)
                             {
