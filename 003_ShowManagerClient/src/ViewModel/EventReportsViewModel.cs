@@ -63,7 +63,7 @@ namespace ShowManager.Client.ViewModel
         private void CreateJudgeSignatureArea()
         {
             Messenger.Default.Send(new IsBusyMessage(@"Creating Report, please wait..."));
-            string logoUrdbstring = string.Format(@"JudgeSignatureArea", Array.Empty<object>());
+            string reportName = @"JudgeSignatureArea";
 
             // Grouping by JudgeID gives one signature space per judge even when a judge is listed
             // several times, and the first entry supplies the name. Five entries covering three
@@ -73,8 +73,8 @@ namespace ShowManager.Client.ViewModel
                     {
                         JudgeName = x.First().JudgeName
                     }).ToList();
-            Reports.JudgeSignatureAreaWithJudgeReport report1 = new Reports.JudgeSignatureAreaWithJudgeReport(judgeSignatures, logoUrdbstring);
-            ExportAndOpenReport(() => report1.ExportReport(LocalDomainModel.GetWorkingDirectory().FullName));
+            Reports.JudgeSignatureAreaWithJudgeReport report = new Reports.JudgeSignatureAreaWithJudgeReport(judgeSignatures, reportName);
+            ExportAndOpenReport(() => report.ExportReport(LocalDomainModel.GetWorkingDirectory().FullName));
         }
 
         /// <summary>
