@@ -134,11 +134,11 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 var challengeSeconds = ChallengeWinners.Where(r => r.Dog.Gender != BobWinner.Dog.Gender)
                     .ToList();
 
-                var neuterSeconds = _breedResults.Where(x => x.GenderPlaceNumber == 2 && x.Dog.Gender == BobWinner.Dog.Gender)
+                var sameGenderSeconds = _breedResults.Where(x => x.GenderPlaceNumber == 2 && x.Dog.Gender == BobWinner.Dog.Gender)
                     .ToList();
 
                 // Union drops duplicates, so an entry found by both queries is listed once.
-                challengeSeconds.Union(neuterSeconds)
+                challengeSeconds.Union(sameGenderSeconds)
                     .OrderByDescending(x => x.Dog.Gender)
                     .ToList()
                     .ForEach(x => { ChallengeSeconds.Add(x); });

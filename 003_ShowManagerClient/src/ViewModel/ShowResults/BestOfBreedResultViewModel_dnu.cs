@@ -122,7 +122,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
             {
                 if (_selectWinnerCommand == null)
                 {
-                    _selectWinnerCommand = new RelayCommand<EntryResult>(exec =>
+                    _selectWinnerCommand = new RelayCommand<EntryResult>(entry =>
                     {
                         // The previous winner loses best of breed and its breed points. The
                         // argument must not be null, because BestInBreed and BreedPoints are set
@@ -132,11 +132,11 @@ namespace ShowManager.Client.ViewModel.ShowResults
                             e.BestInBreed = false;
                             e.BreedPoints = 0;
                         });
-                        _winner = exec;
+                        _winner = entry;
                         _winner.BestInBreed = true;
                         _winner.BreedPoints = Points;
                         RaisePropertyChanged(() => GenderSeconds);
-                    }, canExec => true);
+                    }, entry => true);
                 }
                 return _selectWinnerCommand;
             }

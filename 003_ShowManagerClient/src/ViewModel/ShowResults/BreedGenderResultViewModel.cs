@@ -270,14 +270,14 @@ namespace ShowManager.Client.ViewModel.ShowResults
                 // This counts all entries in eligible classes, not just class winners. With none
                 // there is nothing to judge; with one, only the winner is needed; with more, a
                 // reserve is needed too.
-                List<EntryResult> classWinnersClasses = _genderResults.Where(r => (r.Class.IncludeInChallenge || r.Class.IncludeInNeuterChallenge)).ToList();
+                List<EntryResult> entriesForChallenge = _genderResults.Where(r => (r.Class.IncludeInChallenge || r.Class.IncludeInNeuterChallenge)).ToList();
 
-                if (classWinnersClasses.Count == 0)
+                if (entriesForChallenge.Count == 0)
                 {
                     return true;
                 }
 
-                if (classWinnersClasses.Count == 1)
+                if (entriesForChallenge.Count == 1)
                 {
                     if (Winner != null)
                     {
@@ -285,7 +285,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
                     }
                 }
 
-                if (classWinnersClasses.Count > 1)
+                if (entriesForChallenge.Count > 1)
                 {
                     if (Winner != null && Second != null)
                     {

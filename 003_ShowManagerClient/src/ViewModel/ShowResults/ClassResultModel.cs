@@ -13,7 +13,7 @@ namespace ShowManager.Client.ViewModel.ShowResults
         bool _hasEntries;
         List<EntryResult> _entryList;
 
-        RelayCommand<EntryResult> _selectedClassCommand;
+        RelayCommand<EntryResult> _setPlaceCommand;
         RelayCommand _resetCounterCommand;
 
         public ClassResultModel()
@@ -57,34 +57,34 @@ namespace ShowManager.Client.ViewModel.ShowResults
         {
             get
             {
-                if (_selectedClassCommand == null)
+                if (_setPlaceCommand == null)
                 {
-                    _selectedClassCommand = new RelayCommand<EntryResult>(
-                        (exec) =>
+                    _setPlaceCommand = new RelayCommand<EntryResult>(
+                        (entry) =>
                         {
                             // The next place is one more than the highest place already given, so
                             // the first pick gets 1 (0 + 1), the next gets 2, and so on. Max
                             // throws if Entries is empty.
                             var placeNumber = Entries.Max(x => x.ClassPlaceNumber);
-                            exec.ClassPlaceNumber = placeNumber + 1;
+                            entry.ClassPlaceNumber = placeNumber + 1;
                             Validate();
                             // Listeners identify the class by breed, gender, class, group and
                             // breed section, all read from the entry that was just placed.
                             Messenger.Default.Send<ResultPlaceChanged>(new ResultPlaceChanged(
-                                exec.Dog.Breed.BreedID,
-                                exec.Dog.Gender,
-                                exec.ClassID,
-                                exec.Dog.Breed.GroupID,
-                                exec.Class.BreedSectionID));
+                                entry.Dog.Breed.BreedID,
+                                entry.Dog.Gender,
+                                entry.ClassID,
+                                entry.Dog.Breed.GroupID,
+                                entry.Class.BreedSectionID));
                         },
-                        (canExec) =>
+                        (entry) =>
                         {
                             // A null parameter is allowed so the button is enabled before any
                             // entry is bound. A placed or absent entry cannot be placed again.
-                            return (canExec == null) || (canExec.ClassPlaceNumber <= 0 && !canExec.IsAbsent);
+                            return (entry == null) || (entry.ClassPlaceNumber <= 0 && !entry.IsAbsent);
                         });
                 }
-                return _selectedClassCommand;
+                return _setPlaceCommand;
             }
         }
 
