@@ -352,7 +352,7 @@ namespace ShowManager.Client.ViewModel
                     string bobTitle = "BOB";
                     if (printerBobEntry.BreedPlaceNumber != 1)
                         bobTitle = "CH";
-                    if (printerBobEntry.BreedSectionID == 2)
+                    if (printerBobEntry.BreedSectionID == Constants.BreedSections.Neuter)
                     {
                         bobTitle = "BNOB";
                         if (printerBobEntry.BreedPlaceNumber != 1)
@@ -375,7 +375,7 @@ namespace ShowManager.Client.ViewModel
                         string challengeTitle = "BOB";
                         if (challengeEntry.BreedPlaceNumber != 1)
                             challengeTitle = "CH";
-                        if (challengeEntry.BreedSectionID == 2)
+                        if (challengeEntry.BreedSectionID == Constants.BreedSections.Neuter)
                         {
                             challengeTitle = "BNOB";
                             if (challengeEntry.BreedPlaceNumber != 1)
