@@ -78,7 +78,7 @@ namespace ShowManager.Client.ViewModel
             }
             set
             {
-                _ = Set(() => SelectedJudge, ref _selectedJudge, value);
+                Set(() => SelectedJudge, ref _selectedJudge, value);
                 // Clears the image first, so a judge with no signature file on disk shows no image
                 // rather than the previous judge's.
                 JudgeImageFile = null;

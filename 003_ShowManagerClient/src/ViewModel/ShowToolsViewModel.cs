@@ -213,8 +213,7 @@ namespace ShowManager.Client.ViewModel
             base.MessengerInstance.Send<IsBusyMessage>(new IsBusyMessage("Uploading data, please wait..."));
             if (await LocalDomainModel.SendEventExportBackupToShowManager())
             {
-                string message = "Backup sent to Show Manager";
-                ShowSuccessToast(message);
+                ShowSuccessToast("Backup sent to Show Manager");
             }
             else
             {
