@@ -387,17 +387,17 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only challenge-eligible entries with no entry result status count towards
             // completeness.
-            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var entriesInRun = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
             // No pending entries means complete; a single pending entry is complete once it holds
             // first place.
-            if (pendingEntries.Count == 0)
+            if (entriesInRun.Count == 0)
             {
                 IsComplete = true;
                 return;
             }
-            if (pendingEntries.Count == 1)
+            if (entriesInRun.Count == 1)
             {
-                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
+                if (entriesInRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == 1))
                 {
                     IsComplete = true;
                     return;
@@ -416,7 +416,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
                 }
                 else
                 {
-                    placings = pendingEntries.Count;
+                    placings = entriesInRun.Count;
                     if (placings > 4)
                     {
                         placings = 4;
@@ -429,7 +429,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // makes the group incomplete.
             for (int i = 1; i < placings + 1; i++)
             {
-                if (!pendingEntries.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
+                if (!entriesInRun.Any(x => x.CatalogueEntryResultViewModel.GroupPlaceNumber == i))
                 {
                     IsComplete = false;
                 }

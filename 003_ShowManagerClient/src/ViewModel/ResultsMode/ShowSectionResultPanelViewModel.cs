@@ -355,19 +355,19 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         public void CheckIsComplete()
         {
             // Only eligible entries with no entry result status count towards completeness.
-            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var entriesInRun = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
 
             // if group wasn't challenged then complete
-            if (pendingEntries.Count == 0)
+            if (entriesInRun.Count == 0)
             {
                 IsComplete = true;
                 return;
             }
 
             // if only one entry and they are a winner then complete
-            if (pendingEntries.Count == 1)
+            if (entriesInRun.Count == 1)
             {
-                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1))
+                if (entriesInRun.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == 1))
                 {
                     IsComplete = true;
                     return;
@@ -392,7 +392,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             // incomplete.
             for (int i = 1; i < placingsCount + 1; i++)
             {
-                if (!pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i))
+                if (!entriesInRun.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i))
                 {
                     IsComplete = false;
                 }

@@ -726,16 +726,16 @@ namespace ShowManager.Client.ViewModel.ResultsMode
         {
             // Only eligible entries with a result status of 0 count. With none, the section is
             // complete; with one, it is complete once that entry holds first.
-            var pendingEntries = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
+            var entriesInRun = EntryResultListForGroup.Where(x => x.EligibleForChallenge && x.CatalogueEntryResultViewModel.EntryResultStatusID == 0).ToList();
 
-            if (pendingEntries.Count ==0)
+            if (entriesInRun.Count ==0)
             {
                 IsComplete = true;
                 return;
             }
-            if (pendingEntries.Count == 1)
+            if (entriesInRun.Count == 1)
             {
-                if (pendingEntries.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
+                if (entriesInRun.Any(x=>x.CatalogueEntryResultViewModel.ShowPlaceNumber==1))
                 {
                     IsComplete = true;
                     return;
@@ -752,7 +752,7 @@ namespace ShowManager.Client.ViewModel.ResultsMode
             IsComplete = true;
             for (int i = 1; i < maxPlace + 1; i++)
             {
-                if (pendingEntries.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
+                if (entriesInRun.Any(x => x.CatalogueEntryResultViewModel.ShowPlaceNumber == i) == false)
                 {
                     IsComplete = false;
                 }
